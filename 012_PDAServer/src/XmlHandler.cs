@@ -182,9 +182,9 @@ namespace PDA_Server
                 XmlNodeList penIdList = xmlObj.GetElementsByTagName("PenId");
                 XmlNodeList sowIdList = xmlObj.GetElementsByTagName("SowId");
                 XmlNodeList noOfDeadList = xmlObj.GetElementsByTagName("NoOfDead");
-                XmlNodeList avgWeightDeadList = xmlObj.GetElementsByTagName("AvgWeightDead");
+                XmlNodeList avgWeightDeadList = xmlObj.GetElementsByTagName("AvgWeightOfDead");
                 XmlNodeList noOfMovedList = xmlObj.GetElementsByTagName("NoOfMoved");
-                XmlNodeList avgWeightMovedList = xmlObj.GetElementsByTagName("AvgWeightMoved");
+                XmlNodeList avgWeightMovedList = xmlObj.GetElementsByTagName("AvgWeightOfMoved");
                 XmlNodeList movedToIdList = xmlObj.GetElementsByTagName("MovedToId");
                 XmlNodeList movedToNodeIdList = xmlObj.GetElementsByTagName("MovedToNodeId");
                 XmlNodeList movedFromNodeIdList = xmlObj.GetElementsByTagName("MovedFromNodeId");
