@@ -124,14 +124,12 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities{
 
 		public int Id{
 			get{
-				// The getter rejects negative ids. The setter checks the old stored id, not the
-				// incoming value, so a negative value can be stored and then fails on the next
-				// read.
+				// The getter rejects negative ids, as the setter does.
 				if (0 > id) throw new DataValidatingException("\nId property not over 0.", "SoftAlarm_Id");
 				return id;
 			}
 			set{
-				if (0 > id) throw new DataValidatingException("\nId property not over 0. Value was " + value + ".", "SoftAlarm_Id");
+				if (0 > value) throw new DataValidatingException("\nId property not over 0. Value was " + value + ".", "SoftAlarm_Id");
 				id = value;                
 			}
 		}
