@@ -1081,7 +1081,23 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         /// The last member, with value 972. A new key added below needs a comma placed after this
         /// one.
         /// </summary>
-        PROGRAMLINE_ACTIVITY_TEXT_CHECK_IN
+        PROGRAMLINE_ACTIVITY_TEXT_CHECK_IN,
+        HARD_ALARM_ID,
+        SOFT_ALARM_ID,
+        ALARM_STATUS_ACTIVE,
+        ALARM_STATUS_INACTIVE,
+        ALARM_STATUS_CLEAR,
+        PROGRAM,
+        STEP,
+        STOP,
+        LOW,
+        MIDDLE,
+        HIGH,
+        DELIVERYPLANT,
+        DELIVERYPLANTLEVEL,
+        FEEDHOPPER,
+        SECTION,
+        SECTIONSILO
      
     }
 
