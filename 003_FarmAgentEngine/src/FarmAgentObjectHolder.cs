@@ -248,7 +248,7 @@ namespace FarmAgentEngine
 			}	
 		}
 
-		public static IDictionary FetchClientSession(string clientUri) {
+		public static IDictionary FetchClientSession(string clientUri = null) {
 			lock(nodes) {
 				if (clientUri == null) {
 					clientUri = GenuineUtility.FetchCurrentRemoteUri();
@@ -434,7 +434,7 @@ namespace FarmAgentEngine
 						if (this.nodeList.ContainsKey(entry.Key)) { // The list received contains a key we already have saved.
 							// Here we decide if the PDB on another computer is a ghost PDB (since he
 							// has been reported as a new one).
-						    if(remotePDB.ServerType == SERVER_TYPE.FARMAGENT &&
+						    if(remotePDB.ServerType == SERVER_TYPE.PDB &&
 								!remotePDB.Disconnected &&
 								!remotePDB.Ghost && 
 								localGhostedPdbs.ContainsKey(remotePDB.Id) &&
@@ -444,8 +444,8 @@ namespace FarmAgentEngine
 								if (now - 
 									((PDBServer) localGhostedPdbs[remotePDB.Id]).ConnectedAtTime < remotePDB.TimeConnected) {
 									// Ghost REAL FarmAgent.
-									if (localCallbacks[remotePDB.Key] != null && !((PDBServer) localGhostedPdbs[remotePDB.Id]).Ghost) {
-										PdbCallerThread callerThread = new PdbCallerThread(null, (IFarmAgentPdbListCallback) localCallbacks[remotePDB.Key], CALLBACK_TYPE.SET_TO_GHOST);
+									if (localCallbacks[((PDBServer) localGhostedPdbs[remotePDB.Id]).Key] != null && !((PDBServer) localGhostedPdbs[remotePDB.Id]).Ghost) {
+										PdbCallerThread callerThread = new PdbCallerThread(null, (IFarmAgentPdbListCallback) localCallbacks[((PDBServer) localGhostedPdbs[remotePDB.Id]).Key], CALLBACK_TYPE.SET_TO_GHOST);
 										new Thread(new ThreadStart(callerThread.send)).Start();
 									}
 									((PDBServer) localGhostedPdbs[remotePDB.Id]).Ghost = true;
@@ -464,7 +464,7 @@ namespace FarmAgentEngine
 								nodeEntry.DisconnectedAtTime = now;
 								changed = true;
 							} else if (nodeEntry.Disconnected && !remotePDB.Disconnected) {
-								remotePDB.Disconnected = false;
+								nodeEntry.Disconnected = false;
 								changed = true;
 							} 
 							if (remotePDB.Id != nodeEntry.Id && localPdbs[remotePDB.Key] == null) { // don't override entries of local PDBs
@@ -546,8 +546,10 @@ namespace FarmAgentEngine
 					}
 				}
 				foreach (PDBServer p in pdbsToEdit) {
+					if (localCallbacks[p.Key] != null) {
 					PdbCallerThread item = new PdbCallerThread(farmName, (IFarmAgentPdbListCallback) localCallbacks[p.Key], CALLBACK_TYPE.SET_FARM_NAME);
 					new Thread(new ThreadStart(item.send)).Start();
+					}
 					p.FarmName = farmName;
 				}
 
