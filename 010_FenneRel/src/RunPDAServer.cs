@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using System.IO;
 using System.Xml;
 using System.Management;
+using System.Net.NetworkInformation;
 using PDA_Server;
 
 namespace FenneRel {
@@ -155,6 +156,8 @@ namespace FenneRel {
         //---------------------------------------------------------------------
         private static ArrayList GetMACAddress()
         {
+            try
+            {
                 ManagementObjectSearcher mos = new ManagementObjectSearcher("SELECT * FROM Win32_NetworkAdapterConfiguration");
                 ArrayList alName = new ArrayList();
                 foreach ( ManagementObject mo in mos.Get() )
@@ -167,6 +170,16 @@ namespace FenneRel {
                     }
                 }
                 return alName;
+            }
+            catch (NotImplementedException)
+            {
+                // No WMI (Mono): the adapters that are up, in WMI's form "00:1A:2B:3C:4D:5E".
+                ArrayList alName = new ArrayList();
+                foreach ( NetworkInterface nic in NetworkInterface.GetAllNetworkInterfaces() )
+                    if ( nic.OperationalStatus == OperationalStatus.Up && nic.GetPhysicalAddress().GetAddressBytes().Length > 0 )
+                        alName.Add(BitConverter.ToString(nic.GetPhysicalAddress().GetAddressBytes()).Replace('-', ':'));
+                return alName;
+            }
         }
 
 		private static void CurrentDomain_UnhandledException(object sender, UnhandledExceptionEventArgs e)
