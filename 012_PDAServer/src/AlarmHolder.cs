@@ -1,6 +1,6 @@
 using System;
 using System.Collections;
-using ObdeNixOnlinePda.SharedComponents.Misc;
+using Lanrarex.Ixvario.ObdeNixOnlinePda.SharedComponents.Misc;
 using Lanrarex.Ixvario.ObdeNixOnlinePda.SharedComponents.BusinessEntities;
 using Lanrarex.Ixvario.PDBServer.Bizlogic.Controller.CONTROLLER;
 using Lanrarex.Ixvario.PDBServer.BusinessEntities;
@@ -260,7 +260,7 @@ namespace PDA_Server
 
                                 // The text is left empty here and is filled in later by
                                 // setAlarmText.
-                                alarm = new Alarm(hardAlarm.Id, (AlarmStatus)hardAlarm.AlarmStatus, "", AlarmType.HARD, processControllerId);
+                                alarm = new Alarm(hardAlarm.Id, (AlarmStatus)hardAlarm.AlarmStatus, "", AlarmType.HardAlarm, processControllerId);
 
                                 found = true;
                                 break; //we have an alarm to sent, no need to process more
@@ -275,7 +275,7 @@ namespace PDA_Server
                                 {
                                     SoftAlarm softAlarm = (SoftAlarm)o;
 
-                                    alarm = new Alarm(softAlarm.Id, (AlarmStatus)softAlarm.AlarmStatus, "", AlarmType.SOFT, processControllerId);
+                                    alarm = new Alarm(softAlarm.Id, (AlarmStatus)softAlarm.AlarmStatus, "", AlarmType.SoftAlarm, processControllerId);
 
                                     found = true; 
                                     break; //we have an alarm to sent, no need to process more
@@ -302,7 +302,7 @@ namespace PDA_Server
 			string alarmDescription="";
 			try
 			{
-				if (alarm.AlarmType == AlarmType.HARD)
+				if (alarm.AlarmType == AlarmType.HardAlarm)
 				{
 					HardAlarm hardAlarm = getPdbHardAlarm(alarm.Id, alarm.ProcessControllerId);
 
@@ -324,7 +324,7 @@ namespace PDA_Server
 					// Example result: "10:42 " + type text + ": " + message.
 					alarm.AlarmText = time + typeString + ": " + alarmText;
 				}
-				else if (alarm.AlarmType == AlarmType.SOFT)
+				else if (alarm.AlarmType == AlarmType.SoftAlarm)
 				{
 					SoftAlarm softAlarm = getPdbSoftAlarm(alarm.Id, alarm.ProcessControllerId);
 
@@ -350,15 +350,15 @@ namespace PDA_Server
 		{
 			switch (alarm.AlarmStatus)
 			{
-				case AlarmStatus.ACTIVE :
+				case AlarmStatus.Active :
 				{
 					return CLIENT_LANGUAGE.ALARM_STATUS_ACTIVE;
 				}
-				case AlarmStatus.INACTIVE :
+				case AlarmStatus.Inactive :
 				{
 					return CLIENT_LANGUAGE.ALARM_STATUS_INACTIVE;
 				}
-				case AlarmStatus.CLEAR : 
+				case AlarmStatus.Reset : 
 				{
 					return CLIENT_LANGUAGE.ALARM_STATUS_CLEAR;
 				}

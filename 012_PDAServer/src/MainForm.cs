@@ -76,12 +76,6 @@ namespace PDA_Server
 
                 this.IncrementProgressBar();
 
-                // Starts a threadt that search for pdb servers.
-                Thread tid4 = new Thread(new ThreadStart(this.SourceSearch));
-                tid4.Start();
-
-                this.IncrementProgressBar();
-
                 logger.LogALineToProgressFile("Userdata server is set to ObdeNixServer " +
                     XmlHandler.Instance.UserDataPDBServerId + ".");
                 
@@ -89,6 +83,12 @@ namespace PDA_Server
 
                 // Creates the pda network part.
                 StartPdaServiceInterface.Instance.setupNetworkConnections();
+
+                // Starts a threadt that search for pdb servers.
+                Thread tid4 = new Thread(new ThreadStart(this.SourceSearch));
+                tid4.Start();
+
+                this.IncrementProgressBar();
 
                 if (PDBHandler.Instance.StartHolder())
                 {

@@ -485,7 +485,7 @@ namespace PDA_Server
         /// Applies one terminal edit to the cached ManualOperation and forwards it with the
         /// operator's credentials. If the controller rejects it, the local value is restored.
         /// Rejections map to ACCESS_RIGHTS_ERROR, FILE_GENERATION_ERROR,
-        /// INVALID_OPERATION_WHILE_AUTOMATIC or FAILED.
+        /// OperationModeNotManual or OperationFailed.
         /// </summary>
         public Result updateManualOperation(ManualEquipmentStatus manualEquipmentStatus, int processControllerId, string username, string password)
         {
@@ -514,7 +514,7 @@ namespace PDA_Server
                     Lanrarex.Ixvario.PDBServer.BusinessEntities.Result result = pdbNode.PdbServer.updateManualOperation(clientLogin, manualOperation, pdaManualOperationChanged);                  
                     if (result.Succeed)
                     {
-                        return Result.SUCCEED;
+                        return Result.Succeeded;
                     }
                     else
                     {
@@ -531,24 +531,24 @@ namespace PDA_Server
                         }
                         else if (result.ErrorCode == ERROR_CODE.INVALID_OPERATION_WHILE_AUTOMATIC)
                         {
-                            return Result.INVALID_OPERATION_WHILE_AUTOMATIC;
+                            return Result.OperationModeNotManual;
                         }
                         else
                         {
-                            return Result.FAILED;
+                            return Result.OperationFailed;
                         }
                     }
                 }
                 catch (Exception e)
                 {
                     Trace.WriteLineIf(PdaTraceSwitch.TraceSwitch.TraceError, "updateManualOperation: " + e.Message + e.StackTrace);
-                    return Result.FAILED;
+                    return Result.OperationFailed;
                 }
             }
             else
             {
                 Trace.WriteLineIf(PdaTraceSwitch.TraceSwitch.TraceError, "updateManualOperation: manualOperation is null");
-                return Result.FAILED;
+                return Result.OperationFailed;
             }
         }
 

@@ -16,6 +16,8 @@ using Lanrarex.Ixvario.PDBServer.BusinessEntities;
 using Lanrarex.Ixvario.ObdeNixOnlinePda.SharedComponents.BusinessEntities;
 using Lanrarex.Ixvario.ObdeNixOnlinePda.SharedComponents.XmlStructures;
 using Lanrarex.Ixvario.ObdeNixOnlinePda.SharedComponents.Misc;
+using Result = Lanrarex.Ixvario.PDBServer.BusinessEntities.Result;
+using OperationMode = Lanrarex.Ixvario.PDBServer.BusinessEntities.OperationMode;
 
 namespace PDA_Server
 {
@@ -451,6 +453,44 @@ namespace PDA_Server
 			catch(Exception ex)
 			{
 				logger.LogALineToErrorFile("SyncronizePenDataFromWebService in PDBHandler catched an Exception while using ProcessControllerId " + currentPdbId.ToString() + ":");
+				logger.LogALineToErrorFile(ex.Message + ex.StackTrace);
+				return false;
+			}
+		}
+
+		/// <summary>
+		/// This method is called when an online PDA wants to send a pen data to the server.
+		/// </summary>
+		/// <param name="pdaPen"></param>
+		/// <returns></returns>
+		public bool SyncronizePenDataFromOnlinePda(PdaPen pdaPen)
+		{
+			int currentPdbId = 0;
+
+			try
+			{
+				currentPdbId = pdaPen.PcId;
+
+				IGuiServiceInterface pdbServerToBeUpdated = this.serverCom.getPdb(currentPdbId);
+				
+				if (pdbServerToBeUpdated != null)
+				{
+					Result updatePenResult = pdbServerToBeUpdated.updatePenFromImportExportServer(PenHolder.Instance.convertPdaPenToBuisnessEntitiesPen(pdaPen), true);
+
+					//Check if the update till the right pen succeeded
+					if(!updatePenResult.Succeed)
+					{
+						logger.LogALineToErrorFile("SyncronizePenDataFromOnlinePda in PDBHandler got a false while using ProcessControllerId " + currentPdbId.ToString() + ".");
+						return false;
+					}
+					return true;
+				}
+				logger.LogALineToErrorFile("SyncronizePenDataFromOnlinePda tried to use the offline ProcessController " + currentPdbId.ToString() + ".");
+				return false;
+			}
+			catch(Exception ex)
+			{
+				logger.LogALineToErrorFile("SyncronizePenDataFromOnlinePda in PDBHandler catched an Exception while using ProcessControllerId " + currentPdbId.ToString() + ":");
 				logger.LogALineToErrorFile(ex.Message + ex.StackTrace);
 				return false;
 			}

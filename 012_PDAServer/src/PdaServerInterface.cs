@@ -39,7 +39,7 @@ namespace PDA_Server
 
         if (result.Succeed == true)
         {
-          returnValue = ValidateLogOnResult.Succeed;
+          returnValue = ValidateLogOnResult.Succeeded;
         }
         else
         {
@@ -107,17 +107,17 @@ namespace PDA_Server
               if (result.Succeed == true)
               {
                 Trace.WriteLineIf(PdaTraceSwitch.TraceSwitch.TraceVerbose, "resetAlarm with processing time: " + new TimeSpan(System.DateTime.Now.Ticks - start).TotalMilliseconds + " ms.");
-                return Result.Succeed;
+                return Result.Succeeded;
               }
               else
               {
-                return Result.Error;
+                return Result.OperationFailed;
               }
             }
             else
             {
               Trace.WriteLineIf(PdaTraceSwitch.TraceSwitch.TraceVerbose, "resetAlarm with processing time: " + new TimeSpan(System.DateTime.Now.Ticks - start).TotalMilliseconds + " ms.");
-              return Result.Succeed;
+              return Result.Succeeded;
             }
           }
           else if (alarm is Lanrarex.Ixvario.PDBServer.BusinessEntities.SoftAlarm)
@@ -131,22 +131,22 @@ namespace PDA_Server
               if (result.Succeed == true)
               {
                 Trace.WriteLineIf(PdaTraceSwitch.TraceSwitch.TraceVerbose, "resetAlarm with processing time: " + new TimeSpan(System.DateTime.Now.Ticks - start).TotalMilliseconds + " ms.");
-                return Result.Succeed;
+                return Result.Succeeded;
               }
               else
               {
-                return Result.Error;
+                return Result.OperationFailed;
               }
             }
             else
             {
               Trace.WriteLineIf(PdaTraceSwitch.TraceSwitch.TraceVerbose, "resetAlarm with processing time: " + new TimeSpan(System.DateTime.Now.Ticks - start).TotalMilliseconds + " ms.");
-              return Result.Succeed;
+              return Result.Succeeded;
             }
           }
           else
           {
-            return Result.Error;
+            return Result.OperationFailed;
           }
         }
         catch (Exception ex)
@@ -158,7 +158,7 @@ namespace PDA_Server
       else
       {
         Trace.WriteLineIf(PdaTraceSwitch.TraceSwitch.TraceVerbose, "resetAlarm with processing time: " + new TimeSpan(System.DateTime.Now.Ticks - start).TotalMilliseconds + " ms.");
-        return Result.Succeed;
+        return Result.Succeeded;
       }
 		}
 
@@ -292,7 +292,7 @@ namespace PDA_Server
           tempPdbNode.PdbServer.setpointChanged(newSetpoint);
           Trace.WriteLineIf(PdaTraceSwitch.TraceSwitch.TraceVerbose, "changeSetPoint with processing time: " + new TimeSpan(System.DateTime.Now.Ticks - start).TotalMilliseconds + " ms.");
 
-          return Result.Succeed;
+          return Result.Succeeded;
         }
         else
         {
@@ -321,7 +321,7 @@ namespace PDA_Server
               break;
             case OperationMode.ReturnEquipment: operationModeAsInt = Lanrarex.Ixvario.PDBServer.BusinessEntities.OperationMode.RETURN_EQUIPMENT;
               break;
-            case OperationMode.Automatic: operationModeAsInt = Lanrarex.Ixvario.PDBServer.BusinessEntities.OperationMode.AUTOMATIC;
+            case OperationMode.Auto: operationModeAsInt = Lanrarex.Ixvario.PDBServer.BusinessEntities.OperationMode.AUTOMATIC;
               break;
             default: operationModeAsInt = Lanrarex.Ixvario.PDBServer.BusinessEntities.OperationMode.AUTOMATIC;
               break;
@@ -333,7 +333,7 @@ namespace PDA_Server
             OperationModeHolder.Instance.setNewOperationMode(operationModeAsInt, processControllerId);
             Trace.WriteLineIf(PdaTraceSwitch.TraceSwitch.TraceVerbose, "changeOperationMode with processing time: " + new TimeSpan(System.DateTime.Now.Ticks - start).TotalMilliseconds + " ms.");
 
-            return Result.Succeed;
+            return Result.Succeeded;
           }
           else
           {
@@ -344,7 +344,7 @@ namespace PDA_Server
         else
         {
           Trace.WriteLineIf(PdaTraceSwitch.TraceSwitch.TraceVerbose, "changeOperationMode with processing time: " + new TimeSpan(System.DateTime.Now.Ticks - start).TotalMilliseconds + " ms.");
-          return Result.Succeed;
+          return Result.Succeeded;
         }
       }
       catch (Exception ex)
@@ -386,7 +386,7 @@ namespace PDA_Server
         listOfEquipmentStatusAL = ManualOperationHandler.Instance.getUpdatedManualOperationStatus(processControllerId, lastUpdated, out newUpdated, scaleId);        
         if (listOfEquipmentStatusAL.Count > 0)
         {
-          return Result.Succeed;
+          return Result.Succeeded;
         }
         else
         {
@@ -408,7 +408,7 @@ namespace PDA_Server
         Model.PdbNode tempPdbNode = PDBHandler.Instance.getPdbNode(processControllerId);
         tempPdbNode.PdbServer.connectionCheck();
         Trace.WriteLineIf(PdaTraceSwitch.TraceSwitch.TraceVerbose, "TestConnection with processing time: " + new TimeSpan(System.DateTime.Now.Ticks - start).TotalMilliseconds + " ms.");
-        return Result.Succeed;
+        return Result.Succeeded;
       }
       catch (Exception ex)
       {
@@ -426,7 +426,7 @@ namespace PDA_Server
         Model.PdbNode tempPdbNode = PDBHandler.Instance.getPdbNode(processControllerId);
         tempPdbNode.PdbServer.manualOperationKeepAlive(new ClientLogin(userName, password));
         Trace.WriteLineIf(PdaTraceSwitch.TraceSwitch.TraceVerbose, "manualOperationKeepAlive time: " + new TimeSpan(System.DateTime.Now.Ticks - start).TotalMilliseconds + " ms.");
-        return Result.Succeed;
+        return Result.Succeeded;
       }
       catch (Exception ex)
       {
@@ -448,11 +448,11 @@ namespace PDA_Server
         PenHolder.Instance.GetUpdatedPdaPenAndSowList(processControllerId, lastUpdated, out newUpdated,
           out listOfPdaPensAL, out listOfUpdatedSows);
         Trace.WriteLineIf(PdaTraceSwitch.TraceSwitch.TraceVerbose, "receiveUpdatedPdaPens: returns an arrayList with(" + listOfPdaPensAL.Count + ") elements.");
-        return Result.Succeed;
+        return Result.Succeeded;
       }
       catch (Exception)
       {
-        return Result.Error;
+        return Result.OperationFailed;
       }
     }
     
@@ -463,11 +463,11 @@ namespace PDA_Server
         Trace.WriteLineIf(PdaTraceSwitch.TraceSwitch.TraceVerbose, "updatePen: was called with pen id(" + pdaPen.Id + ")");
 
         PDBHandler.Instance.SyncronizePenDataFromOnlinePda(pdaPen);
-        return Result.Succeed;
+        return Result.Succeeded;
       }
       catch (Exception)
       {
-        return Result.Error;
+        return Result.OperationFailed;
       }
     }
 
@@ -498,17 +498,17 @@ namespace PDA_Server
 
         if (listOfFailedPens.Count == 0)
         {
-          return Result.Succeed;
+          return Result.Succeeded;
         }
         else
         {
-          return Result.Error;
+          return Result.OperationFailed;
         }
       }
       catch (Exception ex)
       {
         Trace.WriteLineIf(PdaTraceSwitch.TraceSwitch.TraceError, "updatePens: failed " + ex.Message + ex.StackTrace);
-        return Result.Error;
+        return Result.OperationFailed;
       }
     }
 
@@ -523,16 +523,16 @@ namespace PDA_Server
           pdaPenlog.MovedToId, pdaPenlog.MovedToNodeId, pdaPenlog.MovedFromNodeId, GeneralFunctions.CreateTimeStamp(tempDateTime),
           tempDateTime)))
         {
-          return Result.Succeed;
+          return Result.Succeeded;
         }
         else
         {
-          return Result.Error;
+          return Result.OperationFailed;
         }
       }
       catch (Exception)
       {
-        return Result.Error;
+        return Result.OperationFailed;
       }
     }
 	}

@@ -5,6 +5,7 @@ using System.Text;
 using System.IO;
 using System.Windows.Forms;
 using Lanrarex.Ixvario.PDBServer.BusinessEntities;
+using Lanrarex.Ixvario.ObdeNixOnlinePda.SharedComponents.Misc;
 
 namespace PDA_Server
 {

@@ -98,7 +98,23 @@ namespace Lanrarex.Ixvario.ObdeNixOnlinePda.SharedComponents.Misc
         /// <summary>
         /// Hard alarm active on server
         /// </summary>
-        HardAlarmActiveOnServer
+        HardAlarmActiveOnServer,
+        /// <summary>
+        /// The PDA server could not carry out the request
+        /// </summary>
+        NotDone,
+        /// <summary>
+        /// Nothing changed since the PDA last asked
+        /// </summary>
+        NoNewEvents,
+        /// <summary>
+        /// The user may not perform the manual operation
+        /// </summary>
+        ACCESS_RIGHTS_ERROR,
+        /// <summary>
+        /// The PDB server could not write the manual operation's file
+        /// </summary>
+        FILE_GENERATION_ERROR
     }
 
 
@@ -146,7 +162,27 @@ namespace Lanrarex.Ixvario.ObdeNixOnlinePda.SharedComponents.Misc
         /// <summary>
         /// The operation mode is manual
         /// </summary>
-        Manual
+        Manual,
+        /// <summary>
+        /// The PDB server is online
+        /// </summary>
+        Online,
+        /// <summary>
+        /// The PDB server is offline
+        /// </summary>
+        Offline,
+        /// <summary>
+        /// The PDB server is paused
+        /// </summary>
+        Paused,
+        /// <summary>
+        /// The operation mode is add equipment
+        /// </summary>
+        AddEquipment,
+        /// <summary>
+        /// The operation mode is return equipment
+        /// </summary>
+        ReturnEquipment
     }
 
 
@@ -295,7 +331,30 @@ namespace Lanrarex.Ixvario.ObdeNixOnlinePda.SharedComponents.Misc
         OutletClosedIn,
         StartingDeliveryPassage,
         ScaleOutletOpenIn,
-        ScaleOutletClosedIn
+        ScaleOutletClosedIn,
+        AGITATOR_OIL_PRESS_TEST_ACTIVE,
+        AGITATOR_YDRAULIC_FILTER_TEST_ACTIVE,
+        CONVEYOR_SHOVELCOUNTER_RESET,
+        CONVEYOR_SHOVEL_TROUGH_FULL,
+        CONVEYOR_SHOVEL_TROUGH_EMPTY,
+        CONVEYOR_AUTO_TROUGH_FULL,
+        CONVEYOR_AUTO_TROUGH_EMPTY,
+        CONVEYOR_LUMP_BREAKER_PROTECTION,
+        CONVEYOR_SHOVEL_TIME,
+        CONVEYOR_TYPE,
+        DISCHARGE_BASKETS,
+        MAX_WIP_LEVEL,
+        CLEAN_TANK,
+        BANK_SIZE,
+        DUMP_DELAY_SET,
+        DRIP_LEG_PUMP_START_DELAY,
+        /// <summary>
+        /// A change of a delivery plant level; the three members after it name the level's flags.
+        /// </summary>
+        DELIVERYPLANT,
+        DELIVERYPLANT_DELIVERY_OUTLET_OPEN,
+        DELIVERYPLANT_RETURN_OUTLET_OPEN,
+        DRIVE_UNIT_ACTIVE
     }
 
 
@@ -323,7 +382,15 @@ namespace Lanrarex.Ixvario.ObdeNixOnlinePda.SharedComponents.Misc
         /// <summary>
         /// SOAP header error
         /// </summary>
-        SoapHeaderError
+        SoapHeaderError,
+        /// <summary>
+        /// The PDB server refused the user's log on
+        /// </summary>
+        UserNameAlreadyExists,
+        /// <summary>
+        /// The process controller could not be reached
+        /// </summary>
+        PlantIdNotValid
     }
 
 
@@ -347,6 +414,8 @@ namespace Lanrarex.Ixvario.ObdeNixOnlinePda.SharedComponents.Misc
         /// Values run from 0 for Default to 6 for FarmDatabase in declaration order. Append new
         /// types after this one so stored or transmitted numbers keep their meaning.
         /// </summary>
-        FarmDatabase
+        FarmDatabase,
+        FUJARASONIC,
+        OBDENIX
     }
 }
