@@ -93,7 +93,7 @@ namespace FarmAgentConnection
 
 		private int farmId = 0;
 		private bool restartFarmAgentIfNone;
-		private FarmAgentInterface.SERVER_TYPE serverType = SERVER_TYPE.CMD;
+		private FarmAgentInterface.SERVER_TYPE serverType = SERVER_TYPE.NOT_SERVER;
 		private bool keeepTryingToConnect;
 		private bool firstConnectionTry = true;
 		private ArrayList farmIds;
@@ -167,7 +167,7 @@ namespace FarmAgentConnection
 			this.reconnectAutomatically = reconnectAutomatically;
 			this.restartFarmAgentIfNone = restartFarmAgentIfNone;
 			this.keeepTryingToConnect = keeepTryingToConnect;
-			serverType = SERVER_TYPE.CMD;
+			serverType = SERVER_TYPE.NOT_SERVER;
 			
 			this.farmId = farmId;
 
@@ -257,7 +257,7 @@ namespace FarmAgentConnection
 				// mean no agent process is listening.
 				farmAgent.testConnection();
 				
-				if (serverType == SERVER_TYPE.FARMDATABASE_SERVER || serverType == SERVER_TYPE.IMPORT_EXPORT_SERVER || serverType == SERVER_TYPE.FARM_OVERVIEW_SERVER)
+				if (serverType == SERVER_TYPE.FARM_DATABASE || serverType == SERVER_TYPE.IMPORT_EXPORT_SERVER || serverType == SERVER_TYPE.OVERVIEW_DATABASE)
 					farmAgent.connectOtherServerType(serverType.ToString(),port,"",serverType,farmId,farmIds);
 
 				// The table returned by the subscription replaces the cached one as a whole, and
@@ -425,7 +425,7 @@ namespace FarmAgentConnection
 					{
 						// A farm database counts for this farm only when its FarmIds list holds
 						// this.farmId; a null list never matches.
-						if (pdb.ServerType == SERVER_TYPE.FARMDATABASE_SERVER && !pdb.Disconnected && pdb.FarmIds!=null && pdb.FarmIds.Contains(this.farmId))
+						if (pdb.ServerType == SERVER_TYPE.FARM_DATABASE && !pdb.Disconnected && pdb.FarmIds!=null && pdb.FarmIds.Contains(this.farmId))
 							foundFarmDatabase = true;
 						if (pdb.ServerType == SERVER_TYPE.IMPORT_EXPORT_SERVER && !pdb.Disconnected && pdb.FarmId == this.farmId)
 							foundImportExport = true;
@@ -582,7 +582,7 @@ namespace FarmAgentConnection
 				{
 					// Takes the first connected overview server in Hashtable order, with no farm
 					// filter.
-					if (!((PDBServer)pdbEntry.Value).Disconnected && ((PDBServer)pdbEntry.Value).ServerType == SERVER_TYPE.FARM_OVERVIEW_SERVER)
+					if (!((PDBServer)pdbEntry.Value).Disconnected && ((PDBServer)pdbEntry.Value).ServerType == SERVER_TYPE.OVERVIEW_DATABASE)
 					{
 						pdbToRecieveServerFrom = (PDBServer)pdbEntry.Value;
 						break;
@@ -710,7 +710,7 @@ namespace FarmAgentConnection
 					// Counts only PDB_SERVER entries, disconnected ones included, and lists each
 					// farm id once.
 					foreach(PDBServer pdb in pdbHT.Values)
-						if (pdb.ServerType ==  SERVER_TYPE.PDB_SERVER && !result.Contains(pdb.FarmId))
+						if (pdb.ServerType ==  SERVER_TYPE.PDB && !result.Contains(pdb.FarmId))
 							result.Add(pdb.FarmId);
 				}
 				return result;
