@@ -483,18 +483,18 @@ namespace PDA_Server
 
 							//get the language text which includes a # for each parameter of the text
 
-							returnString = getConstTextIncludeParameters(searchForString, entityObject, pdbNode);
+							string languageText = getConstTextIncludeParameters(searchForString, entityObject, pdbNode);
 
-							if (returnString.Length > 0)
+							if (languageText.Length > 0)
 							{
-								MatchCollection mtchCllctn = Regex.Matches(returnString, "#");
+								MatchCollection mtchCllctn = Regex.Matches(languageText, "#");
 
 								if (queue.Count == mtchCllctn.Count) //all needed parameters for the text hav been found
 								{
 
 									#region Tilføjer teksten inde i parameterne til foerste # symbol
 
-									string replaceString = returnString;
+									string replaceString = languageText;
 
 									bool toMuch = false;
 
@@ -650,7 +650,7 @@ namespace PDA_Server
 									System.Console.WriteLine("Antal parameter på " + entityObject.GetType().ToString() +
 										" enum'en matcher ikke antal parameter fundet den dertilhørende sprog text.");
 									System.Console.WriteLine("Søge streng: " + searchForString);
-									System.Console.WriteLine("Sprog tekst: " + returnString);
+									System.Console.WriteLine("Sprog tekst: " + languageText);
 									System.Console.WriteLine("Indhold i collection: ");
 
 									for (int i = 0; i < mtchCllctn.Count; i++)
