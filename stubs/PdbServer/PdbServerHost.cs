@@ -47,7 +47,7 @@ namespace PdbServer
 		/// </summary>
 		public void Start()
 		{
-			service = new GuiService(pdbId, Path.Combine(Path.GetDirectoryName(typeof(PdbServerHost).Assembly.Location), "PdbServerData.xml"));
+			service = new GuiService(pdbId, Path.Combine(Path.GetDirectoryName(new Uri(typeof(PdbServerHost).Assembly.CodeBase).LocalPath), "PdbServerData.xml"));
 			Hashtable props = new Hashtable();
 			props["name"] = "PdbServer" + port;
 			props["port"] = port.ToString();
