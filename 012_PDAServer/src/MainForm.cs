@@ -73,6 +73,8 @@ namespace PDA_Server
                 this.IncrementProgressBar();
 
                 this.connecter = new Connecter(this);
+                // The PDA listener takes port 8888 before the remoting channel below picks the first free port from 8888.
+                while (!this.connecter.Running) Thread.Sleep(10);
 
                 this.IncrementProgressBar();
 
