@@ -23,7 +23,7 @@ namespace Belikov.GenuineChannels.BroadcastEngine
 		internal ReceiverInfo(MarshalByRefObject mbr)
 		{
 			MbrObject = mbr;
-			Url = mbr is BroadcastSender ? null : GenuineUtility.FetchDotNetUriFromMbr(mbr);
+			Url = BroadcastSender.Of(mbr) != null ? null : GenuineUtility.FetchDotNetUriFromMbr(mbr);
 		}
 
 		public MarshalByRefObject MbrObject { get; private set; }
@@ -43,6 +43,12 @@ namespace Belikov.GenuineChannels.BroadcastEngine
 	internal abstract class BroadcastSender : MarshalByRefObject
 	{
 		internal abstract void Send(IMethodCallMessage call);
+
+		/// <summary>The sender, if the object is one: a remote proxy casts to any class, so it never is.</summary>
+		internal static BroadcastSender Of(MarshalByRefObject mbr)
+		{
+			return RemotingServices.IsTransparentProxy(mbr) ? null : mbr as BroadcastSender;
+		}
 	}
 
 	/// <summary>The receivers attached to each court, called by broadcast channels.</summary>
@@ -155,7 +161,7 @@ namespace Belikov.GenuineChannels.BroadcastEngine
 			foreach (ReceiverInfo info in targets)
 			{
 				ReceiverInfo target = info;
-				if (target.MbrObject is BroadcastSender)
+				if (BroadcastSender.Of(target.MbrObject) != null)
 				{
 					// a broadcast goes out at once, so it carries the arguments as they are now
 					Call(target, call);
@@ -177,7 +183,7 @@ namespace Belikov.GenuineChannels.BroadcastEngine
 		{
 			try
 			{
-				BroadcastSender sender = info.MbrObject as BroadcastSender;
+				BroadcastSender sender = BroadcastSender.Of(info.MbrObject);
 				if (sender != null)
 					sender.Send(call);
 				else

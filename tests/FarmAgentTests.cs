@@ -1,0 +1,276 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.Remoting;
+using System.Runtime.Remoting.Channels;
+using System.Threading;
+using System.Windows.Forms;
+using Belikov.GenuineChannels.BroadcastEngine;
+using Belikov.GenuineChannels.GenuineTcp;
+using Belikov.GenuineChannels.GenuineUdp;
+using FarmAgent;
+using FarmAgentEngine;
+using FarmAgentInterface;
+using Xunit;
+using Xunit.Abstractions;
+using Xunit.Sdk;
+
+namespace Tests
+{
+	/// <summary>Plays a PDB, a server, a subscriber or another farm's agent from an AppDomain of its own, over gtcp on loopback.</summary>
+	public class AgentPeer : MarshalByRefObject, IFarmAgentPdbListCallback, IRemoteFarmAgent
+	{
+		static readonly List<string> log = new List<string>();
+		static Hashtable last;
+		IFarmAgent agent;
+
+		public static AgentPeer Start(out AppDomain domain, int port = 0)
+		{
+			domain = AppDomain.CreateDomain("peer" + Guid.NewGuid(), null, AppDomain.CurrentDomain.SetupInformation);
+			AgentPeer peer = (AgentPeer) domain.CreateInstanceAndUnwrap(typeof(AgentPeer).Assembly.FullName, typeof(AgentPeer).FullName);
+			peer.Init(port);
+			return peer;
+		}
+
+		public void Init(int port)
+		{
+			Hashtable props = new Hashtable { ["name"] = "GTCPFarmAgentClient" };
+			if (port > 0) props["port"] = port.ToString();
+			ChannelServices.RegisterChannel(new GenuineTcpChannel(props, null, null));
+			if (port > 0) RemotingServices.Marshal(new AgentPeer(), "RemoteFarmAgentTCP");
+			agent = (IFarmAgent) Activator.GetObject(typeof(IFarmAgent), "gtcp://localhost:10000/FarmAgentTCP");
+		}
+
+		public bool ConnectPdb(int id, int port, int farmId) { agent.subscribeOnPdbChanges(this); return agent.connect("PDB", port, id, "Farm", false, farmId, "pc"); }
+		public bool ConnectServer(int port, int farmId) { return agent.connectOtherServerType("IMPORT_EXPORT_SERVER", port, "", SERVER_TYPE.IMPORT_EXPORT_SERVER, farmId, null); }
+		public int Subscribe() { return agent.subscribeOnPdbChanges(this).Count; }
+		public void SetAlarm(PDB_ALARM_STATUS status) { agent.setAlarmStatus(status); }
+		public bool TestConnection() { return agent.testConnection(); }
+		public void Disconnect() { agent.disconnect(); }
+		public string[] Log() { lock (log) return log.ToArray(); }
+		public PDBServer Last(int port) { lock (log) return last == null ? null : last.Values.Cast<PDBServer>().FirstOrDefault(p => p.Port == port); }
+		void Add(string call, Hashtable table = null) { lock (log) { log.Add(call); last = table ?? last; } }
+
+		public void updatedPdbList(Hashtable nodeList) { Add("updatedPdbList", nodeList); }
+		public void setFarmName(string farmName) { Add("setFarmName " + farmName); }
+		public void setToGhost() { Add("setToGhost"); }
+		public void attach(IRemoteFarmAgent callback) { Add("attach"); }
+		public void detach() { Add("detach"); }
+		public override object InitializeLifetimeService() { return null; }
+	}
+
+	/// <summary>Another agent's multicast receiver on the same court.</summary>
+	public class CourtListener : MarshalByRefObject, IFarmAgentMulticast
+	{
+		public volatile Hashtable Last;
+		public void synchronizeNodeList(Hashtable nodeList) { Last = nodeList; }
+		public void setFarmName(string farmName, int farmId) { }
+	}
+
+	public class ByName : ITestCaseOrderer
+	{
+		public IEnumerable<T> OrderTestCases<T>(IEnumerable<T> testCases) where T : ITestCase { return testCases.OrderBy(t => t.TestMethod.Method.Name); }
+	}
+
+	/// <summary>FarmAgent started through its Main, as the program starts.</summary>
+	public sealed class FarmAgentFixture
+	{
+		public readonly Thread Main;
+		public Overview Form;
+		public AgentPeer A, G, O;
+
+		public FarmAgentFixture()
+		{
+			Main = new Thread(() => typeof(Overview).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null)) { IsBackground = true };
+			Main.SetApartmentState(ApartmentState.STA);
+			Main.Start();
+			FarmAgentTests.Until(() => (Form = Application.OpenForms.OfType<Overview>().FirstOrDefault()) != null, 60000);
+		}
+	}
+
+	[TestCaseOrderer("Tests.ByName", "Tests")]
+	public class FarmAgentTests : IClassFixture<FarmAgentFixture>
+	{
+		const string Court = "FarmAgentCourt250b-pcName";
+		readonly FarmAgentFixture f;
+
+		public FarmAgentTests(FarmAgentFixture fixture) { f = fixture; }
+
+		public static void Until(Func<bool> condition, int ms = 20000)
+		{
+			Stopwatch watch = Stopwatch.StartNew();
+			while (!Try(condition))
+			{
+				Assert.True(watch.ElapsedMilliseconds < ms, "timed out waiting");
+				Thread.Sleep(50);
+			}
+		}
+
+		static bool Try(Func<bool> condition) { try { return condition(); } catch (InvalidOperationException) { return false; } }
+		static object F(object o, string field) { return o.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o); }
+		static void Call(object o, string handler) { o.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, new object[] { null, EventArgs.Empty }); }
+		void Ui(Action action) { f.Form.Invoke((MethodInvoker) (() => action())); }
+
+		static PDBServer Node(int port)
+		{
+			Hashtable nodes = FarmAgentObjectHolder.Instance.NodeList;
+			lock (nodes) return nodes.Values.Cast<PDBServer>().FirstOrDefault(p => p.Port == port);
+		}
+
+		object[] Row(int port)
+		{
+			object[] row = null;
+			Ui(() =>
+			{
+				ListViewItem item = ((ListView) F(f.Form, "lvNodes")).Items.Cast<ListViewItem>().FirstOrDefault(i => i.SubItems[1].Text == port.ToString());
+				row = item.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => (object) s.Text).Concat(new object[] { item.ImageIndex }).ToArray();
+			});
+			return row;
+		}
+
+		[Fact]
+		public void T1_StartShowsTrayIconAndDoubleClickTogglesForm()
+		{
+			NotifyIcon icon = (NotifyIcon) F(f.Form, "notifyIcon1");
+			Assert.True(f.Main.IsAlive);
+			Assert.NotNull(icon.Icon);
+			Assert.True(icon.Visible);
+			Ui(() => Call(f.Form, "notifyIcon1_DoubleClick"));
+			Assert.True(f.Form.Visible);
+			Assert.Equal(FormWindowState.Normal, f.Form.WindowState);
+			Ui(() => Call(f.Form, "notifyIcon1_DoubleClick"));
+			Assert.False(f.Form.Visible);
+		}
+
+		[Fact]
+		public void T2_ServersRegisterAndTheListShowsThem()
+		{
+			f.A = AgentPeer.Start(out _);
+			f.G = AgentPeer.Start(out _);
+			f.O = AgentPeer.Start(out _);
+			Assert.True(f.A.ConnectPdb(71, 9171, 7));
+			Assert.False(f.G.ConnectPdb(71, 9172, 7));
+			Assert.True(f.O.ConnectServer(9173, 7));
+			Assert.True(Node(9172).Ghost);
+			Assert.Equal(-1, Node(9172).Id);
+			f.A.SetAlarm(PDB_ALARM_STATUS.HARD_ALARM);
+			Assert.True(f.A.TestConnection());
+			f.G.Disconnect();
+			Assert.True(Node(9172).Disconnected);
+
+			PDBServer a = Node(9171);
+			Assert.Equal(new object[] { a.Ip, "9171", "PDB", a.Hostname, "HARD_ALARM", "Yes", "7", "71", 1 }, Row(9171));
+			Assert.Equal(new object[] { a.Ip, "9173", "IMPORT_EXPORT_SERVER", a.Hostname, "NONE", "Yes", "7", "-1", 1 }, Row(9173));
+			Assert.Equal(2, Row(9172)[8]);
+		}
+
+		[Fact]
+		public void T3_SubscriberGetsTheTableAndEachChange()
+		{
+			Assert.True(f.O.Subscribe() >= 3);
+			f.A.SetAlarm(PDB_ALARM_STATUS.SOFT_ALARM);
+			Until(() => f.O.Last(9171)?.AlarmStatus == PDB_ALARM_STATUS.SOFT_ALARM);
+		}
+
+		[Fact]
+		public void T4_DroppedServerIsMarkedDisconnectedAndRemoved44sLater()
+		{
+			AppDomain domain;
+			AgentPeer d = AgentPeer.Start(out domain);
+			Assert.True(d.ConnectPdb(73, 9174, 7));
+			AppDomain.Unload(domain);
+			Until(() => Node(9174).Disconnected);
+			Thread.Sleep(45000);
+			FarmAgentObjectHolder.Instance.sendCurrentRegistered(); // as its 10 s sender thread does
+			Assert.Null(Node(9174));
+		}
+
+		[Fact]
+		public void T5_LanAgentsShareTablesAndTheLaterPdbBecomesGhost()
+		{
+			PDBServer remote = new PDBServer("127.0.0.2", 9175, "PDB", "other", "Farm", 71, 0, SERVER_TYPE.PDB) { FarmId = 8, TimeConnected = 100000000 };
+			Hashtable props = new Hashtable { ["name"] = "OtherAgent", ["Address"] = "gudp://127.0.0.2:0", ["MulticastTo"] = "gbudp://227.37.37.37:11000" };
+			Dispatcher other = new Dispatcher(typeof(IFarmAgentMulticast));
+			other.Add(new GenuineUdpChannel(props, null, null).GetBroadcastSender(Court));
+			IFarmAgentMulticast otherAgent = (IFarmAgentMulticast) other.TransparentProxy;
+			otherAgent.synchronizeNodeList(new Hashtable { [remote.Key] = remote });
+			Until(() => Node(9175) != null);
+			Assert.Equal("8", Row(9175)[6]);
+			Assert.False(Node(9171).Ghost);
+			otherAgent.synchronizeNodeList(new Hashtable { [remote.Key] = remote });
+			Until(() => Node(9171).Ghost && f.A.Log().Contains("setToGhost"));
+			remote.Disconnected = true;
+			otherAgent.synchronizeNodeList(new Hashtable { [remote.Key] = remote });
+			Until(() => Node(9175).Disconnected);
+			remote.Disconnected = false;
+			otherAgent.synchronizeNodeList(new Hashtable { [remote.Key] = remote });
+			Until(() => !Node(9175).Disconnected);
+		}
+
+		[Fact]
+		public void T6_FarmNameGoesToTheFarmsLocalPdbs()
+		{
+			f.Form.BeginInvoke((MethodInvoker) (() => Call(f.Form, "btnFarmName_Click")));
+			FarmNameDialog dialog = null;
+			Until(() => (dialog = Application.OpenForms.OfType<FarmNameDialog>().FirstOrDefault()) != null);
+			List<object> offered = null;
+			Ui(() =>
+			{
+				ComboBox farmIds = (ComboBox) F(dialog, "cmbFarmId");
+				offered = farmIds.Items.Cast<object>().ToList();
+				((TextBox) F(dialog, "txtFarmName")).Text = "North";
+				farmIds.SelectedItem = 7;
+				Call(dialog, "btnOk_Click");
+			});
+			Assert.Contains(7, offered);
+			Assert.Contains(8, offered);
+			Until(() => f.A.Log().Contains("setFarmName North") && Node(9171).FarmName == "North" && Node(9173).FarmName == "North");
+			Assert.True(f.Main.IsAlive);
+		}
+
+		[Fact]
+		public void T7_RemoteFarmAgentsPanelPersistsAndUsesTheList()
+		{
+			AgentPeer remote = AgentPeer.Start(out _, 10071);
+			string file = Path.Combine(Environment.CurrentDirectory, "remoteIps.ini");
+			ListBox ips = (ListBox) F(f.Form, "lbIps");
+			Func<string> shown = () => string.Join(",", ips.Items.Cast<object>());
+			Action<int> select = i => { ips.SelectedIndex = i; Call(f.Form, "lbIps_SelectedIndexChanged"); };
+			Ui(() =>
+			{
+				Call(f.Form, "btnAdd_Click");
+				select(ips.Items.Count - 1);
+				((TextBox) F(f.Form, "txtIpAddress")).Text = "127.0.0.1:10071";
+				Call(f.Form, "btnOk_Click");
+				Call(f.Form, "btnAdd_Click");
+				select(ips.Items.Count - 1);
+				Call(f.Form, "btnRemove_Click");
+				Assert.Equal("127.0.0.1:10071", shown());
+				Call(f.Form, "btnSave_Click");
+				Call(f.Form, "btnAdd_Click");
+				Call(f.Form, "btmUndoChanges_Click");
+				Assert.Equal("127.0.0.1:10071", shown());
+			});
+			Assert.Equal("127.0.0.1:10071#", File.ReadAllText(file));
+			Ui(() => Call(f.Form, "btnSaveUse_Click"));
+			File.Delete(file);
+			Assert.Contains("attach", remote.Log());
+			Until(() => remote.Last(9171) != null);
+		}
+
+		[Fact]
+		public void T9_ExitMarksLocalPdbsDisconnectedAnnouncesAndEnds()
+		{
+			CourtListener lan = new CourtListener();
+			CourtCollection.Attach(Court, lan, null);
+			f.Form.BeginInvoke((MethodInvoker) (() => Call(f.Form, "menuItem1_Click")));
+			Assert.True(f.Main.Join(15000));
+			Assert.True(Node(9171).Disconnected && Node(9173).Disconnected);
+			Until(() => lan.Last != null && lan.Last.Values.Cast<PDBServer>().Any(p => p.Port == 9171 && p.Disconnected), 3000);
+		}
+	}
+}
