@@ -1,0 +1,173 @@
+using System;
+using System.CodeDom.Compiler;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using System.Xml;
+using Microsoft.CSharp;
+using PDA_Server;
+using Xunit;
+
+namespace Tests
+{
+    public class FenneRelLicenceTests
+    {
+        // Runs FenneRel.exe's Main inside a small driver process, which plays the operator: it
+        // reads the dialog's system key, enters a wrong serial, closes the error box and then
+        // cancels the dialog again.
+        const string Driver = @"
+using System; using System.Linq; using System.Reflection; using System.Threading; using System.Windows.Forms;
+static class Driver {
+  static Form Wait(Func<Form, bool> match) {
+    for (int i = 0; i < 300; i++) {
+      try { Form f = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.Visible && match(x)); if (f != null) return f; } catch (InvalidOperationException) {}
+      Thread.Sleep(100);
+    }
+    Console.WriteLine(""timeout""); Environment.Exit(3); return null;
+  }
+  [STAThread] static void Main(string[] args) {
+    Assembly fenneRel = Assembly.LoadFrom(args[0]);
+    AppDomain.CurrentDomain.AssemblyResolve += (s, e) => Assembly.LoadFrom(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(args[0]), new AssemblyName(e.Name).Name + "".dll""));
+    new Thread(() => {
+      Form serial = Wait(f => f.GetType().Name == ""SerialForm"");
+      serial.Invoke((MethodInvoker)delegate {
+        Console.WriteLine(""key="" + serial.Controls[""txtMacAddr""].Text);
+        serial.Controls[""txtSerial""].Text = ""0123-4567-89AB"";
+        ((Button)serial.Controls[""btnOk""]).PerformClick(); });
+      Form error = Wait(f => f.Text == ""Error"");
+      FieldInfo text = error.GetType().GetField(""msgbox_text"", BindingFlags.NonPublic | BindingFlags.Instance);
+      Console.WriteLine(""error="" + text.GetValue(error));
+      error.Invoke((MethodInvoker)error.Close);
+      Form again = Wait(f => f.GetType().Name == ""SerialForm"" && f != serial);
+      again.Invoke((MethodInvoker)again.Close);
+    }) { IsBackground = true }.Start();
+    fenneRel.EntryPoint.Invoke(null, null);
+    Console.WriteLine(""main returned"");
+  }
+}";
+
+        [Fact]
+        public void WithoutLicenceItShowsTheSystemKeyRejectsAWrongSerialAndEndsOnCancel()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "fennerel-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            var options = new CompilerParameters(new[] { "System.dll", "System.Core.dll", "System.Windows.Forms.dll" }, Path.Combine(dir, "Driver.exe"));
+            options.GenerateExecutable = true;
+            CompilerResults compiled = new CSharpCodeProvider().CompileAssemblyFromSource(options, Driver);
+            Assert.False(compiled.Errors.HasErrors, string.Join("\n", compiled.Errors.Cast<CompilerError>()));
+
+            string fenneRel = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "FenneRel.exe");
+            var start = new ProcessStartInfo("mono", "Driver.exe \"" + fenneRel + "\"")
+            {
+                WorkingDirectory = dir,
+                UseShellExecute = false,
+                RedirectStandardOutput = true,
+            };
+            start.EnvironmentVariables["MONO_IOMAP"] = "all";
+            using (Process process = Process.Start(start))
+            {
+                var read = process.StandardOutput.ReadToEndAsync();
+                bool exited = process.WaitForExit(60000);
+                if (!exited)
+                {
+                    process.Kill();
+                }
+                string output = read.Wait(5000) ? read.Result : "";
+                Assert.True(exited, output);
+                // This machine's adapters that are up, as the dialog shows them: hex digits without colons.
+                var keys = Directory.GetDirectories("/sys/class/net")
+                    .Where(nic => File.ReadAllText(Path.Combine(nic, "operstate")).Trim() == "up")
+                    .Select(nic => File.ReadAllText(Path.Combine(nic, "address")).Trim().Replace(":", "").ToUpperInvariant());
+                string key = output.Split('\n').FirstOrDefault(line => line.StartsWith("key="));
+                Assert.True(key != null, output);
+                Assert.Contains(key.Substring(4).Trim(), keys);
+                Assert.Contains("error=Invalidate serial key", output);
+                Assert.DoesNotContain("main returned", output);
+                Assert.Equal(1, process.ExitCode);
+            }
+            Assert.False(File.Exists(Path.Combine(dir, "licens.lic")));
+            Directory.Delete(dir, true);
+        }
+    }
+
+    [Collection("PdaServer")]
+    public class PdaServerFormsTests
+    {
+        readonly PdaServerFixture fixture;
+
+        public PdaServerFormsTests(PdaServerFixture fixture)
+        {
+            this.fixture = fixture;
+        }
+
+        static T Field<T>(object owner, string name)
+        {
+            return (T) owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+        }
+
+        // Runs the action on MainForm's thread while closing every message box it opens; returns their texts.
+        string[] OnUiThread(Action action)
+        {
+            var texts = new System.Collections.Generic.List<string>();
+            IAsyncResult done = fixture.Form.BeginInvoke(action);
+            var watch = Stopwatch.StartNew();
+            while (!done.IsCompleted && watch.ElapsedMilliseconds < 20000)
+            {
+                Form box = Application.OpenForms.Cast<Form>().ToArray().FirstOrDefault(f => f.Visible && f.GetType().Name == "MessageBoxForm");
+                if (box != null)
+                {
+                    texts.Add(Field<string>(box, "msgbox_text"));
+                    box.Invoke((MethodInvoker) box.Close);
+                }
+                Thread.Sleep(50);
+            }
+            Assert.True(done.IsCompleted, "MainForm's thread did not return");
+            fixture.Form.EndInvoke(done);
+            return texts.ToArray();
+        }
+
+        string SavedFarmId()
+        {
+            var setup = new XmlDocument();
+            setup.Load(fixture.SetupFile);
+            return setup.GetElementsByTagName("UserDataFarmId")[0].InnerText;
+        }
+
+        [Fact]
+        public void FarmIdSpinnerSavesTheNewIdAndWarnsOnceThatARestartIsNeeded()
+        {
+            var spinner = Field<NumericUpDown>(fixture.Form, "numFarmId");
+            string[] first = OnUiThread(() => spinner.Value = 7);
+            Assert.Equal("7", SavedFarmId());
+            string[] second = OnUiThread(() => spinner.Value = 1);
+            Assert.Equal("1", SavedFarmId());
+            Assert.Contains("restart", Assert.Single(first));
+            Assert.Empty(second);
+        }
+
+        [Fact]
+        public void WithLegalPcIdsTheViewMenuShowsAndItsLogWindowsShowWhatLoggerWrote()
+        {
+            Assert.True(Field<MenuItem>(fixture.Form, "menuItemView").Visible);
+            string marker = Guid.NewGuid().ToString("N");
+            Logger.Instance.LogALineToErrorFile("error " + marker);
+            Logger.Instance.LogALineToProgressFile("progress " + marker);
+            foreach (string[] log in new[] { new[] { "menuItemShowErrorLog", "Error Log", "error", "progress" }, new[] { "menuItemShowProgressLog", "Progress Log", "progress", "error" } })
+            {
+                Form window = null;
+                OnUiThread(() =>
+                {
+                    Field<MenuItem>(fixture.Form, log[0]).PerformClick();
+                    window = Application.OpenForms.Cast<Form>().Last(f => f.Text == log[1]);
+                });
+                var lines = Field<ListBox>(window, "listBox").Items.Cast<string>().ToArray();
+                OnUiThread(window.Close);
+                Assert.Contains(lines, line => line.EndsWith(log[2] + " " + marker));
+                Assert.DoesNotContain(lines, line => line.EndsWith(log[3] + " " + marker));
+            }
+        }
+    }
+}
