@@ -35,7 +35,7 @@ namespace Server_Communicator
 		private int farmId;
 
 		/// <summary>
-		/// The PDB servers announced so far: key pdbId, value the Key of its node entry (a restarted PDB gets a new entry).
+		/// The PDB servers announced through pdbChanged: key pdbId, value its node entry (a restarted PDB gets a new entry).
 		/// </summary>
 		private Hashtable announcedPdbs = new Hashtable();
 		private object syncAnnounce = new object();
@@ -56,20 +56,28 @@ namespace Server_Communicator
 		}
 
 		/// <summary>
-		/// Gets the ids of the farm's PDB servers.
+		/// Gets the ids of the PDB servers announced.
 		/// </summary>
 		public ArrayList getAllPdbIds()
 		{
-			return new ArrayList(this.getPdbServers().Keys);
+			lock (this.announcedPdbs.SyncRoot)
+			{
+				return new ArrayList(this.announcedPdbs.Keys);
+			}
 		}
 
 		/// <summary>
-		/// Gets a new PdbNode for each of the farm's PDB servers.
+		/// Gets a new PdbNode for each PDB server announced.
 		/// </summary>
 		public ArrayList getAllPdbs()
 		{
 			ArrayList pdbNodes = new ArrayList();
-			foreach (PDBServer pdb in this.getPdbServers().Values)
+			ArrayList pdbs;
+			lock (this.announcedPdbs.SyncRoot)
+			{
+				pdbs = new ArrayList(this.announcedPdbs.Values);
+			}
+			foreach (PDBServer pdb in pdbs)
 			{
 				pdbNodes.Add(new PdbNode(this.getPdb(pdb), pdb.Id, pdb.FarmName, pdb.FarmId, getPlantType(pdb.Type), pdb.PcName));
 			}
@@ -77,11 +85,14 @@ namespace Server_Communicator
 		}
 
 		/// <summary>
-		/// Gets the service of a PDB server, or null when the farm has no such PDB server.
+		/// Gets the service of an announced PDB server, or null when it is gone.
 		/// </summary>
 		public IGuiServiceInterface getPdb(int pdbId)
 		{
-			return this.getPdb((PDBServer) this.getPdbServers()[pdbId]);
+			lock (this.announcedPdbs.SyncRoot)
+			{
+				return this.getPdb((PDBServer) this.announcedPdbs[pdbId]);
+			}
 		}
 
 		private IGuiServiceInterface getPdb(PDBServer pdb)
@@ -133,12 +144,15 @@ namespace Server_Communicator
 			lock (this.syncAnnounce)
 			{
 				Hashtable pdbs = this.getPdbServers();
-				foreach (int pdbId in new ArrayList(this.announcedPdbs.Keys))
+				foreach (int pdbId in this.getAllPdbIds())
 				{
 					PDBServer pdb = (PDBServer) pdbs[pdbId];
-					if (pdb == null || pdb.Key != (string) this.announcedPdbs[pdbId])
+					if (pdb == null || pdb.Key != ((PDBServer) this.announcedPdbs[pdbId]).Key)
 					{
-						this.announcedPdbs.Remove(pdbId);
+						lock (this.announcedPdbs.SyncRoot)
+						{
+							this.announcedPdbs.Remove(pdbId);
+						}
 						this.raisePdbChanged(pdbId, PDB_CHANGED.SERVER_STOPPED);
 					}
 				}
@@ -146,7 +160,10 @@ namespace Server_Communicator
 				{
 					if (!this.announcedPdbs.ContainsKey(pdb.Id))
 					{
-						this.announcedPdbs[pdb.Id] = pdb.Key;
+						lock (this.announcedPdbs.SyncRoot)
+						{
+							this.announcedPdbs[pdb.Id] = pdb;
+						}
 						this.raisePdbChanged(pdb.Id, PDB_CHANGED.SERVER_STARTED);
 					}
 				}
