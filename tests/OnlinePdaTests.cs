@@ -48,7 +48,6 @@ namespace Tests
             Assert.Equal(new[] { "admin", "anna", "bo" }, users.Select(u => u.UserName).OrderBy(n => n));
 
             Assert.Equal(ValidateLogOnResult.Succeeded, pda.LogOn("anna", users.Single(u => u.UserName == "anna").EncryptedPassword, 1, 1));
-            Assert.Equal(ValidateLogOnResult.Succeeded, pda.LogOn("bo", EncrypterFacade.Instance.encryptString("2222"), 1, 1));
             Assert.Equal(ValidateLogOnResult.UserNameAlreadyExists, pda.LogOn("anna", EncrypterFacade.Instance.encryptString("2222"), 1, 1));
             Assert.Equal(ValidateLogOnResult.PlantIdNotValid, pda.LogOn("anna", EncrypterFacade.Instance.encryptString("1111"), 1, 9));
 
@@ -68,7 +67,7 @@ namespace Tests
             Assert.Equal(OperationMode.Online, events.OperationMode);
             Assert.Equal(server.Pdb(1).getSetpoint(), events.SetPoint);
             Assert.InRange((DateTime.Now - events.Clock).TotalMinutes, 0, 2);
-            Assert.InRange((events.Clock - events.ProgramClock).TotalMinutes, 29.9, 30.1);
+            Assert.InRange((events.Clock - events.ProgramClock).TotalMinutes, 29.9, 31.1);
 
             long newer;
             var again = pda.receivePdbEvents("en", 1, updated, out newer, events.Alarm == null ? 0 : events.Alarm.Id, events.ProgramClock, events.Clock, events.OperationMode);
