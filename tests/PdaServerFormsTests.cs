@@ -77,10 +77,11 @@ static class Driver {
                 }
                 string output = read.Wait(5000) ? read.Result : "";
                 Assert.True(exited, output);
-                // This machine's adapters that are up, as the dialog shows them: hex digits without colons.
-                var keys = Directory.GetDirectories("/sys/class/net")
-                    .Where(nic => File.ReadAllText(Path.Combine(nic, "operstate")).Trim() == "up")
-                    .Select(nic => File.ReadAllText(Path.Combine(nic, "address")).Trim().Replace(":", "").ToUpperInvariant());
+                // This machine's adapters that are up, as the dialog shows them: hex digits without colons
+                // (with none, as in a network namespace of loopback alone, the code's default key).
+                var keys = System.Net.NetworkInformation.NetworkInterface.GetAllNetworkInterfaces()
+                    .Where(nic => nic.OperationalStatus == System.Net.NetworkInformation.OperationalStatus.Up && nic.GetPhysicalAddress().GetAddressBytes().Length > 0)
+                    .Select(nic => nic.GetPhysicalAddress().ToString()).DefaultIfEmpty("AABBCCDDEEFF");
                 string key = output.Split('\n').FirstOrDefault(line => line.StartsWith("key="));
                 Assert.True(key != null, output);
                 Assert.Contains(key.Substring(4).Trim(), keys);
