@@ -4,6 +4,8 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.CodeDom.Compiler;
+using Microsoft.CSharp;
 using System.Reflection;
 using System.Runtime.Remoting;
 using System.Runtime.Remoting.Channels;
@@ -46,7 +48,7 @@ namespace Tests
 		}
 
 		public bool ConnectPdb(int id, int port, int farmId) { agent.subscribeOnPdbChanges(this); return agent.connect("PDB", port, id, "Farm", false, farmId, "pc"); }
-		public bool ConnectServer(int port, int farmId) { return agent.connectOtherServerType("IMPORT_EXPORT_SERVER", port, "", SERVER_TYPE.IMPORT_EXPORT_SERVER, farmId, null); }
+		public bool ConnectServer(int port, int farmId) { return agent.connectOtherServerType("FARM_DATABASE", port, "", SERVER_TYPE.FARM_DATABASE, farmId, new ArrayList { farmId, 8 }); }
 		public int Subscribe() { return agent.subscribeOnPdbChanges(this).Count; }
 		public void SetAlarm(PDB_ALARM_STATUS status) { agent.setAlarmStatus(status); }
 		public bool TestConnection() { return agent.testConnection(); }
@@ -63,32 +65,23 @@ namespace Tests
 		public override object InitializeLifetimeService() { return null; }
 	}
 
-	/// <summary>Another agent's multicast receiver on the same court.</summary>
-	public class CourtListener : MarshalByRefObject, IFarmAgentMulticast
-	{
-		public volatile Hashtable Last;
-		public void synchronizeNodeList(Hashtable nodeList) { Last = nodeList; }
-		public void setFarmName(string farmName, int farmId) { }
-	}
-
 	public class ByName : ITestCaseOrderer
 	{
 		public IEnumerable<T> OrderTestCases<T>(IEnumerable<T> testCases) where T : ITestCase { return testCases.OrderBy(t => t.TestMethod.Method.Name); }
 	}
 
-	/// <summary>FarmAgent started through its Main, as the program starts.</summary>
+	/// <summary>FarmAgent's Overview on a UI thread of its own, beside the other programs the tests host.</summary>
 	public sealed class FarmAgentFixture
 	{
-		public readonly Thread Main;
 		public Overview Form;
 		public AgentPeer A, G, O;
 
 		public FarmAgentFixture()
 		{
-			Main = new Thread(() => typeof(Overview).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null)) { IsBackground = true };
-			Main.SetApartmentState(ApartmentState.STA);
-			Main.Start();
-			FarmAgentTests.Until(() => (Form = Application.OpenForms.OfType<Overview>().FirstOrDefault()) != null, 60000);
+			Thread ui = new Thread(() => Application.Run(Form = new Overview())) { IsBackground = true };
+			ui.SetApartmentState(ApartmentState.STA);
+			ui.Start();
+			FarmAgentTests.Until(() => Form != null && Form.IsHandleCreated, 60000);
 		}
 	}
 
@@ -132,18 +125,65 @@ namespace Tests
 			return row;
 		}
 
+		// Runs FarmAgent.exe's Main in a process and network namespace of its own (Exit ends every
+		// form of a process), plays the tray user and a PDB there, and prints what it saw.
+		const string Driver = @"
+using System; using System.Collections; using System.Linq; using System.Reflection; using System.Threading; using System.Windows.Forms;
+using System.Runtime.Remoting.Channels; using Belikov.GenuineChannels.BroadcastEngine; using Belikov.GenuineChannels.GenuineTcp; using FarmAgent; using FarmAgentInterface;
+public class Lan : MarshalByRefObject, IFarmAgentMulticast {
+  public static volatile Hashtable Last;
+  public void synchronizeNodeList(Hashtable nodeList) { Last = nodeList; }
+  public void setFarmName(string farmName, int farmId) { }
+}
+static class Driver {
+  static void Call(Form form, string handler) { form.Invoke((MethodInvoker) delegate { form.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty }); }); }
+  [STAThread] static void Main(string[] args) {
+    new Thread(() => {
+      Form form = null;
+      for (int i = 0; i < 300 && form == null; i++) { Thread.Sleep(100); try { form = Application.OpenForms.Cast<Form>().FirstOrDefault(); } catch (InvalidOperationException) {} }
+      NotifyIcon icon = (NotifyIcon) form.GetType().GetField(""notifyIcon1"", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+      Console.WriteLine(""tray="" + (icon.Icon != null && icon.Visible));
+      Call(form, ""notifyIcon1_DoubleClick"");
+      Console.WriteLine(""shown="" + (form.Visible && form.WindowState == FormWindowState.Normal));
+      Call(form, ""notifyIcon1_DoubleClick"");
+      Console.WriteLine(""hidden="" + !form.Visible);
+      ChannelServices.RegisterChannel(new GenuineTcpChannel(new Hashtable { { ""name"", ""pdb"" } }, null, null));
+      IFarmAgent agent = (IFarmAgent) Activator.GetObject(typeof(IFarmAgent), ""gtcp://localhost:10000/FarmAgentTCP"");
+      Console.WriteLine(""connected="" + agent.connect(""PDB"", 9001, 1, ""Farm"", false, 1, ""pc""));
+      CourtCollection.Attach(""FarmAgentCourt250b-pcName"", new Lan(), null);
+      form.BeginInvoke((MethodInvoker) delegate { form.GetType().GetMethod(""menuItem1_Click"", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty }); });
+    }) { IsBackground = true }.Start();
+    Assembly.LoadFrom(args[0]).EntryPoint.Invoke(null, null);
+    for (int i = 0; i < 30 && !(Lan.Last != null && Lan.Last.Values.Cast<PDBServer>().All(p => p.Disconnected)); i++) Thread.Sleep(100);
+    Console.WriteLine(""announced="" + (Lan.Last != null && Lan.Last.Values.Cast<PDBServer>().Any(p => p.Port == 9001 && p.Disconnected)));
+    Console.WriteLine(""main returned"");
+  }
+}";
+
 		[Fact]
-		public void T1_StartShowsTrayIconAndDoubleClickTogglesForm()
+		public void T1_StartShowsTheTrayIconAndExitMarksLocalPdbsDisconnectedAnnouncesAndEnds()
 		{
-			NotifyIcon icon = (NotifyIcon) F(f.Form, "notifyIcon1");
-			Assert.True(f.Main.IsAlive);
-			Assert.NotNull(icon.Icon);
-			Assert.True(icon.Visible);
-			Ui(() => Call(f.Form, "notifyIcon1_DoubleClick"));
-			Assert.True(f.Form.Visible);
-			Assert.Equal(FormWindowState.Normal, f.Form.WindowState);
-			Ui(() => Call(f.Form, "notifyIcon1_DoubleClick"));
-			Assert.False(f.Form.Visible);
+			string bin = AppDomain.CurrentDomain.BaseDirectory, dir = Path.Combine(Path.GetTempPath(), "farmagent-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(dir);
+			string[] refs = { "System.dll", "System.Core.dll", "System.Drawing.dll", "System.Windows.Forms.dll", "System.Runtime.Remoting.dll", Path.Combine(bin, "FarmAgent.exe"), Path.Combine(bin, "FarmAgentInterface.dll"), Path.Combine(bin, "GenuineChannels.dll") };
+			CompilerParameters options = new CompilerParameters(refs, Path.Combine(dir, "Driver.exe")) { GenerateExecutable = true };
+			CompilerResults compiled = new CSharpCodeProvider().CompileAssemblyFromSource(options, Driver);
+			Assert.False(compiled.Errors.HasErrors, string.Join("\n", compiled.Errors.Cast<CompilerError>()));
+			foreach (string file in new[] { "FarmAgent.exe", "FarmAgentEngine.dll", "FarmAgentInterface.dll", "GenuineChannels.dll", "System.Resources.Extensions.dll", "System.Memory.dll", "System.Buffers.dll", "System.Numerics.Vectors.dll", "System.Runtime.CompilerServices.Unsafe.dll" })
+				File.Copy(Path.Combine(bin, file), Path.Combine(dir, file));
+			ProcessStartInfo start = new ProcessStartInfo("unshare", "-n sh -c \"ip link set lo up && exec mono Driver.exe FarmAgent.exe\"") { WorkingDirectory = dir, UseShellExecute = false, RedirectStandardOutput = true };
+			start.EnvironmentVariables["MONO_IOMAP"] = "all";
+			using (Process process = Process.Start(start))
+			{
+				var read = process.StandardOutput.ReadToEndAsync();
+				bool exited = process.WaitForExit(60000);
+				if (!exited) process.Kill();
+				string output = read.Wait(5000) ? read.Result : "";
+				Assert.True(exited, output);
+				foreach (string seen in new[] { "tray=True", "shown=True", "hidden=True", "connected=True", "announced=True", "main returned" })
+					Assert.Contains(seen, output);
+			}
+			Directory.Delete(dir, true);
 		}
 
 		[Fact]
@@ -164,7 +204,7 @@ namespace Tests
 
 			PDBServer a = Node(9171);
 			Assert.Equal(new object[] { a.Ip, "9171", "PDB", a.Hostname, "HARD_ALARM", "Yes", "7", "71", 1 }, Row(9171));
-			Assert.Equal(new object[] { a.Ip, "9173", "IMPORT_EXPORT_SERVER", a.Hostname, "NONE", "Yes", "7", "-1", 1 }, Row(9173));
+			Assert.Equal(new object[] { a.Ip, "9173", "FARM_DATABASE", a.Hostname, "NONE", "Yes", "7, 8", "-1", 1 }, Row(9173));
 			Assert.Equal(2, Row(9172)[8]);
 		}
 
@@ -229,7 +269,6 @@ namespace Tests
 			Assert.Contains(7, offered);
 			Assert.Contains(8, offered);
 			Until(() => f.A.Log().Contains("setFarmName North") && Node(9171).FarmName == "North" && Node(9173).FarmName == "North");
-			Assert.True(f.Main.IsAlive);
 		}
 
 		[Fact]
@@ -260,17 +299,6 @@ namespace Tests
 			File.Delete(file);
 			Assert.Contains("attach", remote.Log());
 			Until(() => remote.Last(9171) != null);
-		}
-
-		[Fact]
-		public void T9_ExitMarksLocalPdbsDisconnectedAnnouncesAndEnds()
-		{
-			CourtListener lan = new CourtListener();
-			CourtCollection.Attach(Court, lan, null);
-			f.Form.BeginInvoke((MethodInvoker) (() => Call(f.Form, "menuItem1_Click")));
-			Assert.True(f.Main.Join(15000));
-			Assert.True(Node(9171).Disconnected && Node(9173).Disconnected);
-			Until(() => lan.Last != null && lan.Last.Values.Cast<PDBServer>().Any(p => p.Port == 9171 && p.Disconnected), 3000);
 		}
 	}
 }

@@ -245,9 +245,19 @@ namespace Belikov.GenuineChannels.GenuineTcp
 			public void ProcessMessage(IMessage msg, ITransportHeaders requestHeaders, Stream requestStream, out ITransportHeaders responseHeaders, out Stream responseStream)
 			{
 				requestHeaders[ClientUriHeader] = GenuineUtility.LocalUri;
-				next.ProcessMessage(msg, requestHeaders, requestStream, out responseHeaders, out responseStream);
-				if (url != null)
-					Reached(url);
+				try
+				{
+					next.ProcessMessage(msg, requestHeaders, requestStream, out responseHeaders, out responseStream);
+				}
+				catch (RemotingException)
+				{
+					// Mono's transport reports a refused connect as a RemotingException: hand on the socket's own error
+					string hostPort = url.Substring(url.IndexOf("://") + 3).Split('/')[0];
+					using (System.Net.Sockets.TcpClient probe = new System.Net.Sockets.TcpClient())
+						probe.Connect(hostPort.Substring(0, hostPort.LastIndexOf(':')), int.Parse(hostPort.Substring(hostPort.LastIndexOf(':') + 1)));
+					throw;
+				}
+				Reached(url);
 			}
 
 			public void AsyncProcessRequest(IClientChannelSinkStack sinkStack, IMessage msg, ITransportHeaders headers, Stream stream)
