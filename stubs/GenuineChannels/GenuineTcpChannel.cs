@@ -57,7 +57,7 @@ namespace Belikov.GenuineChannels.GenuineTcp
 				gtcp[i] = "g" + uris[i];
 			channelData = new ChannelDataStore(gtcp);
 
-			lock (servers)
+			lock (servers.SyncRoot)
 			{
 				if (checker == null)
 				{
