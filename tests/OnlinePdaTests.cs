@@ -25,7 +25,7 @@ namespace Tests
         public OnlinePdaTests(PdaServerFixture server)
         {
             this.server = server;
-            PdaServerFixture.Until(() => (pda = (IPdaServiceInterface)FarmAgentConnector.Instance.getImportExportServerInstance(1)) != null);
+            FarmAgentTests.Until(() => (pda = (IPdaServiceInterface)FarmAgentConnector.Instance.getImportExportServerInstance(1)) != null);
         }
 
         PdaEventObject Events(int pcId)
@@ -60,7 +60,7 @@ namespace Tests
         {
             PdaEventObject events = null;
             long updated = 0;
-            PdaServerFixture.Until(() => (events = pda.receivePdbEvents("en", 1, 0, out updated, 0, DateTime.MinValue, DateTime.MinValue, OperationMode.Stop)).OperationMessage != null
+            FarmAgentTests.Until(() => (events = pda.receivePdbEvents("en", 1, 0, out updated, 0, DateTime.MinValue, DateTime.MinValue, OperationMode.Stop)).OperationMessage != null
                 && events.SetPoint != -1);
             Assert.Equal("New program line", events.OperationMessage);
             Assert.NotEqual(0, updated);
@@ -80,22 +80,22 @@ namespace Tests
         public void AlarmsComeWithTheirTextHardBeforeSoftAndResetAlarmResetsThemOnThePdb()
         {
             Alarm alarm = null;
-            PdaServerFixture.Until(() => (alarm = Events(1).Alarm) != null);
+            FarmAgentTests.Until(() => (alarm = Events(1).Alarm) != null);
             Assert.Equal(AlarmType.HardAlarm, alarm.AlarmType);
             Assert.Contains(" Hard alarm: Alarm", alarm.AlarmText);
             while (alarm != null)
             {
                 Assert.Equal(Result.Succeeded, pda.resetAlarm(alarm.Id, 1));
                 int reset = alarm.Id;
-                PdaServerFixture.Until(() => (alarm = Events(1).Alarm) == null || alarm.Id != reset);
+                FarmAgentTests.Until(() => (alarm = Events(1).Alarm) == null || alarm.Id != reset);
             }
 
             server.Pdb(1).createSoftAlarm(SOFT_ALARM_CODE.SOW_ADDED_LOCALLY, "1001", 0, 1, 0);
-            PdaServerFixture.Until(() => (alarm = Events(1).Alarm) != null);
+            FarmAgentTests.Until(() => (alarm = Events(1).Alarm) != null);
             Assert.Equal(AlarmType.SoftAlarm, alarm.AlarmType);
             Assert.EndsWith(" Soft alarm: Sow added", alarm.AlarmText);
             Assert.Equal(Result.Succeeded, pda.resetAlarm(alarm.Id, 1));
-            PdaServerFixture.Until(() => Events(1).Alarm == null);
+            FarmAgentTests.Until(() => Events(1).Alarm == null);
         }
 
         [Fact]
@@ -103,15 +103,15 @@ namespace Tests
         {
             Assert.Equal(Result.Succeeded, pda.changeSetPoint(35, 2));
             Assert.Equal(35, server.Pdb(2).getSetpoint());
-            PdaServerFixture.Until(() => Events(2).SetPoint == 35);
+            FarmAgentTests.Until(() => Events(2).SetPoint == 35);
 
             server.Pdb(2).setOperationMode(PdbOperationMode.Paused);
-            PdaServerFixture.Until(() => Events(2).OperationMode == OperationMode.Paused);
+            FarmAgentTests.Until(() => Events(2).OperationMode == OperationMode.Paused);
             var light = new ManualEquipmentStatus(1, PdaManualOperationChanged.LightIsOn, 1);
             try
             {
                 Assert.Equal(Result.Succeeded, pda.changeOperationMode(OperationMode.Auto, 2));
-                PdaServerFixture.Until(() => Events(2).OperationMode == OperationMode.Online);
+                FarmAgentTests.Until(() => Events(2).OperationMode == OperationMode.Online);
                 // The PDB runs automatic now, so it refuses manual operations.
                 Assert.Equal(Result.OperationModeNotManual, pda.changeManualOperation(2, light, "anna", "1111"));
                 Assert.Equal(Result.Succeeded, pda.changeOperationMode(OperationMode.AddEquipment, 2));
@@ -136,7 +136,7 @@ namespace Tests
 
             Assert.Equal(Result.Succeeded, pda.changeManualOperation(1, new ManualEquipmentStatus(1, PdaManualOperationChanged.PumpDirectionForward, 1), "anna", "1111"));
             Assert.True(((PdbManualOperation)server.Pdb(1).getManualOperation(1).EntityObject).PumpDirectionForward);
-            PdaServerFixture.Until(() => Equipment(updated, out none).Any(s => s.PdaManualOperationChanged == PdaManualOperationChanged.PumpDirectionForward));
+            FarmAgentTests.Until(() => Equipment(updated, out none).Any(s => s.PdaManualOperationChanged == PdaManualOperationChanged.PumpDirectionForward));
 
             Assert.Equal(Result.ACCESS_RIGHTS_ERROR, pda.changeManualOperation(1, new ManualEquipmentStatus(1, PdaManualOperationChanged.MillIsRunning, 1), "anna", "2222"));
             Assert.False(((PdbManualOperation)server.Pdb(1).getManualOperation(1).EntityObject).MillIsRunning);
@@ -163,7 +163,7 @@ namespace Tests
             pen3.PdaWeight = 13.5;
             Assert.Equal(Result.Succeeded, pda.updatePen(pen3));
             Assert.Equal(13.5, PdbPen(1, 3).Weight);
-            PdaServerFixture.Until(() => pda.receiveUpdatedPdaPens(1, since, out none, out pens, out sows) == Result.Succeeded
+            FarmAgentTests.Until(() => pda.receiveUpdatedPdaPens(1, since, out none, out pens, out sows) == Result.Succeeded
                 && pens.Count == 1 && ((PdaPen)pens[0]).Id == 3 && ((PdaPen)pens[0]).Weight == 13.5);
 
             var pen4 = PenHolder.Instance.GetPdaPen(4, 1).clone();
@@ -175,7 +175,7 @@ namespace Tests
             Assert.Equal(new object[] { 4 }, failed.ToArray());
             Assert.Equal(50, PdbPen(1, 4).Days);
 
-            PdaServerFixture.Until(() => PenHolder.Instance.GetPen(4, 1).Days == 50);
+            FarmAgentTests.Until(() => PenHolder.Instance.GetPen(4, 1).Days == 50);
             int pigs = PdbPen(1, 4).NoOfPigs;
             var time = DateTime.Now;
             Assert.Equal(Result.Succeeded, pda.updateWithPenlog(new PdaPenlog(4, "", 2, 10.0, 0, 0, 0, 0, 1)));

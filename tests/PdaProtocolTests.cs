@@ -111,8 +111,8 @@ namespace Tests
             Assert.Contains(Sows(2).Cast<Sow>(), s => s.SowId == sow.SowId && s.PenId == target.Id);
             Assert.Contains(Sows(2).Cast<Sow>(), s => s.SowId == "NEW1");
             foreach (int pdb in new[] { 1, 2 })
-                PdaServerFixture.Until(() => SoftAlarms(pdb).Any(a => a.AlarmCode == SOFT_ALARM_CODE.SOW_MOVED_TO));
-            PdaServerFixture.Until(() => PenHolder.Instance.GetSow("NEW1") != null);
+                FarmAgentTests.Until(() => SoftAlarms(pdb).Any(a => a.AlarmCode == SOFT_ALARM_CODE.SOW_MOVED_TO));
+            FarmAgentTests.Until(() => PenHolder.Instance.GetSow("NEW1") != null);
             using (var pda = new Wire("UpdateSows"))
             {
                 Assert.Equal("ReceivedOK", pda.Ask("NEW1;" + target.Id + ";2;3"));
@@ -246,9 +246,9 @@ namespace Tests
                 }));
                 Assert.Contains("<UserDataPDBServer>2</UserDataPDBServer>", File.ReadAllText(server.SetupFile));
                 server.Hosts[2].Stop();
-                PdaServerFixture.Until(() => label.ForeColor == Color.Red, 30000);
+                FarmAgentTests.Until(() => label.ForeColor == Color.Red, 30000);
                 server.Hosts[2] = PdbServerHost.StartInOwnDomain(2, 1, "Farm", 9112);
-                PdaServerFixture.Until(() => label.ForeColor == Color.Black && combo.Text == "2");
+                FarmAgentTests.Until(() => label.ForeColor == Color.Black && combo.Text == "2");
             }
             finally
             {

@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Reflection;
 using System.Threading;
@@ -34,20 +33,10 @@ namespace Tests
             ui.SetApartmentState(ApartmentState.STA);
             ui.Start();
             Assert.True(ready.WaitOne(60000), "MainForm did not start");
-            Until(() => PDBHandler.Instance.PdbIds.Contains(1) && PDBHandler.Instance.PdbIds.Contains(2));
+            FarmAgentTests.Until(() => PDBHandler.Instance.PdbIds.Contains(1) && PDBHandler.Instance.PdbIds.Contains(2));
         }
 
         public IGuiServiceInterface Pdb(int id) { return PDBHandler.Instance.getPdbNode(id).PdbServer; }
-
-        public static void Until(Func<bool> condition, int ms = 20000)
-        {
-            var watch = Stopwatch.StartNew();
-            while (!condition())
-            {
-                Assert.True(watch.ElapsedMilliseconds < ms, "timed out waiting");
-                Thread.Sleep(50);
-            }
-        }
 
         public void Dispose() { File.SetAttributes(SetupFile, FileAttributes.Normal); }
     }

@@ -28,7 +28,7 @@ namespace Tests
         public void RegistersWithFarmAgentOnItsRemotingPortAndShowsTheFarmId()
         {
             Assert.EndsWith(" - Farm 1", (string)server.Form.Invoke((Func<string>)(() => server.Form.Text)));
-            PdaServerFixture.Until(() => Entries(p => p.ServerType == SERVER_TYPE.IMPORT_EXPORT_SERVER).Length == 1);
+            FarmAgentTests.Until(() => Entries(p => p.ServerType == SERVER_TYPE.IMPORT_EXPORT_SERVER).Length == 1);
             PDBServer entry = Entries(p => p.ServerType == SERVER_TYPE.IMPORT_EXPORT_SERVER)[0];
             Assert.Equal(new[] { 1, StartPdaServiceInterface.Instance.ServerPort }, new[] { entry.FarmId, entry.Port });
             Assert.NotEqual(8888, entry.Port);

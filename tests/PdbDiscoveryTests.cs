@@ -29,11 +29,11 @@ namespace Tests
 
         static PdbServerHost Join()
         {
-            PdaServerFixture.Until(Dropped);
+            FarmAgentTests.Until(Dropped);
             PdbServerHost pdb = PdbServerHost.StartInOwnDomain(Id, 1, "Farm", 9100 + Id);
             try
             {
-                PdaServerFixture.Until(Loaded);
+                FarmAgentTests.Until(Loaded);
             }
             catch (Exception)
             {
@@ -53,7 +53,7 @@ namespace Tests
                 Assert.Equal("Pen 4", PenHolder.Instance.GetPen(4, Id).Name);
                 Assert.Equal(2, PenHolder.Instance.GetSow("3002").PenId);
                 // Attached: the alarm it pushes to attached clients is held.
-                PdaServerFixture.Until(() => AlarmHolder.Instance.getAlarm(Id) != null);
+                FarmAgentTests.Until(() => AlarmHolder.Instance.getAlarm(Id) != null);
                 Assert.False(PDBHandler.Instance.PdbIds.Contains(4));
             }
             finally
@@ -61,7 +61,7 @@ namespace Tests
                 pdb.Stop();
                 otherFarm.Stop();
             }
-            PdaServerFixture.Until(Dropped);
+            FarmAgentTests.Until(Dropped);
             Assert.True(PDBHandler.Instance.PdbIds.Contains(1));
             Assert.NotNull(PenHolder.Instance.GetPen(4, 1));
         }
@@ -74,37 +74,37 @@ namespace Tests
             {
                 GuiService service = pdb.Service;
                 // Pushed on attach and subscription: the hard alarm of its data, both clocks, the operation message.
-                PdaServerFixture.Until(() => AlarmHolder.Instance.getAlarm(Id) != null && AlarmHolder.Instance.getAlarm(Id).AlarmType == AlarmType.HardAlarm);
-                PdaServerFixture.Until(() => ProgramClockHolder.Instance.getProgramClock(Id).Ticks != 0);
+                FarmAgentTests.Until(() => AlarmHolder.Instance.getAlarm(Id) != null && AlarmHolder.Instance.getAlarm(Id).AlarmType == AlarmType.HardAlarm);
+                FarmAgentTests.Until(() => ProgramClockHolder.Instance.getProgramClock(Id).Ticks != 0);
                 Assert.InRange((ClockHolder.Instance.getClock(Id) - ProgramClockHolder.Instance.getProgramClock(Id)).TotalMinutes, 29, 31);
                 long ticks = 0;
-                PdaServerFixture.Until(() => OperationMessageHolder.Instance.getOperationMessage(Id, out ticks) != null && ticks > 0);
+                FarmAgentTests.Until(() => OperationMessageHolder.Instance.getOperationMessage(Id, out ticks) != null && ticks > 0);
                 Assert.Equal(PROGRAMLINE_STATUS_MESSAGE.PROGRAMLINE_NEW, OperationMessageHolder.Instance.getOperationMessage(Id, out ticks).ProgramLineStatusMessage);
 
                 Pen pen = PenHolder.Instance.GetPen(1, Id).clone();
                 pen.NoOfPigs = 9;
                 Assert.True(service.updatePenFromImportExportServer(pen, true).Succeed);
-                PdaServerFixture.Until(() => PenHolder.Instance.GetPen(1, Id).NoOfPigs == 9);
+                FarmAgentTests.Until(() => PenHolder.Instance.GetPen(1, Id).NoOfPigs == 9);
 
                 Sow sow = PenHolder.Instance.GetSow("3001").clone();
                 sow.PenId = 3;
                 Assert.True(service.updateSowFromImportExportServer(sow).Succeed);
-                PdaServerFixture.Until(() => PenHolder.Instance.GetSow("3001").PenId == 3);
+                FarmAgentTests.Until(() => PenHolder.Instance.GetSow("3001").PenId == 3);
 
                 HardAlarm hardAlarm = new HardAlarm();
                 hardAlarm.AlarmDescription = HARD_ALARM_DESCRIPTION.UNKNOWN_HARD_ALARM;
                 Assert.True(service.resetHardAlarm(hardAlarm).Succeed);
                 service.createSoftAlarm(SOFT_ALARM_CODE.SOW_MOVED_FROM, "3001", 0, 3, 1);
-                PdaServerFixture.Until(() => AlarmHolder.Instance.getAlarm(Id) != null && AlarmHolder.Instance.getAlarm(Id).AlarmType == AlarmType.SoftAlarm);
+                FarmAgentTests.Until(() => AlarmHolder.Instance.getAlarm(Id) != null && AlarmHolder.Instance.getAlarm(Id).AlarmType == AlarmType.SoftAlarm);
 
                 service.setOperationMode(OperationMode.Paused);
-                PdaServerFixture.Until(() => OperationModeHolder.Instance.getOperationMode(Id) == PdaOperationMode.Paused);
+                FarmAgentTests.Until(() => OperationModeHolder.Instance.getOperationMode(Id) == PdaOperationMode.Paused);
 
                 Assert.True(PDBHandler.Instance.getPdbNode(Id).ManualOperationScale1.ManualOperation.LightIsOn);
                 ManualOperation operation = new ManualOperation();
                 operation.ScaleNo = 1;
                 Assert.True(service.updateManualOperation(new ClientLogin("anna", "1111"), operation, PdaManualOperationChanged.LightIsOn).Succeed);
-                PdaServerFixture.Until(() => !PDBHandler.Instance.getPdbNode(Id).ManualOperationScale1.ManualOperation.LightIsOn);
+                FarmAgentTests.Until(() => !PDBHandler.Instance.getPdbNode(Id).ManualOperationScale1.ManualOperation.LightIsOn);
             }
             finally
             {
