@@ -67,7 +67,7 @@ namespace PDA_Server
 				lock (this)
 				{
 					StreamWriter sw = File.AppendText(Path.Combine(path, logFile));
-					sw.WriteLine(DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + " " + text);
+					sw.WriteLine(GeneralFunctions.CreateTimeStamp(DateTime.Now) + " " + text);
 					sw.Close();
 				}
 			}
