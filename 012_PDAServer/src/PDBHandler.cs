@@ -465,35 +465,7 @@ namespace PDA_Server
 		/// <returns></returns>
 		public bool SyncronizePenDataFromOnlinePda(PdaPen pdaPen)
 		{
-			int currentPdbId = 0;
-
-			try
-			{
-				currentPdbId = pdaPen.PcId;
-
-				IGuiServiceInterface pdbServerToBeUpdated = this.serverCom.getPdb(currentPdbId);
-				
-				if (pdbServerToBeUpdated != null)
-				{
-					Result updatePenResult = pdbServerToBeUpdated.updatePenFromImportExportServer(PenHolder.Instance.convertPdaPenToBuisnessEntitiesPen(pdaPen), true);
-
-					//Check if the update till the right pen succeeded
-					if(!updatePenResult.Succeed)
-					{
-						logger.LogALineToErrorFile("SyncronizePenDataFromOnlinePda in PDBHandler got a false while using ProcessControllerId " + currentPdbId.ToString() + ".");
-						return false;
-					}
-					return true;
-				}
-				logger.LogALineToErrorFile("SyncronizePenDataFromOnlinePda tried to use the offline ProcessController " + currentPdbId.ToString() + ".");
-				return false;
-			}
-			catch(Exception ex)
-			{
-				logger.LogALineToErrorFile("SyncronizePenDataFromOnlinePda in PDBHandler catched an Exception while using ProcessControllerId " + currentPdbId.ToString() + ":");
-				logger.LogALineToErrorFile(ex.Message + ex.StackTrace);
-				return false;
-			}
+			return this.SyncronizePenDataFromWebService(PenHolder.Instance.convertPdaPenToBuisnessEntitiesPen(pdaPen));
 		}
 
 		/// <summary>
