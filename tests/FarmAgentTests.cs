@@ -147,6 +147,8 @@ static class Driver {
       Console.WriteLine(""shown="" + (form.Visible && form.WindowState == FormWindowState.Normal));
       Call(form, ""notifyIcon1_DoubleClick"");
       Console.WriteLine(""hidden="" + !form.Visible);
+      Call(form, ""notifyIcon1_DoubleClick"");
+      Console.WriteLine(""shownAgain="" + (form.Visible && form.WindowState == FormWindowState.Normal));
       ChannelServices.RegisterChannel(new GenuineTcpChannel(new Hashtable { { ""name"", ""pdb"" } }, null, null));
       IFarmAgent agent = (IFarmAgent) Activator.GetObject(typeof(IFarmAgent), ""gtcp://localhost:10000/FarmAgentTCP"");
       Console.WriteLine(""connected="" + agent.connect(""PDB"", 9001, 1, ""Farm"", false, 1, ""pc""));
@@ -180,7 +182,7 @@ static class Driver {
 				if (!exited) process.Kill();
 				string output = read.Wait(5000) ? read.Result : "";
 				Assert.True(exited, output);
-				foreach (string seen in new[] { "tray=True", "shown=True", "hidden=True", "connected=True", "announced=True", "main returned" })
+				foreach (string seen in new[] { "tray=True", "shown=True", "hidden=True", "shownAgain=True", "connected=True", "announced=True", "main returned" })
 					Assert.Contains(seen, output);
 			}
 			Directory.Delete(dir, true);

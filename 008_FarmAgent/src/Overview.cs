@@ -518,7 +518,7 @@ namespace FarmAgent
 
 		private void notifyIcon1_DoubleClick(object sender, System.EventArgs e)
 		{
-			if(this.WindowState == System.Windows.Forms.FormWindowState.Minimized)
+			if(!this.Visible || this.WindowState == System.Windows.Forms.FormWindowState.Minimized)
 			{
 				ShowApp();
 			}
