@@ -99,7 +99,7 @@ namespace Tests
         public void UpdateSowsMovesAddsAndDeletesOnTheOwningPdbs()
         {
             var sow = (Sow)Sows(1)[0];
-            var target = FirstPen(2);
+            var target = PenHolder.Instance.PenNodeList.Values.Cast<Pen>().First(p => p.PcId == 2 && p.Id != sow.PenId);
             using (var pda = new Wire("UpdateSows"))
             {
                 Assert.Equal("ReceivedOK", pda.Ask(sow.SowId + ";" + target.Id + ";2;1"));
@@ -113,12 +113,14 @@ namespace Tests
             foreach (int pdb in new[] { 1, 2 })
                 FarmAgentTests.Until(() => SoftAlarms(pdb).Any(a => a.AlarmCode == SOFT_ALARM_CODE.SOW_MOVED_TO));
             FarmAgentTests.Until(() => PenHolder.Instance.GetSow("NEW1") != null);
+            FarmAgentTests.Until(() => WebPensOfSow(sow.SowId).SequenceEqual(new[] { target.Id.ToString() }) && WebPensOfSow("NEW1").SequenceEqual(new[] { target.Id.ToString() }));
             using (var pda = new Wire("UpdateSows"))
             {
                 Assert.Equal("ReceivedOK", pda.Ask("NEW1;" + target.Id + ";2;3"));
                 Assert.Equal("ReceivedOK", pda.Ask("EndOfSows"));
             }
             Assert.DoesNotContain(Sows(2).Cast<Sow>(), s => s.SowId == "NEW1");
+            FarmAgentTests.Until(() => WebPensOfSow("NEW1").Length == 0);
             using (var pda = new Wire("UpdateSows"))
             {
                 pda.Send("NoSows");
@@ -183,6 +185,23 @@ namespace Tests
             }
         }
 
+        static string[] WebPensOfSow(string sowId)
+        {
+            return Xml(WebGet("WebGetSowData", null)).GetElementsByTagName("SowRegNum").Cast<XmlNode>().Where(n => n.InnerText == sowId).Select(n => n.ParentNode.Attributes["id"].Value).ToArray();
+        }
+
+        static string[] StartPdaSows()
+        {
+            using (var pda = new Wire("StartPDA"))
+            {
+                pda.Ask("Ready");
+                pda.Ask("Ready");
+                var sows = pda.Ask("ReceivedOK").Split('#');
+                pda.Send("ReceivedOK");
+                return sows;
+            }
+        }
+
         static string WebUpdate(string request, string document)
         {
             using (var web = new Wire(request))
@@ -227,6 +246,11 @@ namespace Tests
             var log = new PenLog { PenId = logged.Id, SowId = "", NoOfDead = 1, AvgWeightOfDead = logged.Weight, MovedFromNodeId = 1, TimeStamp = GeneralFunctions.CreateTimeStamp(DateTime.Now) };
             Assert.Equal("UpdatedOK", WebUpdate("WebUpdateWithPenLogs", XmlHandler.Instance.MakePenLogsXmlString(new ArrayList { log })));
             Assert.Equal(logged.NoOfPigs - 1, PdbPen(1, logged.Id).NoOfPigs);
+            var dead = Sows(2).Cast<Sow>().First(s => s.SowId.StartsWith("2"));
+            var deadLog = new PenLog { PenId = dead.PenId, SowId = dead.SowId, NoOfDead = 1, MovedFromNodeId = 2, TimeStamp = GeneralFunctions.CreateTimeStamp(DateTime.Now) };
+            Assert.Equal("UpdatedOK", WebUpdate("WebUpdateWithPenLogs", XmlHandler.Instance.MakePenLogsXmlString(new ArrayList { deadLog })));
+            Assert.DoesNotContain(Sows(2).Cast<Sow>(), s => s.SowId == dead.SowId);
+            FarmAgentTests.Until(() => !StartPdaSows().Any(r => r.StartsWith(dead.SowId + ";")));
             Assert.Equal("PenLogs had wrong format or was not present", WebUpdate("WebUpdateWithPenLogs", "<Data><PenLog><PenId>1</PenId></PenLog></Data>"));
         }
 

@@ -86,11 +86,12 @@ namespace ComInterfaces
         /// </summary>
         void createSoftAlarm(SOFT_ALARM_CODE alarmCode, string string1, int int1, int int2, int int3);
         /// <summary>
-        /// The sow calls return the changed pen as EntityObject.
+        /// The sow calls return the changed pen as EntityObject and push the sow and the pens that
+        /// gained or lost it to the attached callbacks; the web calls' flag changes neither.
         /// </summary>
-        Result insertSowFromWeb(Pen pen, string sowId, bool notifySubscribers);
-        Result updateSowFromWeb(Sow sow, bool notifySubscribers);
-        Result deleteSowFromWeb(Sow sow, bool notifySubscribers);
+        Result insertSowFromWeb(Pen pen, string sowId, bool webFlag);
+        Result updateSowFromWeb(Sow sow, bool webFlag);
+        Result deleteSowFromWeb(Sow sow, bool webFlag);
         Result insertSow(Pen pen, string sowId);
         Result insertSowFromImportExportServer(Sow sow);
         Result updateSowFromImportExportServer(Sow sow);
