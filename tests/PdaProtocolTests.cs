@@ -217,8 +217,7 @@ namespace Tests
             Assert.Contains(pens, e => e.GetAttribute("id") == pen.Id.ToString() && e["NodeId"].InnerText == "1" && e["Name"].InnerText == pen.Name);
 
             var sow = PenHolder.Instance.GetSow(((Sow)Sows(1)[0]).SowId);
-            var sowNodes = Xml(WebGet("WebGetSowData", null)).GetElementsByTagName("SowRegNum").Cast<XmlNode>();
-            Assert.Contains(sowNodes, n => n.InnerText == sow.SowId && n.ParentNode.Attributes["id"].Value == sow.PenId.ToString());
+            Assert.Contains(sow.PenId.ToString(), WebPensOfSow(sow.SowId));
 
             var begin = GeneralFunctions.CreateTimeStamp(DateTime.Now.AddSeconds(-1));
             Assert.True(server.Pdb(1).insertPenLog(new PenLog { PenId = pen.Id, SowId = "", NoOfDead = 1, AvgWeightOfDead = 12.5, MovedFromNodeId = 1, TimeStamp = GeneralFunctions.CreateTimeStamp(DateTime.Now) }));
