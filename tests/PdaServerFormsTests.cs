@@ -32,6 +32,11 @@ static class Driver {
     Assembly fenneRel = Assembly.LoadFrom(args[0]);
     AppDomain.CurrentDomain.AssemblyResolve += (s, e) => Assembly.LoadFrom(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(args[0]), new AssemblyName(e.Name).Name + "".dll""));
     new Thread(() => {
+      if (args.Length > 1) {
+        Form failed = Wait(f => f.Text == ""PDAServerError"");
+        failed.Invoke((MethodInvoker)delegate { Console.WriteLine(""failed="" + failed.Controls[""textBox""].Text); failed.Close(); });
+        return;
+      }
       Form serial = Wait(f => f.GetType().Name == ""SerialForm"");
       serial.Invoke((MethodInvoker)delegate {
         Console.WriteLine(""key="" + serial.Controls[""txtMacAddr""].Text);
@@ -49,18 +54,17 @@ static class Driver {
   }
 }";
 
-        [Fact]
-        public void WithoutLicenceItShowsTheSystemKeyRejectsAWrongSerialAndEndsOnCancel()
+        // Runs the driver in a fresh folder (the licence file's folder), with FenneRel.exe's
+        // arguments after it; gives its output and exit code.
+        static string RunDriver(string dir, string args, out int exitCode)
         {
-            string dir = Path.Combine(Path.GetTempPath(), "fennerel-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
             var options = new CompilerParameters(new[] { "System.dll", "System.Core.dll", "System.Windows.Forms.dll" }, Path.Combine(dir, "Driver.exe"));
             options.GenerateExecutable = true;
             CompilerResults compiled = new CSharpCodeProvider().CompileAssemblyFromSource(options, Driver);
             Assert.False(compiled.Errors.HasErrors, string.Join("\n", compiled.Errors.Cast<CompilerError>()));
 
             string fenneRel = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "FenneRel.exe");
-            var start = new ProcessStartInfo("mono", "Driver.exe \"" + fenneRel + "\"")
+            var start = new ProcessStartInfo("mono", "Driver.exe \"" + fenneRel + "\"" + args)
             {
                 WorkingDirectory = dir,
                 UseShellExecute = false,
@@ -77,19 +81,46 @@ static class Driver {
                 }
                 string output = read.Wait(5000) ? read.Result : "";
                 Assert.True(exited, output);
-                // This machine's adapters that are up, as the dialog shows them: hex digits without colons
-                // (with none, as in a network namespace of loopback alone, the code's default key).
-                var keys = System.Net.NetworkInformation.NetworkInterface.GetAllNetworkInterfaces()
-                    .Where(nic => nic.OperationalStatus == System.Net.NetworkInformation.OperationalStatus.Up && nic.GetPhysicalAddress().GetAddressBytes().Length > 0)
-                    .Select(nic => nic.GetPhysicalAddress().ToString()).DefaultIfEmpty("AABBCCDDEEFF");
-                string key = output.Split('\n').FirstOrDefault(line => line.StartsWith("key="));
-                Assert.True(key != null, output);
-                Assert.Contains(key.Substring(4).Trim(), keys);
-                Assert.Contains("error=Invalidate serial key", output);
-                Assert.DoesNotContain("main returned", output);
-                Assert.Equal(1, process.ExitCode);
+                exitCode = process.ExitCode;
+                return output;
             }
+        }
+
+        static string NewFolder()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "fennerel-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            return dir;
+        }
+
+        [Fact]
+        public void WithoutLicenceItShowsTheSystemKeyRejectsAWrongSerialAndEndsOnCancel()
+        {
+            string dir = NewFolder();
+            string output = RunDriver(dir, "", out int exitCode);
+            // This machine's adapters that are up, as the dialog shows them: hex digits without colons
+            // (with none, as in a network namespace of loopback alone, the code's default key).
+            var keys = System.Net.NetworkInformation.NetworkInterface.GetAllNetworkInterfaces()
+                .Where(nic => nic.OperationalStatus == System.Net.NetworkInformation.OperationalStatus.Up && nic.GetPhysicalAddress().GetAddressBytes().Length > 0)
+                .Select(nic => nic.GetPhysicalAddress().ToString()).DefaultIfEmpty("AABBCCDDEEFF");
+            string key = output.Split('\n').FirstOrDefault(line => line.StartsWith("key="));
+            Assert.True(key != null, output);
+            Assert.Contains(key.Substring(4).Trim(), keys);
+            Assert.Contains("error=Invalidate serial key", output);
+            Assert.DoesNotContain("main returned", output);
+            Assert.Equal(1, exitCode);
             Assert.False(File.Exists(Path.Combine(dir, "licens.lic")));
+            Directory.Delete(dir, true);
+        }
+
+        [Fact]
+        public void ALicenceFileWithoutKeyEndsWithTheErrorShown()
+        {
+            string dir = NewFolder();
+            File.WriteAllText(Path.Combine(dir, "licens.lic"), "<Licence/>");
+            string output = RunDriver(dir, " failed", out _);
+            Assert.Contains("failed=Main has caught an Exception.", output);
+            Assert.Contains("main returned", output);
             Directory.Delete(dir, true);
         }
     }

@@ -96,6 +96,7 @@ namespace FenneRel {
 			catch (Exception e)
 			{
                 ErrorMessageForm error = new ErrorMessageForm("PDAServerError", "Main has caught an Exception.\n" + e.Message);
+                error.ShowDialog();
 			}
 		}
         //-----------------------------------------------------------------------
@@ -185,6 +186,7 @@ namespace FenneRel {
 		private static void CurrentDomain_UnhandledException(object sender, UnhandledExceptionEventArgs e)
 		{
             ErrorMessageForm error = new ErrorMessageForm("PDAServerError", "Main has caught an UnhandledException.\n" + e.ExceptionObject.ToString());
+            error.ShowDialog();
 
 		}
 	}
