@@ -398,6 +398,7 @@ namespace FarmAgent
 				{
 					failmessage = ex.Message;
 					failmessage += ex.StackTrace;
+					MessageBox.Show(failmessage, "FarmAgent");
 				}
 			}catch(Exception)
 			{
@@ -550,6 +551,10 @@ namespace FarmAgent
 
 		private void useHandlerList()
 		{
+			// The entries are replaced by fresh copies, so the selection held in Tag is let go.
+			txtIpAddress.Tag = null;
+			txtIpAddress.Text = "";
+			txtIpAddress.Enabled = false;
 			try
 			{
 				localRemoteFarmAgentList.Clear();
