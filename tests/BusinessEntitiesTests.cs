@@ -97,6 +97,14 @@ namespace Tests
         }
 
         [Fact]
+        public void MixDeliveryKeepsItsDigitalAgitatorSpeedWhenLoadedAndCloned()
+        {
+            var step = new DF_MixDelivery(1, (int)ProgramLineType.DF_MixDelivery, 2, 1, (int)AgitatorSpeed.HIGH, 50, 3, 1, 2, 0, 0, 0, 5, 6, 7);
+            Assert.Equal(AgitatorSpeed.HIGH, step.DigitalAgitatorSpeed);
+            Assert.Equal(AgitatorSpeed.HIGH, step.clone().DigitalAgitatorSpeed);
+        }
+
+        [Fact]
         public void FarmDatabaseCompareToOrdersByComponentThenBatchThenIntervalOrDate()
         {
             var day = new DateTime(2020, 1, 1);

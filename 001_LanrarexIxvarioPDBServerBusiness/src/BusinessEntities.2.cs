@@ -739,8 +739,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 
 		/// <summary>
 		/// This overload takes raw database integers and casts them to enums. The enum setters then
-		/// throw DataValidatingException for undefined codes. The digital agitator parameter is not
-		/// used, and STOP is always stored.
+		/// throw DataValidatingException for undefined codes, the digital agitator speed's too.
 		/// </summary>
 		public DF_MixDelivery(Int32 dbId, Int32 dbType, Int32 dbStepNumber, Int32 dbScaleId, Int32 dbDigitalAgitatorSpeed, Int32 dbAnalogAgitatorSpeed, Int32 dbFK_ProgramProcess_Number, Int32 dbIsActive, Int32 dbDeliveryPlantId, Int32 dbReceiverUnit,
 			Int32 dbDeliveryFromType, Int32 dbEndCondition, Int32 dbDeliveryFromUnitId, Int32 dbDeliveryToUnitId, Int32 dbMaxDeliveryTime)
@@ -749,7 +748,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 			Type = (ProgramLineType)dbType;
 			StepNumber = dbStepNumber;
 			ScaleId = dbScaleId;
-			DigitalAgitatorSpeed = AgitatorSpeed.STOP;
+			DigitalAgitatorSpeed = (AgitatorSpeed)dbDigitalAgitatorSpeed;
 			AnalogAgitatorSpeed = dbAnalogAgitatorSpeed;
 			FK_ProgramProcess_Number = dbFK_ProgramProcess_Number;
 			IsActive = dbIsActive;
@@ -762,8 +761,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 			MaxDeliveryTime = dbMaxDeliveryTime;
 		}
 		/// <summary>
-		/// clone goes through this typed overload. DigitalAgitatorSpeed ends up as STOP, whatever
-		/// dbDigitalAgitatorSpeed is passed.
+		/// clone goes through this typed overload, so a copy keeps the source's DigitalAgitatorSpeed.
 		/// </summary>
 		public DF_MixDelivery(Int32 dbId, ProgramLineType dbType, Int32 dbStepNumber, Int32 dbScaleId, AgitatorSpeed dbDigitalAgitatorSpeed, Int32 dbAnalogAgitatorSpeed, Int32 dbFK_ProgramProcess_Number, Int32 dbIsActive, Int32 dbDeliveryPlantId, DF_DELIVERY_FOR dbReceiverUnit,
 			DF_DELIVER_FROM dbDeliveryFromType, DF_STOP_CONDITION dbEndCondition, Int32 dbDeliveryFromUnitId, Int32 dbDeliveryToUnitId, Int32 dbMaxDeliveryTime)
@@ -772,7 +770,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 			Type = dbType;
 			StepNumber = dbStepNumber;
 			ScaleId = dbScaleId;
-			DigitalAgitatorSpeed = AgitatorSpeed.STOP;
+			DigitalAgitatorSpeed = dbDigitalAgitatorSpeed;
 			AnalogAgitatorSpeed = dbAnalogAgitatorSpeed;
 			FK_ProgramProcess_Number = dbFK_ProgramProcess_Number;
 			IsActive = dbIsActive;
