@@ -73,6 +73,10 @@ namespace Tests
             var request = RoundTrip(new CheckRemoteRef(42));
             Assert.Equal(REMOTE_PARAM.REMOTE_REF, request.Type);
             Assert.Equal(42, request.RefId);
+
+            var reply = RoundTrip(new ReturnNumberOfUnfinishedOrdersForMixsiloes(5));
+            Assert.Equal(REMOTE_RETURN_TYPE.REMOTE_NUMBER_OF_UNFINISHED_ORDERS_FOR_MIXSILOES, reply.Type);
+            Assert.Equal(5, reply.Count);
         }
 
         [Fact]

@@ -841,7 +841,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities {
         /// </summary>
         /// <param name="count">Number of unfinished orders</param>
 		public ReturnNumberOfUnfinishedOrdersForMixsiloes(int count) {
-			Type = REMOTE_RETURN_TYPE.REMOTE_INTAKEN_AMOUNT;
+			Type = REMOTE_RETURN_TYPE.REMOTE_NUMBER_OF_UNFINISHED_ORDERS_FOR_MIXSILOES;
 			Count = count;
 		}
 
