@@ -77,6 +77,9 @@ namespace Tests
             var reply = RoundTrip(new ReturnNumberOfUnfinishedOrdersForMixsiloes(5));
             Assert.Equal(REMOTE_RETURN_TYPE.REMOTE_NUMBER_OF_UNFINISHED_ORDERS_FOR_MIXSILOES, reply.Type);
             Assert.Equal(5, reply.Count);
+
+            var offline = RoundTrip(new RemotePDBServerOfflineException("PDB 4 offline", 4));
+            Assert.Equal(new object[] { "PDB 4 offline", 4 }, new object[] { offline.Message, offline.Pcid });
         }
 
         [Fact]

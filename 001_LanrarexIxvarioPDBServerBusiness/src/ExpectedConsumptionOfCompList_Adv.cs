@@ -8,6 +8,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities {
 	/// Thrown when the remote server cannot be reached; Pcid carries the id to methods that run
 	/// outside the shared database session loop.
 	/// </summary>
+	[Serializable()]
 	public class RemotePDBServerOfflineException : System.Exception, System.Runtime.Serialization.ISerializable {
 		private int pcid;	// Needed for methods not covered by the same database session loop (updateCurrentMixToMix and others)
 		public RemotePDBServerOfflineException( string message )
@@ -29,14 +30,15 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities {
 		// The below constructors are for compatability with serialization.
 		// http://msdn2.microsoft.com/en-us/library/ms229064.aspx
 		public RemotePDBServerOfflineException( System.Runtime.Serialization.SerializationInfo info,
-										System.Runtime.Serialization.StreamingContext context ) {
-			// Field values are restored through SerializationHelper and not through the base
-			// Exception constructor, so the message and inner exception depend on what that helper
-			// writes and reads.
+										System.Runtime.Serialization.StreamingContext context )
+			: base( info, context ) {
+			// The base Exception constructor restores the message and inner exception, and
+			// SerializationHelper restores Pcid.
 			SerializationHelper.deserializeObject( info, this ); 
 		}
 
 		public override void GetObjectData( System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context ) {
+			base.GetObjectData( info, context );
 			SerializationHelper.serializeObject( info, this ); 
 		}
 	}
