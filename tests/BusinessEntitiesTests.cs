@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.ComponentModel;
 using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
 using FarmDatabase.SharedClasses;
@@ -150,6 +151,23 @@ namespace Tests
 
             list.sort();
             Assert.Equal(new[] { 1, 2, 3 }, new[] { list[0].PointNo, list[1].PointNo, list[2].PointNo });
+        }
+
+        [Fact]
+        public void AdvListsNotifyEverySubscriberUntilItUnsubscribes()
+        {
+            foreach (IBindingList list in new IBindingList[] { new CurvePointList_Adv(), new LogEventList_Adv(), new SiloList_Adv(),
+                new V_IOList_Adv(), new ExpectedConsumptionOfCompList_Adv(), new BatchConsistOfList_Adv() })
+            {
+                int first = 0, second = 0;
+                ListChangedEventHandler a = (s, e) => first++, b = (s, e) => second++;
+                list.ListChanged += a;
+                list.ListChanged += b;
+                list.AddNew();
+                list.ListChanged -= b;
+                list.AddNew();
+                Assert.Equal(new[] { 2, 1 }, new[] { first, second });
+            }
         }
     }
 }

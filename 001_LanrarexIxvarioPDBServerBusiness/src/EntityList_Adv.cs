@@ -61,12 +61,12 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         public ListSortDirection SortDirection { get { throw new NotSupportedException(); } }
 
         /// <summary>
-        /// Only one handler is kept, as in the other _Adv lists.
+        /// Every handler added is kept until it is removed, as in the other _Adv lists.
         /// </summary>
         public event ListChangedEventHandler ListChanged
         {
-            add { m_listChangedHandler = value; }
-            remove { m_listChangedHandler = null; }
+            add { m_listChangedHandler += value; }
+            remove { m_listChangedHandler -= value; }
         }
 
         protected virtual void OnListChanged(ListChangedEventArgs e)

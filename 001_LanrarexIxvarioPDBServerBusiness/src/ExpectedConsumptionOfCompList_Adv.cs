@@ -139,12 +139,11 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities {
 		}
 
 		/// <summary>
-		/// Only one handler is kept: adding a handler replaces the one before it, and removing any
-		/// handler clears it.
+		/// Every handler added is kept, and removing one detaches only that handler.
 		/// </summary>
 		public event ListChangedEventHandler ListChanged {
-			add { m_listChangedHandler = value; }
-			remove { m_listChangedHandler = null; }
+			add { m_listChangedHandler += value; }
+			remove { m_listChangedHandler -= value; }
 		}
 
 		protected virtual void OnListChanged( ListChangedEventArgs e ) {

@@ -135,18 +135,18 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         }
 
         /// <summary>
-        /// Only one handler is kept: adding replaces the previous one, and removing clears it
-        /// whatever handler is passed.
+        /// Every handler added is kept, and removing one detaches only that handler; each
+        /// bound view gets its own notifications.
         /// </summary>
         public event System.ComponentModel.ListChangedEventHandler ListChanged
         {
             add
             {
-                m_listChangedHandler = value;
+                m_listChangedHandler += value;
             }
             remove
             {
-                m_listChangedHandler = null;
+                m_listChangedHandler -= value;
             }
         }
 
