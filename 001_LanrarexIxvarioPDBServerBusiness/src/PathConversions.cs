@@ -12,7 +12,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities {
 		protected const int ERROR_NOT_CONNECTED = 2250;
 		protected const int UNIVERSAL_NAME_INFO_LEVEL = 1;
 
-		[System.Runtime.InteropServices.DllImport( "mpr.dll", EntryPoint = "WNetGetUniversalName" )]
+		[System.Runtime.InteropServices.DllImport( "mpr.dll", EntryPoint = "WNetGetUniversalName", CharSet = System.Runtime.InteropServices.CharSet.Auto )]
 		private static extern int WNetGetUniversalName( string lpLocalPath, int dwInfoLevel,
 						ref UNIVERSAL_NAME_INFO lpBuffer, ref int lpBufferSize );
 
