@@ -485,8 +485,8 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 				LogicIOSiloAlarmIn,DailyUseOfComponent,UseSinceLastMidnightCalculation,IntakeAtPcId,
 				IntakeAtScaleId, MixSiloId);
 			
-			// Any exception while copying batches is swallowed. The copy is then returned with
-			// only the batches added before the failure, and possibly unsorted.
+			// Any exception while copying batches reaches the caller, so no copy is returned with
+			// only some of the batches, or unsorted.
 			try
 			{
 				// A Batch instance serves as the comparer, so both copied lists are ordered by
@@ -515,7 +515,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 			}
 			catch(Exception ex)
 			{
-				//do nothing
+				throw;
 			}
 
 			return clone;
