@@ -169,18 +169,17 @@ namespace Lanrarex.Ixvario.OverviewDB.SharedClasses
 		#endregion
 		
 		/// <summary>
-		/// Only one handler is kept. Adding replaces the earlier handler, and removing clears it
-		/// whatever handler is passed.
+		/// Every handler added is kept, and removing one detaches only that handler.
 		/// </summary>
 		public event ListChangedEventHandler ListChanged
 		{
 			add
 			{
-				this.m_listChangedHandler = value;
+				this.m_listChangedHandler += value;
 			}
 			remove
 			{
-				this.m_listChangedHandler = null;
+				this.m_listChangedHandler -= value;
 			}
 		}
 		
