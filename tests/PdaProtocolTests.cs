@@ -117,9 +117,11 @@ namespace Tests
             using (var pda = new Wire("UpdateSows"))
             {
                 Assert.Equal("ReceivedOK", pda.Ask("NEW1;" + target.Id + ";2;3"));
+                Assert.Equal("ReceivedOK", pda.Ask(sow.SowId + ";" + target.Id + ";1;1"));
                 Assert.Equal("ReceivedOK", pda.Ask("EndOfSows"));
             }
             Assert.DoesNotContain(Sows(2).Cast<Sow>(), s => s.SowId == "NEW1");
+            Assert.Contains(Sows(1).Cast<Sow>(), s => s.SowId == sow.SowId && s.PenId == target.Id);
             FarmAgentTests.Until(() => WebPensOfSow("NEW1").Length == 0);
             using (var pda = new Wire("UpdateSows"))
             {
@@ -215,6 +217,7 @@ namespace Tests
             var pens = Xml(WebGet("WebGetPenData", null)).GetElementsByTagName("Pen").Cast<XmlElement>().ToArray();
             Assert.Equal(PenHolder.Instance.PenNodeList.Count, pens.Length);
             Assert.Contains(pens, e => e.GetAttribute("id") == pen.Id.ToString() && e["NodeId"].InnerText == "1" && e["Name"].InnerText == pen.Name);
+            Assert.All(pens, e => Assert.Equal("0", e["Section_SummationUnit"].InnerText));
 
             var sow = PenHolder.Instance.GetSow(((Sow)Sows(1)[0]).SowId);
             Assert.Contains(sow.PenId.ToString(), WebPensOfSow(sow.SowId));
@@ -250,6 +253,9 @@ namespace Tests
             Assert.Equal("UpdatedOK", WebUpdate("WebUpdateWithPenLogs", XmlHandler.Instance.MakePenLogsXmlString(new ArrayList { deadLog })));
             Assert.DoesNotContain(Sows(2).Cast<Sow>(), s => s.SowId == dead.SowId);
             FarmAgentTests.Until(() => !StartPdaSows().Any(r => r.StartsWith(dead.SowId + ";")));
+            var arrival = new PenLog { PenId = 1, SowId = "NEW2", MovedToId = 5, MovedToNodeId = 1, MovedFromNodeId = 2, TimeStamp = GeneralFunctions.CreateTimeStamp(DateTime.Now) };
+            Assert.Equal("UpdatedOK", WebUpdate("WebUpdateWithPenLogs", XmlHandler.Instance.MakePenLogsXmlString(new ArrayList { arrival })));
+            Assert.Contains(Sows(1).Cast<Sow>(), s => s.SowId == "NEW2" && s.PenId == 5);
             Assert.Equal("PenLogs had wrong format or was not present", WebUpdate("WebUpdateWithPenLogs", "<Data><PenLog><PenId>1</PenId></PenLog></Data>"));
         }
 

@@ -557,10 +557,11 @@ namespace PDA_Server
 				}
 
 				// Clone existing pen before updating it, do a last sanity check on the pen in the log 
-				Pen orgPen = PenHolder.Instance.GetPen(penLog.PenId, penLog.MovedFromNodeId).clone();
+				Pen orgPen = PenHolder.Instance.GetPen(penLog.PenId, penLog.MovedFromNodeId);
 				
 				if(orgPen != null)
 				{
+					orgPen = orgPen.clone();
 					Pen penA = null;
 					Pen penB = null;
 
@@ -664,7 +665,7 @@ namespace PDA_Server
 						{
 							reqSow.SowId = penLog.SowId;
 							reqSow.PenId = penLog.MovedToId;
-							reqSow.PcId = penLog.MovedFromNodeId;
+							reqSow.PcId = penLog.MovedToNodeId;
 
 							penA = PenHolder.Instance.GetPen(reqSow.PenId, reqSow.PcId);
 
@@ -737,7 +738,7 @@ namespace PDA_Server
 									if(!res.Succeed)
 									{
 										//Reinsert the deleted sow
-										res = curSowServer.insertSowFromWeb(PenHolder.Instance.GetPen(reqSow.PenId, reqSow.PcId), reqSow.SowId, false);
+										res = curSowServer.insertSowFromWeb(curPen, reqSow.SowId, false);
 										
 										logger.LogALineToErrorFile("SyncronizePenLogDataFromWebService in PDBHandler got a false while using ProcessControllerId " + movedToPdbId.ToString() + ".");
 										PenHolder.Instance.ReplacePen((Pen)res.EntityObject);	
@@ -834,7 +835,7 @@ namespace PDA_Server
 									if(!res.Succeed)
 									{
 										//Reinsert the deleted sow
-										res = curSowServer.insertSow(PenHolder.Instance.GetPen(reqSow.PenId, reqSow.PcId), reqSow.SowId);
+										res = curSowServer.insertSow(curPen, reqSow.SowId);
 										
 										logger.LogALineToErrorFile("SyncronizePenLogDataFromWebService in PDBHandler got a false while using ProcessControllerId " + currentPdbId.ToString() + ".");
 										PenHolder.Instance.ReplacePen((Pen)res.EntityObject);	
@@ -950,7 +951,7 @@ namespace PDA_Server
 								break;
 							}
 
-							if(oldPen.Id == sow.PenId)
+							if(oldPen.Id == sow.PenId && oldPen.PcId == sow.PcId)
 							{	
 								return true;
 							}
@@ -1472,7 +1473,7 @@ namespace PDA_Server
                         while (enumerator.MoveNext())
                         {
                             Section section = (Section)enumerator.Value;
-                            sectionHash.Add(section.Id, section);
+                            sectionHash[section.Id] = section;
                         }
                     }
                 }
@@ -1494,6 +1495,10 @@ namespace PDA_Server
 		public Hashtable GetPenLogsFromTheLastHour(int pdbId)
 		{
 			IGuiServiceInterface pdbServer = this.serverCom.getPdb(pdbId);
+			if(pdbServer == null)
+			{
+				return null;
+			}
 			TimeSpan ts = new TimeSpan(1, 0, 0);
 			DateTime dt = System.DateTime.Now.Subtract(ts);
 			Result result = pdbServer.FDB_getPenLogs(dt, System.DateTime.Now);
@@ -1811,6 +1816,10 @@ namespace PDA_Server
 
 			Trace.WriteLineIf(PdaTraceSwitch.TraceSwitch.TraceVerbose,
 				"callBack_ManualOperationChanged: from processcontroller id " + processControllerId);
+			if(pdbNode == null)
+			{
+				return;
+			}
 
 			switch(manualOperation.ScaleNo)
 			{
