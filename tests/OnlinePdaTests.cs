@@ -169,6 +169,7 @@ namespace Tests
             var pen4 = PenHolder.Instance.GetPdaPen(4, 1).clone();
             var stray = pen4.clone();
             stray.PcId = 7;
+            Assert.Equal(Result.OperationFailed, pda.updatePen(stray));
             pen4.PdaDays = 50;
             ArrayList failed;
             Assert.Equal(Result.OperationFailed, pda.updatePens(new ArrayList { pen4, stray }, out failed));

@@ -462,8 +462,11 @@ namespace PDA_Server
       {
         Trace.WriteLineIf(PdaTraceSwitch.TraceSwitch.TraceVerbose, "updatePen: was called with pen id(" + pdaPen.Id + ")");
 
-        PDBHandler.Instance.SyncronizePenDataFromOnlinePda(pdaPen);
-        return Result.Succeeded;
+        if (PDBHandler.Instance.SyncronizePenDataFromOnlinePda(pdaPen))
+        {
+          return Result.Succeeded;
+        }
+        return Result.OperationFailed;
       }
       catch (Exception)
       {
