@@ -256,6 +256,9 @@ namespace Tests
             var arrival = new PenLog { PenId = 1, SowId = "NEW2", MovedToId = 5, MovedToNodeId = 1, MovedFromNodeId = 2, TimeStamp = GeneralFunctions.CreateTimeStamp(DateTime.Now) };
             Assert.Equal("UpdatedOK", WebUpdate("WebUpdateWithPenLogs", XmlHandler.Instance.MakePenLogsXmlString(new ArrayList { arrival })));
             Assert.Contains(Sows(1).Cast<Sow>(), s => s.SowId == "NEW2" && s.PenId == 5);
+            Pen primary, secondary;
+            PenHolder.Instance.CreatePens(new PenLog { PenId = 99, MovedFromNodeId = 1, NoOfDead = 1 }, out primary, out secondary);
+            Assert.Null(primary);
             Assert.Equal("PenLogs had wrong format or was not present", WebUpdate("WebUpdateWithPenLogs", "<Data><PenLog><PenId>1</PenId></PenLog></Data>"));
         }
 

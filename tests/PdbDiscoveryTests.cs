@@ -1,4 +1,7 @@
 using System;
+using System.Collections;
+using System.Linq;
+using PdaPen = Lanrarex.Ixvario.ObdeNixOnlinePda.SharedComponents.BusinessEntities.PdaPen;
 using Lanrarex.Ixvario.PDBServer.BusinessEntities;
 using PDA_Server;
 using PdbServer;
@@ -48,9 +51,12 @@ namespace Tests
         {
             PdbServerHost otherFarm = PdbServerHost.StartInOwnDomain(4, 2, "Other", 9104);
             PdbServerHost pdb = Join();
+            long since, none;
+            ArrayList pens, sows;
             try
             {
                 Assert.Equal("Pen 4", PenHolder.Instance.GetPen(4, Id).Name);
+                PenHolder.Instance.GetUpdatedPdaPenAndSowList(Id, 0, out since, out pens, out sows);
                 Assert.Equal(2, PenHolder.Instance.GetSow("3002").PenId);
                 // Attached: the alarm it pushes to attached clients is held.
                 FarmAgentTests.Until(() => AlarmHolder.Instance.getAlarm(Id) != null);
@@ -62,6 +68,9 @@ namespace Tests
                 otherFarm.Stop();
             }
             FarmAgentTests.Until(Dropped);
+            // Its pens reach the online PDAs as inactive.
+            PenHolder.Instance.GetUpdatedPdaPenAndSowList(Id, since, out none, out pens, out sows);
+            Assert.Contains(pens.Cast<PdaPen>(), p => p.Id == 4 && !p.IsActive);
             Assert.True(PDBHandler.Instance.PdbIds.Contains(1));
             Assert.NotNull(PenHolder.Instance.GetPen(4, 1));
         }

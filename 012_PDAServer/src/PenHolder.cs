@@ -15,6 +15,7 @@ namespace PDA_Server {
     /// </summary>
     public class PenHolder {
         private static PenHolder instance;
+        private static object syncInstance = new object();
         /// <summary>
         /// Keyed by getHashKeyForImportExportServer.
         /// </summary>
@@ -46,8 +47,10 @@ namespace PDA_Server {
 
         public static PenHolder Instance {
             get {
-                if(instance == null)
-                    instance = new PenHolder();
+                lock(syncInstance) {
+                    if(instance == null)
+                        instance = new PenHolder();
+                }
                 return instance;
             }
         }
@@ -134,7 +137,8 @@ namespace PDA_Server {
         public void GetUpdatedPdaPenAndSowList(int pcId, long lastUpdated, out long newUpdated,  out ArrayList updatedPdaPensAL, out ArrayList updatedPdaSowsAL) {
             Hashtable tHash;
             // The out values are assigned before the try, so if an exception occurs the caller
-            // gets whatever was gathered so far, never null lists.
+            // gets whatever was gathered so far, never null lists, and newUpdated 0, so it keeps
+            // its sync point.
             newUpdated = 0;
             updatedPdaPensAL = new ArrayList();
             updatedPdaSowsAL = new ArrayList();
@@ -173,6 +177,7 @@ namespace PDA_Server {
                 }
             }
             catch(Exception) {
+                newUpdated = 0;
             }
         }
 
@@ -481,8 +486,9 @@ System.Diagnostics.Trace.WriteLineIf(PdaTraceSwitch.TraceSwitch.TraceVerbose, "I
                 if(pdaPenNodeList.ContainsKey(pdbId)) {
                     Hashtable tHash = (Hashtable)pdaPenNodeList[pdbId];
                     foreach(PdaPen pen in tHash.Values) {
-                        // These pens are marked inactive in place; their LastModified is left as
-                        // it was.
+                        // These pens are marked inactive in place with a new LastModified, so the
+                        // next sync delivers the removal.
+                        pen.LastModified = System.DateTime.Now.Ticks;
                         pen.IsActive = false;
                     }
                   System.Diagnostics.Trace.WriteLineIf(PdaTraceSwitch.TraceSwitch.TraceVerbose, "RemovePens: " + pdbId + " set inactive.");
@@ -526,8 +532,8 @@ System.Diagnostics.Trace.WriteLineIf(PdaTraceSwitch.TraceSwitch.TraceVerbose, "I
         public void CreatePens(PenLog penLog, out Pen primaryPen, out Pen secondaryPen) {
             // Both pens are clones, so the stored pens stay unchanged until the caller writes the
             // results back.
-            primaryPen = GetPen(penLog.PenId, penLog.MovedFromNodeId).clone();
             try{
+                primaryPen = GetPen(penLog.PenId, penLog.MovedFromNodeId).clone();
                 // A positive MovedToId means pigs moved to another pen. Otherwise the log records
                 // deaths, and only the source pen changes.
                 if(penLog.MovedToId > 0){
@@ -542,9 +548,9 @@ System.Diagnostics.Trace.WriteLineIf(PdaTraceSwitch.TraceSwitch.TraceVerbose, "I
                     sumPrim = primaryPen.NoOfPigs * primaryPen.Weight;
                     sumSec = secondaryPen.NoOfPigs * secondaryPen.Weight;
 
-                    // If every pig is moved, the divisor is 0. Because the division is done in
-                    // double, the quotient is NaN or infinity rather than an exception.
-                    newWeightPrim = GeneralFunctions.MathRound(((sumPrim - ((double)penLog.NoOfMoved * penLog.AvgWeightOfMoved)) / (primaryPen.NoOfPigs - penLog.NoOfMoved)),1);
+                    // If every pig is moved, the divisor would be 0 and the quotient NaN or
+                    // infinity, so the emptied pen gets the weight 0.
+                    newWeightPrim = (primaryPen.NoOfPigs == penLog.NoOfMoved) ? 0 : GeneralFunctions.MathRound(((sumPrim - ((double)penLog.NoOfMoved * penLog.AvgWeightOfMoved)) / (primaryPen.NoOfPigs - penLog.NoOfMoved)),1);
                     newWeightSec = GeneralFunctions.MathRound(((sumSec + ((double)penLog.NoOfMoved * penLog.AvgWeightOfMoved)) / (secondaryPen.NoOfPigs + penLog.NoOfMoved)),1);
 
                     // The counts must change only after both weights are computed, because the
@@ -559,7 +565,7 @@ System.Diagnostics.Trace.WriteLineIf(PdaTraceSwitch.TraceSwitch.TraceVerbose, "I
                         sumPrime = primaryPen.NoOfPigs * primaryPen.Weight;
                         // This uses the same averaging as a move, with the dead pigs subtracted,
                         // for example (500 - 2 * 40) / 8 = 52.5 kg.
-                        newWeightPrime = GeneralFunctions.MathRound(((sumPrime - ((double)penLog.NoOfDead * penLog.AvgWeightOfDead))/(primaryPen.NoOfPigs - penLog.NoOfDead)),1);
+                        newWeightPrime = (primaryPen.NoOfPigs == penLog.NoOfDead) ? 0 : GeneralFunctions.MathRound(((sumPrime - ((double)penLog.NoOfDead * penLog.AvgWeightOfDead))/(primaryPen.NoOfPigs - penLog.NoOfDead)),1);
                         primaryPen.NoOfPigs = (primaryPen.NoOfPigs - penLog.NoOfDead);
                         primaryPen.Weight = newWeightPrime;
                         secondaryPen = null;
@@ -575,26 +581,28 @@ System.Diagnostics.Trace.WriteLineIf(PdaTraceSwitch.TraceSwitch.TraceVerbose, "I
         /// </summary>
         public void ReplacePen(Pen newPen) {
             try {
-                GetPen(newPen.Id,newPen.PcId);
+                lock(this) {
+                    GetPen(newPen.Id,newPen.PcId);
 
-                PdaPen pdaPen;
+                    PdaPen pdaPen;
 
-                pdaPen = createPdaPenFromBuisnessEntitiesPen(newPen);
+                    pdaPen = createPdaPenFromBuisnessEntitiesPen(newPen);
 
 System.Diagnostics.Trace.WriteLineIf(PdaTraceSwitch.TraceSwitch.TraceVerbose, "ReplacePen: with pcid(" + pdaPen.PcId + ") and pdbId(" + pdaPen.Id + ").");
 
-                Hashtable htemp;
+                    Hashtable htemp;
 
-                // Only an existing device copy is replaced. A pen unknown to the device list is
-                // not added here, and penNodeList is not touched.
-                if(pdaPenNodeList.ContainsKey(pdaPen.PcId)){
+                    // Only an existing device copy is replaced. A pen unknown to the device list is
+                    // not added here, and penNodeList is not touched.
+                    if(pdaPenNodeList.ContainsKey(pdaPen.PcId)){
 System.Diagnostics.Trace.WriteLineIf(PdaTraceSwitch.TraceSwitch.TraceVerbose, "ReplacePen: PdaPen list exists " + pdaPen.PcId);
-                    htemp = (Hashtable)pdaPenNodeList[pdaPen.PcId];
-                    if(htemp.ContainsKey(pdaPen.Id)){
+                        htemp = (Hashtable)pdaPenNodeList[pdaPen.PcId];
+                        if(htemp.ContainsKey(pdaPen.Id)){
 System.Diagnostics.Trace.WriteLineIf(PdaTraceSwitch.TraceSwitch.TraceVerbose, "ReplacePen: PdaPen exists " + pdaPen.Id);
-                        pdaPen.LastModified = System.DateTime.Now.Ticks;
+                            pdaPen.LastModified = System.DateTime.Now.Ticks;
 System.Diagnostics.Trace.WriteLineIf(PdaTraceSwitch.TraceSwitch.TraceVerbose, "ReplacePen: LastModified set to " + new System.DateTime(pdaPen.LastModified).ToLongTimeString());
-                        htemp[pdaPen.Id] = pdaPen;
+                            htemp[pdaPen.Id] = pdaPen;
+                        }
                     }
                 }
             }
