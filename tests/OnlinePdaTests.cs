@@ -83,6 +83,7 @@ namespace Tests
             FarmAgentTests.Until(() => (alarm = Events(1).Alarm) != null);
             Assert.Equal(AlarmType.HardAlarm, alarm.AlarmType);
             Assert.Contains(" Hard alarm: Alarm", alarm.AlarmText);
+            Assert.Null(AlarmHolder.Instance.getPdbHardAlarm(-1, 1));
             while (alarm != null)
             {
                 Assert.Equal(Result.Succeeded, pda.resetAlarm(alarm.Id, 1));
@@ -94,6 +95,7 @@ namespace Tests
             FarmAgentTests.Until(() => (alarm = Events(1).Alarm) != null);
             Assert.Equal(AlarmType.SoftAlarm, alarm.AlarmType);
             Assert.EndsWith(" Soft alarm: Sow added", alarm.AlarmText);
+            Assert.Null(AlarmHolder.Instance.getPdbSoftAlarm(-1, 1));
             Assert.Equal(Result.Succeeded, pda.resetAlarm(alarm.Id, 1));
             FarmAgentTests.Until(() => Events(1).Alarm == null);
         }

@@ -391,9 +391,9 @@ namespace PDA_Server
 					{
 						if (o is HardAlarm)
 						{
-							hardAlarm = (HardAlarm)o;
-							if (hardAlarm.Id == id)
+							if (((HardAlarm)o).Id == id)
 							{
+								hardAlarm = (HardAlarm)o;
 								break;
 							}
 						}
@@ -429,9 +429,9 @@ namespace PDA_Server
 					{
 						if (o is SoftAlarm)
 						{
-							softAlarm = (SoftAlarm)o;
-							if (softAlarm.Id == id)
+							if (((SoftAlarm)o).Id == id)
 							{
+								softAlarm = (SoftAlarm)o;
 								break;
 							}
 						}
