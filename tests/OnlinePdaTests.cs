@@ -1,6 +1,8 @@
 using System;
 using System.Collections;
 using System.Linq;
+using System.Reflection;
+using ComInterfaces;
 using FarmAgentConnection;
 using FarmAgent;
 using Lanrarex.Ixvario.ObdeNixOnlinePda.SharedComponents.BusinessEntities;
@@ -142,6 +144,14 @@ namespace Tests
 
             Assert.Equal(Result.ACCESS_RIGHTS_ERROR, pda.changeManualOperation(1, new ManualEquipmentStatus(1, PdaManualOperationChanged.MillIsRunning, 1), "anna", "2222"));
             Assert.False(((PdbManualOperation)server.Pdb(1).getManualOperation(1).EntityObject).MillIsRunning);
+            Assert.DoesNotContain(Equipment(0, out none), s => s.PdaManualOperationChanged == PdaManualOperationChanged.MillIsRunning);
+            // A PDB that cannot be reached: the edit is rolled back as well.
+            var pdbField = typeof(Model.PdbNode).GetField("pdbServer", BindingFlags.NonPublic | BindingFlags.Instance);
+            var node = PDBHandler.Instance.getPdbNode(1);
+            var pdb = pdbField.GetValue(node);
+            pdbField.SetValue(node, Activator.GetObject(typeof(IGuiServiceInterface), "gtcp://localhost:9199/GuiServiceTCP"));
+            try { Assert.Equal(Result.OperationFailed, pda.changeManualOperation(1, new ManualEquipmentStatus(1, PdaManualOperationChanged.MillIsRunning, 1), "anna", "1111")); }
+            finally { pdbField.SetValue(node, pdb); }
             Assert.DoesNotContain(Equipment(0, out none), s => s.PdaManualOperationChanged == PdaManualOperationChanged.MillIsRunning);
 
             Assert.Equal(Result.Succeeded, pda.manualOperationKeepAlive(1, "anna", "1111"));

@@ -483,7 +483,8 @@ namespace PDA_Server
         #region updateManualOperation
         /// <summary>
         /// Applies one terminal edit to the cached ManualOperation and forwards it with the
-        /// operator's credentials. If the controller rejects it, the local value is restored.
+        /// operator's credentials. If the controller rejects it or the call fails, the local value
+        /// is restored.
         /// Rejections map to ACCESS_RIGHTS_ERROR, FILE_GENERATION_ERROR,
         /// OperationModeNotManual or OperationFailed.
         /// </summary>
@@ -496,59 +497,65 @@ namespace PDA_Server
 
             PdaManualOperationChanged pdaManualOperationChanged;
 
-            object oldValue;
-            // This call already changes the cached object and stamps LastModified before the
-            // controller has answered. oldValue holds what is needed to undo it.
-            // pdaManualOperationChanged may come back as DELIVERYPLANT for level edits.
-            ManualOperation manualOperation = createManualOperation(manualEquipmentStatus, pdbNode, manualEquipmentStatus.ScaleId, manualEquipmentStatus.PdaManualOperationChanged, out pdaManualOperationChanged, out manualOperationWithTimeStamp, out oldValue);
-
-            // A null result means the scale id was not 1..5 or the delivery-plant level was not
-            // found. Nothing was changed in those cases.
-            if (manualOperation != null)
+            // One edit at a time: the cached object is shared by all terminals, so another edit or
+            // rollback must not run between this edit and its answer.
+            lock (this)
             {
-                try
+                object oldValue;
+                // This call already changes the cached object and stamps LastModified before the
+                // controller has answered. oldValue holds what is needed to undo it.
+                // pdaManualOperationChanged may come back as DELIVERYPLANT for level edits.
+                ManualOperation manualOperation = createManualOperation(manualEquipmentStatus, pdbNode, manualEquipmentStatus.ScaleId, manualEquipmentStatus.PdaManualOperationChanged, out pdaManualOperationChanged, out manualOperationWithTimeStamp, out oldValue);
+
+                // A null result means the scale id was not 1..5 or the delivery-plant level was not
+                // found. Nothing was changed in those cases.
+                if (manualOperation != null)
                 {
-                    ClientLogin clientLogin = new ClientLogin(username, password);
-                    // The whole ManualOperation object is sent, together with the kind of change,
-                    // and not just the edited field.
-                    Lanrarex.Ixvario.PDBServer.BusinessEntities.Result result = pdbNode.PdbServer.updateManualOperation(clientLogin, manualOperation, pdaManualOperationChanged);                  
-                    if (result.Succeed)
+                    try
                     {
-                        return Result.Succeeded;
-                    }
-                    else
-                    {
-                        // The local value is restored before the error code is mapped, so every
-                        // rejected result leaves the cache as it was before the edit.
-                        rollbackManualOperationObject(oldValue, pdbNode, manualEquipmentStatus.ScaleId, manualEquipmentStatus);
-                        if (result.ErrorCode == ERROR_CODE.INVALID_ACCESSRIGHTS)
+                        ClientLogin clientLogin = new ClientLogin(username, password);
+                        // The whole ManualOperation object is sent, together with the kind of change,
+                        // and not just the edited field.
+                        Lanrarex.Ixvario.PDBServer.BusinessEntities.Result result = pdbNode.PdbServer.updateManualOperation(clientLogin, manualOperation, pdaManualOperationChanged);                  
+                        if (result.Succeed)
                         {
-                            return Result.ACCESS_RIGHTS_ERROR;
-                        }
-                        else if (result.ErrorCode == ERROR_CODE.FILE_GENERATION_ERROR)
-                        {
-                            return Result.FILE_GENERATION_ERROR;
-                        }
-                        else if (result.ErrorCode == ERROR_CODE.INVALID_OPERATION_WHILE_AUTOMATIC)
-                        {
-                            return Result.OperationModeNotManual;
+                            return Result.Succeeded;
                         }
                         else
                         {
-                            return Result.OperationFailed;
+                            // The local value is restored before the error code is mapped, so every
+                            // rejected result leaves the cache as it was before the edit.
+                            rollbackManualOperationObject(oldValue, pdbNode, manualEquipmentStatus.ScaleId, manualEquipmentStatus);
+                            if (result.ErrorCode == ERROR_CODE.INVALID_ACCESSRIGHTS)
+                            {
+                                return Result.ACCESS_RIGHTS_ERROR;
+                            }
+                            else if (result.ErrorCode == ERROR_CODE.FILE_GENERATION_ERROR)
+                            {
+                                return Result.FILE_GENERATION_ERROR;
+                            }
+                            else if (result.ErrorCode == ERROR_CODE.INVALID_OPERATION_WHILE_AUTOMATIC)
+                            {
+                                return Result.OperationModeNotManual;
+                            }
+                            else
+                            {
+                                return Result.OperationFailed;
+                            }
                         }
                     }
+                    catch (Exception e)
+                    {
+                        Trace.WriteLineIf(PdaTraceSwitch.TraceSwitch.TraceError, "updateManualOperation: " + e.Message + e.StackTrace);
+                        rollbackManualOperationObject(oldValue, pdbNode, manualEquipmentStatus.ScaleId, manualEquipmentStatus);
+                        return Result.OperationFailed;
+                    }
                 }
-                catch (Exception e)
+                else
                 {
-                    Trace.WriteLineIf(PdaTraceSwitch.TraceSwitch.TraceError, "updateManualOperation: " + e.Message + e.StackTrace);
+                    Trace.WriteLineIf(PdaTraceSwitch.TraceSwitch.TraceError, "updateManualOperation: manualOperation is null");
                     return Result.OperationFailed;
                 }
-            }
-            else
-            {
-                Trace.WriteLineIf(PdaTraceSwitch.TraceSwitch.TraceError, "updateManualOperation: manualOperation is null");
-                return Result.OperationFailed;
             }
         }
 
