@@ -1,7 +1,10 @@
 using System;
+using System.CodeDom.Compiler;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net.Sockets;
+using Microsoft.CSharp;
 using FarmAgent;
 using FarmAgentEngine;
 using FarmAgentInterface;
@@ -55,6 +58,42 @@ namespace Tests
         {
             Request("CheckIPAddress", "CheckIPAddress_OK");
             Request("Nonsense");
+        }
+
+        // Starts the PDA listener in a driver process with a saved address this host does not have; prints "asked" once the address dialog shows.
+        const string Driver = @"
+using System; using System.Linq; using System.Reflection; using System.Runtime.Serialization; using System.Threading; using System.Windows.Forms;
+static class Driver {
+  static void Main(string[] args) {
+    Assembly pda = Assembly.LoadFrom(args[0]);
+    AppDomain.CurrentDomain.AssemblyResolve += (s, e) => Assembly.LoadFrom(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(args[0]), new AssemblyName(e.Name).Name + "".dll""));
+    object xml = pda.GetType(""PDA_Server.XmlHandler"").GetProperty(""Instance"").GetValue(null, null);
+    xml.GetType().GetProperty(""SelectedIpAddr"").SetValue(xml, ""10.77.0.1"", null);
+    object form = FormatterServices.GetUninitializedObject(pda.GetType(""PDA_Server.MainForm""));
+    GC.SuppressFinalize(form);
+    Activator.CreateInstance(pda.GetType(""PDA_Server.Connecter""), form);
+    for (int i = 0; i < 300; i++, Thread.Sleep(100))
+      try { if (Application.OpenForms.Cast<Form>().Any(f => f.GetType().Name == ""SelectIpAddrForm"")) { Console.WriteLine(""asked""); Environment.Exit(0); } } catch (InvalidOperationException) {}
+  }
+}";
+
+        [Fact]
+        public void AListeningAddressTheHostNoLongerHasIsAskedForAgain()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "connecter-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            var options = new CompilerParameters(new[] { "System.dll", "System.Core.dll", "System.Windows.Forms.dll" }, Path.Combine(dir, "Driver.exe")) { GenerateExecutable = true };
+            Assert.False(new CSharpCodeProvider().CompileAssemblyFromSource(options, Driver).Errors.HasErrors);
+            var start = new ProcessStartInfo("mono", "Driver.exe \"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PDAServer.dll") + "\"")
+                { WorkingDirectory = dir, UseShellExecute = false, RedirectStandardOutput = true };
+            start.EnvironmentVariables["MONO_IOMAP"] = "all";
+            using (Process process = Process.Start(start))
+            {
+                var read = process.StandardOutput.ReadToEndAsync();
+                if (!process.WaitForExit(60000)) process.Kill();
+                Assert.Contains("asked", read.Wait(5000) ? read.Result : "");
+            }
+            Directory.Delete(dir, true);
         }
     }
 }

@@ -72,8 +72,8 @@ namespace PDA_Server
 					IPAddress ipAdr = null;
 
 					// An empty or any-address setting means no specific address has been chosen
-					// yet.
-					if (ipAddr == "" || ipAddr == "0.0.0.0")
+					// yet. Any other saved address but loopback must still be one of the host's.
+					if (ipAddr != "127.0.0.1")
 					{
 						bool found = false;
 						foreach (IPAddress addr in System.Net.Dns.Resolve(System.Net.Dns.GetHostName()).AddressList)
@@ -85,8 +85,8 @@ namespace PDA_Server
 								break;
 							}
 						}
-						// The operator picks from the host's addresses. The choice is saved so
-						// later starts parse it directly. Cancelling the dialog ends the process.
+						// The operator picks from the host's addresses. The choice is saved and
+						// found there on later starts. Cancelling the dialog ends the process.
 						if (!found)
 						{
 							Forms.Forms.SelectIpAddrForm selectIpForm = new Forms.Forms.SelectIpAddrForm(System.Net.Dns.Resolve(System.Net.Dns.GetHostName()).AddressList);
