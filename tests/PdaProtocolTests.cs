@@ -268,6 +268,8 @@ namespace Tests
             var form = server.Form;
             var combo = (ComboBox)form.Controls.Find("comboBoxServerIds", true)[0];
             var label = (Label)form.Controls.Find("labelComboHeader", true)[0];
+            // The source watcher runs on its own thread and must reach the controls through the form's thread.
+            Control.CheckForIllegalCrossThreadCalls = true;
             try
             {
                 form.Invoke((MethodInvoker)(() =>
@@ -284,6 +286,7 @@ namespace Tests
             }
             finally
             {
+                Control.CheckForIllegalCrossThreadCalls = false;
                 XmlHandler.Instance.UserDataPDBServerId = 1;
                 XmlHandler.Instance.SaveSettings();
             }

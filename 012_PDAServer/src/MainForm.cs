@@ -439,7 +439,7 @@ namespace PDA_Server
                 {
                     lock(this.closingLock)
                     {
-                        while (this.comboBoxServerIds.Text == "Select")
+                        while ((string)this.Invoke((Func<string>)(() => this.comboBoxServerIds.Text)) == "Select")
                         {
                             if (this.closerServerHasBeenCalled)
                                 break;
@@ -448,24 +448,24 @@ namespace PDA_Server
                             {
                                 if (i == XmlHandler.Instance.UserDataPDBServerId)
                                 {
-                                    this.comboBoxServerIds.Text = XmlHandler.Instance.UserDataPDBServerId.ToString();
+                                    this.Invoke((MethodInvoker)(() => this.comboBoxServerIds.Text = XmlHandler.Instance.UserDataPDBServerId.ToString()));
                                 }
                             }
 
 
-                            if (this.comboBoxServerIds.Text == "Select" &&
+                            if ((string)this.Invoke((Func<string>)(() => this.comboBoxServerIds.Text)) == "Select" &&
                                 !this.closerServerHasBeenCalled)
                             {
-                                this.labelComboHeader.ForeColor = Color.Red;
+                                this.Invoke((MethodInvoker)(() => this.labelComboHeader.ForeColor = Color.Red));
 
-                                if (this.labelComboHeader.Text == "")
+                                if ((string)this.Invoke((Func<string>)(() => this.labelComboHeader.Text)) == "")
                                 {
-                                    this.labelComboHeader.Text = "PDA Source :";
+                                    this.Invoke((MethodInvoker)(() => this.labelComboHeader.Text = "PDA Source :"));
                                     Thread.Sleep(500);
                                 }
                                 else
                                 {
-                                    this.labelComboHeader.Text = "";
+                                    this.Invoke((MethodInvoker)(() => this.labelComboHeader.Text = ""));
                                     Thread.Sleep(200);
                                 }
                             }
@@ -473,8 +473,8 @@ namespace PDA_Server
 
                         if (!this.closerServerHasBeenCalled)
                         {
-                        this.labelComboHeader.ForeColor = Color.Black;
-                        this.labelComboHeader.Text = "PDA Source :";
+                        this.Invoke((MethodInvoker)(() => this.labelComboHeader.ForeColor = Color.Black));
+                        this.Invoke((MethodInvoker)(() => this.labelComboHeader.Text = "PDA Source :"));
                             Thread.Sleep(this.timeBetweenSourceCheck);
                             
                             foreach (int i in PDBHandler.Instance.PdbIds)
@@ -486,7 +486,7 @@ namespace PDA_Server
                             }
 
                             if (!seeIfSourceConnectionExists)
-                                this.comboBoxServerIds.Text = "Select";
+                                this.Invoke((MethodInvoker)(() => this.comboBoxServerIds.Text = "Select"));
                     seeIfSourceConnectionExists = false;
                         }
                         
@@ -494,8 +494,9 @@ namespace PDA_Server
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception e)
             {
+                this.logger.LogALineToErrorFile("SourceSearch in MainForm catched an Exception: " + e.Message + e.StackTrace);
             }
         }
 
