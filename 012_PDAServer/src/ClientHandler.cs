@@ -209,6 +209,7 @@ namespace PDA_Server
 			{
 				logger.LogALineToErrorFile("StartConversation in ClientHandler catched an Exception:");
 				logger.LogALineToErrorFile(ex.Message + ex.StackTrace);
+				CloseConnection();
 			}
 		}
 

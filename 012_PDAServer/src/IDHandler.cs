@@ -35,6 +35,7 @@ namespace PDA_Server
 				{
 					StreamReader sr = new StreamReader(legalPCIDsFilePath);
 					string temp = sr.ReadToEnd();
+					sr.Close();
 					string[] strArray = temp.Split(';');
 					foreach (string s in strArray)
 					{

@@ -542,6 +542,8 @@ namespace PDA_Server
 											System.Console.WriteLine("PropertyInfo ikke fundet på " + entityObject.GetType().ToString());
 											System.Console.WriteLine("Søge ord: " + str);
 											System.Console.WriteLine("Søge streng: " + searchForString);
+											// The text is given up, so the later parameters have nothing to replace.
+											break;
 										}
 										else
 										{

@@ -113,13 +113,14 @@ namespace PDA_Server
             // The file is left read-only after each save, so the attribute is cleared first, or
             // opening it for writing would fail. SetAttributes also throws when the file is
             // absent, so this only updates an existing file.
+            XmlTextWriter textWriter = null;
             try
             {
                 // Setting file attribute
                 File.SetAttributes(pDAServerSetupXmlFile, FileAttributes.Normal);
 
                 // Created file if it not already exists. Encoding UTF-8.
-                XmlTextWriter textWriter = new XmlTextWriter(pDAServerSetupXmlFile, Encoding.UTF8);   
+                textWriter = new XmlTextWriter(pDAServerSetupXmlFile, Encoding.UTF8);   
                 
                 // When indenting create and write elements.
                 textWriter.Formatting = Formatting.Indented;
@@ -161,6 +162,10 @@ namespace PDA_Server
             {
                 logger.LogALineToErrorFile("SaveSettings in XmlHandler failed to save into the PDAServerSetup.xml file.");
                 logger.LogALineToErrorFile(e.Message + e.StackTrace);
+                if (textWriter != null)
+                {
+                    textWriter.Close();
+                }
             }
         }
 
