@@ -162,6 +162,12 @@ namespace Tests
 			foreach (Side server in servers)
 				server.Unpublish();
 			Assert.Equal(new string[4], client.Ask(proxies));
+
+			// The servers' links close (the client pings each it reached, every 3 s); the agent link stays.
+			for (int i = 3; i < 6; i++)
+				Unload(i);
+			System.Threading.Thread.Sleep(5000);
+			Assert.True(client.Ask(f => f.HasConnection));
 		}
 
 		[Fact]

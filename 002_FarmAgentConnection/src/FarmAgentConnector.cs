@@ -373,6 +373,7 @@ namespace FarmAgentConnection
 								{
 									Console.WriteLine("Error killing a process: "+ee.Message+"\r\n"+ee.StackTrace);
 								}
+								p.Dispose();
 							}
 							// Gives the killed processes a second to exit before a new agent is
 							// started under the same name.
@@ -383,6 +384,7 @@ namespace FarmAgentConnection
 						process.StartInfo = new ProcessStartInfo("FarmAgent.exe");
 						process.StartInfo.UseShellExecute=true;
 						process.Start();
+						process.Dispose();
 						// Waits 7 seconds so the new agent can open its port before the connection
 						// retries begin.
 						Thread.Sleep(7000);
@@ -393,6 +395,7 @@ namespace FarmAgentConnection
 			}
 			catch(Exception eee)
 			{
+				Console.WriteLine("Error restarting FarmAgent: "+eee.Message+"\r\n"+eee.StackTrace);
 			}
 		}
 
@@ -924,15 +927,13 @@ namespace FarmAgentConnection
 			{
 				try
 				{
-					// Cleared for every closed connection, not only the agent link, because the
-					// agent check comes after this line.
-					hasConnection = false;
 					// The agent link is recognized either by its channel name or by ":10000" in
-					// its URL.
+					// its URL; other closed connections leave hasConnection as it is.
 					if ((e.HostInformation.SecuritySessionParameters != null &&
 						e.HostInformation.SecuritySessionParameters.ConnectionName == "GTCPFarmAgentClient") ||
 						e.HostInformation.Url.IndexOf(":10000")>0)
 					{
+						hasConnection = false;
 						if (reconnectAutomatically)
 						{
 							if (connectionBroken!=null)
@@ -963,10 +964,10 @@ namespace FarmAgentConnection
 					Console.WriteLine(DateTime.Now.ToLongTimeString()+" GeneralConnectionReestablishing error writing to console : "+e.HostInformation);
 				}
 			}
-			else if (e.EventType==Belikov.GenuineChannels.DotNetRemotingLayer.GenuineEventType.ConnectionAborting 	|| e.EventType==Belikov.GenuineChannels.DotNetRemotingLayer.GenuineEventType.ConnectingFailed) 
+			else if ((e.EventType==Belikov.GenuineChannels.DotNetRemotingLayer.GenuineEventType.ConnectionAborting 	|| e.EventType==Belikov.GenuineChannels.DotNetRemotingLayer.GenuineEventType.ConnectingFailed) && (restartAndConnectThread == null || !restartAndConnectThread.IsAlive)) 
 			{
-				// Aborting and failed connections always reconnect, regardless of
-				// reconnectAutomatically and of which host the event came from.
+				// Aborting and failed connections reconnect, regardless of reconnectAutomatically
+				// and of which host the event came from, unless the restart loop is already retrying.
 				firstConnectionTry = true;
 				this.connectToFarmAgent();
 			}
