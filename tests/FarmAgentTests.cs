@@ -251,6 +251,13 @@ static class Driver {
 			remote.Disconnected = false;
 			otherAgent.synchronizeNodeList(new Hashtable { [remote.Key] = remote });
 			Until(() => !Node(9175).Disconnected);
+
+			// An agent at 127.0.0.10, an address that begins with this agent's 127.0.0.1, is another host.
+			PDBServer tenth = new PDBServer("127.0.0.10", 9176, "PDB", "tenth", "Farm", 76, 0, SERVER_TYPE.PDB) { FarmId = 8 };
+			Dispatcher ten = new Dispatcher(typeof(IFarmAgentMulticast));
+			ten.Add(new GenuineUdpChannel(new Hashtable { ["name"] = "TenthAgent", ["Address"] = "gudp://127.0.0.10:0", ["MulticastTo"] = "gbudp://227.37.37.37:11000" }, null, null).GetBroadcastSender(Court));
+			((IFarmAgentMulticast) ten.TransparentProxy).synchronizeNodeList(new Hashtable { [tenth.Key] = tenth });
+			Until(() => Node(9176) != null);
 		}
 
 		[Fact]

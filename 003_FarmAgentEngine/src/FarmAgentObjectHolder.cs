@@ -134,7 +134,8 @@ namespace FarmAgentEngine
 				ChannelServices.RegisterChannel(receiver);
 				System.Runtime.Remoting.RemotingServices.Marshal(multiCaster, "FarmAgent.rem");
 				CourtCollection.Attach("FarmAgentCourt250b-pcName", multiCaster, null);
-			} catch (Exception) {
+			} catch (Exception e) {
+				Console.WriteLine("Error registering the multicast receiver: " + e.Message + " - " + e.StackTrace);
 			}
 
 			// Register for events when things connect to/ disconnect from this FarmAgent.
@@ -370,7 +371,7 @@ namespace FarmAgentEngine
 
 					foreach(string key in keysToBeDeleted) {
 						this.nodeList.Remove(key);
-						this.localPdbs.Remove(key);
+						lock (localPdbs) this.localPdbs.Remove(key);
 						this.localCallbacks.Remove(key);
 					}
 				}
@@ -409,7 +410,7 @@ namespace FarmAgentEngine
 			string host = GenuineUtility.CurrentRemoteHost.PhysicalAddress.ToString();
 
 			foreach(string ip in this.localIPs) {
-				if (host.IndexOf(ip) >= 0) {
+				if (host == ip || host.StartsWith(ip + ":")) {
 					isComeFromMyself = true;
 					break;
 				}
@@ -502,7 +503,7 @@ namespace FarmAgentEngine
 							if (!remotePDB.Disconnected) {
 								bool sourceHostComesFromSelf = false;
 								foreach(string ip in this.localIPs) {
-									if (remotePDB.Ip.IndexOf(ip) >= 0) {
+									if (remotePDB.Ip == ip) {
 										sourceHostComesFromSelf = true;
 										break;
 									}
@@ -595,13 +596,13 @@ namespace FarmAgentEngine
 			} else if (e.EventType == GenuineEventType.ReceiversSetChanged || e.EventType == GenuineEventType.HostUnreacheable) {
 				lock (nodes) {
 					if (e.HostInformation != null && e.HostInformation.Uri != null) {
-						nodes.Remove(e.HostInformation.Uri);
 						lock (nodes) {
 							IDictionary session = FetchClientSession(e.HostInformation.Uri);
 							if (session["PDBobject"] != null && !((PDBServer) session["PDBobject"]).Disconnected) {
 								this.disconnectedFromPdb((PDBServer) session["PDBobject"]);
 							}
 						}
+						nodes.Remove(e.HostInformation.Uri);
 					}
 					if (e.EventType == GenuineEventType.HostUnreacheable && e.HostInformation != null && e.HostInformation.Url != null) {
 						if (e.HostInformation.Url.IndexOf("tcp") >= 0) {

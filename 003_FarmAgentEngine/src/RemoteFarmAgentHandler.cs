@@ -79,20 +79,23 @@ namespace FarmAgentEngine
 		{	
 			try
 			{
-				foreach (string ip in toBeRemoved)
+				lock(toBeRemoved)
 				{
-					try
+					foreach (string ip in toBeRemoved)
 					{
-						ReceiverInfo rInfo=dispatcher.GetReceiverInfo( convertToValidUrl(ip) );
-						if(rInfo!=null && rInfo.MbrObject!=null)
+						try
 						{
-							((IRemoteFarmAgent)rInfo.MbrObject).detach();
-							dispatcher.Remove(rInfo.MbrObject);
+							ReceiverInfo rInfo=dispatcher.GetReceiverInfo( convertToValidUrl(ip) );
+							if(rInfo!=null && rInfo.MbrObject!=null)
+							{
+								((IRemoteFarmAgent)rInfo.MbrObject).detach();
+								dispatcher.Remove(rInfo.MbrObject);
+							}
 						}
+						catch(Exception){}
 					}
-					catch(Exception){}
+					toBeRemoved.Clear();
 				}
-				toBeRemoved.Clear();
 
 
 				//check for changes to list of remote ips
@@ -212,9 +215,12 @@ namespace FarmAgentEngine
 					oldIpList.Remove(info.Ip);					
 				}
 				//keep extra in separate list
-				foreach (string ip in oldIpList.Keys)
+				lock(toBeRemoved)
 				{
-					toBeRemoved.Add(ip);	
+					foreach (string ip in oldIpList.Keys)
+					{
+						toBeRemoved.Add(ip);	
+					}
 				}
 				//update list 
 				remoteFarmAgents=(ArrayList)list.Clone();
