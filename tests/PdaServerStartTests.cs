@@ -68,7 +68,7 @@ static class Driver {
     Assembly pda = Assembly.LoadFrom(args[0]);
     AppDomain.CurrentDomain.AssemblyResolve += (s, e) => Assembly.LoadFrom(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(args[0]), new AssemblyName(e.Name).Name + "".dll""));
     object xml = pda.GetType(""PDA_Server.XmlHandler"").GetProperty(""Instance"").GetValue(null, null);
-    xml.GetType().GetProperty(""SelectedIpAddr"").SetValue(xml, ""10.77.0.1"", null);
+    xml.GetType().GetProperty(""SelectedIpAddr"").SetValue(xml, ""203.0.113.7"", null);
     object form = FormatterServices.GetUninitializedObject(pda.GetType(""PDA_Server.MainForm""));
     GC.SuppressFinalize(form);
     Activator.CreateInstance(pda.GetType(""PDA_Server.Connecter""), form);
