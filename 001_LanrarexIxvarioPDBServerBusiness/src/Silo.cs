@@ -513,7 +513,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 				}
 				clone.AllBatchesAL.Sort(batchComparer);
 			}
-			catch(Exception ex)
+			catch(Exception)
 			{
 				throw;
 			}
