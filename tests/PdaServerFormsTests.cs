@@ -54,17 +54,18 @@ static class Driver {
   }
 }";
 
-        // Runs the driver in a fresh folder (the licence file's folder), with FenneRel.exe's
-        // arguments after it; gives its output and exit code.
-        static string RunDriver(string dir, string args, out int exitCode)
+        // Compiles a driver into a fresh folder (for FenneRel, the licence file's folder) and runs
+        // it there with the path of the assembly it loads and the arguments after it; gives its
+        // output and exit code.
+        internal static string RunDriver(string driver, string dir, string assembly, string args, out int exitCode)
         {
             var options = new CompilerParameters(new[] { "System.dll", "System.Core.dll", "System.Windows.Forms.dll" }, Path.Combine(dir, "Driver.exe"));
             options.GenerateExecutable = true;
-            CompilerResults compiled = new CSharpCodeProvider().CompileAssemblyFromSource(options, Driver);
+            CompilerResults compiled = new CSharpCodeProvider().CompileAssemblyFromSource(options, driver);
             Assert.False(compiled.Errors.HasErrors, string.Join("\n", compiled.Errors.Cast<CompilerError>()));
 
-            string fenneRel = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "FenneRel.exe");
-            var start = new ProcessStartInfo("mono", "Driver.exe \"" + fenneRel + "\"" + args)
+            string loaded = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, assembly);
+            var start = new ProcessStartInfo("mono", "Driver.exe \"" + loaded + "\"" + args)
             {
                 WorkingDirectory = dir,
                 UseShellExecute = false,
@@ -86,7 +87,7 @@ static class Driver {
             }
         }
 
-        static string NewFolder()
+        internal static string NewFolder()
         {
             string dir = Path.Combine(Path.GetTempPath(), "fennerel-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
@@ -97,7 +98,7 @@ static class Driver {
         public void WithoutLicenceItShowsTheSystemKeyRejectsAWrongSerialAndEndsOnCancel()
         {
             string dir = NewFolder();
-            string output = RunDriver(dir, "", out int exitCode);
+            string output = RunDriver(Driver, dir, "FenneRel.exe", "", out int exitCode);
             // This machine's adapters that are up, as the dialog shows them: hex digits without colons
             // (with none, as in a network namespace of loopback alone, the code's default key).
             var keys = System.Net.NetworkInformation.NetworkInterface.GetAllNetworkInterfaces()
@@ -118,7 +119,7 @@ static class Driver {
         {
             string dir = NewFolder();
             File.WriteAllText(Path.Combine(dir, "licens.lic"), "<Licence/>");
-            string output = RunDriver(dir, " failed", out _);
+            string output = RunDriver(Driver, dir, "FenneRel.exe", " failed", out _);
             Assert.Contains("failed=Main has caught an Exception.", output);
             Assert.Contains("main returned", output);
             Directory.Delete(dir, true);

@@ -1,10 +1,7 @@
 using System;
-using System.CodeDom.Compiler;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net.Sockets;
-using Microsoft.CSharp;
 using FarmAgent;
 using FarmAgentEngine;
 using FarmAgentInterface;
@@ -80,19 +77,8 @@ static class Driver {
         [Fact]
         public void AListeningAddressTheHostNoLongerHasIsAskedForAgain()
         {
-            string dir = Path.Combine(Path.GetTempPath(), "connecter-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            var options = new CompilerParameters(new[] { "System.dll", "System.Core.dll", "System.Windows.Forms.dll" }, Path.Combine(dir, "Driver.exe")) { GenerateExecutable = true };
-            Assert.False(new CSharpCodeProvider().CompileAssemblyFromSource(options, Driver).Errors.HasErrors);
-            var start = new ProcessStartInfo("mono", "Driver.exe \"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PDAServer.dll") + "\"")
-                { WorkingDirectory = dir, UseShellExecute = false, RedirectStandardOutput = true };
-            start.EnvironmentVariables["MONO_IOMAP"] = "all";
-            using (Process process = Process.Start(start))
-            {
-                var read = process.StandardOutput.ReadToEndAsync();
-                if (!process.WaitForExit(60000)) process.Kill();
-                Assert.Contains("asked", read.Wait(5000) ? read.Result : "");
-            }
+            string dir = FenneRelLicenceTests.NewFolder();
+            Assert.Contains("asked", FenneRelLicenceTests.RunDriver(Driver, dir, "PDAServer.dll", "", out _));
             Directory.Delete(dir, true);
         }
     }
