@@ -49,7 +49,7 @@ namespace FarmDatabase.SharedClasses
 			this.pcidList = pcidList;
 		}
 
-		public System.Collections.ArrayList Groups
+		public ArrayList Groups
 		{
 			get 
 			{
@@ -61,7 +61,7 @@ namespace FarmDatabase.SharedClasses
 			}
 		}
 
-		public System.Collections.ArrayList Sections
+		public ArrayList Sections
 		{
 			get 
 			{
@@ -73,7 +73,7 @@ namespace FarmDatabase.SharedClasses
 			}
 		}
 
-		public System.Collections.ArrayList FeedingUsage
+		public ArrayList FeedingUsage
 		{
 			get 
 			{
@@ -85,7 +85,7 @@ namespace FarmDatabase.SharedClasses
 			}
 		}
 
-		public System.Collections.ArrayList WaterUsage
+		public ArrayList WaterUsage
 		{
 			get 
 			{
@@ -97,7 +97,7 @@ namespace FarmDatabase.SharedClasses
 			}
 		}
 
-		public System.Collections.ArrayList DeadPigs
+		public ArrayList DeadPigs
 		{
 			get 
 			{
@@ -109,7 +109,7 @@ namespace FarmDatabase.SharedClasses
 			}
 		}
 
-		public System.Collections.ArrayList Temperaturs
+		public ArrayList Temperaturs
 		{
 			get 
 			{
@@ -121,7 +121,7 @@ namespace FarmDatabase.SharedClasses
 			}
 		}
 
-		public System.Collections.ArrayList PhValues
+		public ArrayList PhValues
 		{
 			get 
 			{
@@ -133,7 +133,7 @@ namespace FarmDatabase.SharedClasses
 			}
 		}
 
-		public System.Collections.ArrayList Scales
+		public ArrayList Scales
 		{
 			get 
 			{
@@ -145,7 +145,7 @@ namespace FarmDatabase.SharedClasses
 			}
 		}
 
-		public System.Collections.ArrayList PcidList
+		public ArrayList PcidList
 		{
 			get 
 			{
