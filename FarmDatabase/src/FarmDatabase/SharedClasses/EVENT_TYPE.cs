@@ -1,7 +1,7 @@
 namespace FarmDatabase.SharedClasses
 {
     /// <summary>
-    /// Outcome of a sync event. SUCCES is spelled as it stands.
+    /// Outcome of a sync event.
     /// </summary>
     public enum EVENT_TYPE { SUCCES, FAILED };
 }
