@@ -8,7 +8,7 @@ namespace Lanrarex.Ixvario.OverviewDB.SharedClasses
 	/// Summary description for GroupingList.
 	/// </summary>
 	[Serializable()]
-	public class GroupingList : CollectionBase, IBindingList, System.ComponentModel.ISupportInitialize
+	public class GroupingList : CollectionBase, IBindingList, ISupportInitialize
 	{
 		/// <summary>
 		/// The single subscriber is not serialized. After deserialization, nothing is notified
@@ -27,7 +27,7 @@ namespace Lanrarex.Ixvario.OverviewDB.SharedClasses
 		
 		public void  Add(Grouping grouping)
 		{
-			this.List.Add((object) grouping);
+			this.List.Add(grouping);
 		}
 		
 		public Grouping this[int index]
@@ -38,7 +38,7 @@ namespace Lanrarex.Ixvario.OverviewDB.SharedClasses
 			}
 			set
 			{
-				this.List[index] = (object) value;
+				this.List[index] = value;
 			}
 		}
 		
@@ -49,7 +49,7 @@ namespace Lanrarex.Ixvario.OverviewDB.SharedClasses
 		{
 			base.OnValidate(value);
 			if (!(value is Grouping))
-				throw new System.ArgumentException("Only Grouping objects can be added to the collection!");
+				throw new ArgumentException("Only Grouping objects can be added to the collection!");
 		}
 		
 		#region IBindingList Members
