@@ -112,23 +112,22 @@ namespace Lanrarex.Ixvario.OverviewDB.SharedClasses
         /// <summary>
         /// This overload leaves Sections as an empty string rather than null.
         /// </summary>
-        public Alarm(int id, int farmId, int pcId, int alarmSourceType, double val, ALARM_RESULT_TYPE alarmResultType, DateTime regDate) 
+        public Alarm(int id, int farmId, int pcId, int alarmSourceId, double val, ALARM_RESULT_TYPE alarmResultType, DateTime regDate) 
         {
 	        this.id = id;
 	        this.farmId = farmId;
 	        this.pcId = pcId;
-	        // The parameter named alarmSourceType is stored as the source id.
-	        this.alarmSourceId = alarmSourceType;
+	        this.alarmSourceId = alarmSourceId;
 	        this.val = val;
 	        this.alarmResultType = alarmResultType;
 	        this.regDate = regDate;
         }
-        public Alarm(int id, int farmId, int pcId, int alarmSourceType, double val, ALARM_RESULT_TYPE alarmResultType, DateTime regDate, string sections)
+        public Alarm(int id, int farmId, int pcId, int alarmSourceId, double val, ALARM_RESULT_TYPE alarmResultType, DateTime regDate, string sections)
         {
             this.id = id;
             this.farmId = farmId;
             this.pcId = pcId;
-            this.alarmSourceId = alarmSourceType;
+            this.alarmSourceId = alarmSourceId;
             this.val = val;
             this.alarmResultType = alarmResultType;
             this.regDate = regDate;
