@@ -60,8 +60,7 @@ namespace FarmAgent
 			this.farmName = farmName;
 			// A fresh GUID per instance gives each record a key unique even when ip, port and id
 			// repeat.
-			Guid myID = Guid.NewGuid();
-			this.key = myID.ToString();
+			this.key = Guid.NewGuid().ToString();
 			this.connectedAtTime = connectedAtTime;
 			this.serverType = serverType;
 		}
