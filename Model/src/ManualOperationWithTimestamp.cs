@@ -8,7 +8,7 @@ namespace Model
 		public ManualOperationWithTimestamp(ManualOperation manualOperation)
 		{
 			this.manualOperation = manualOperation;
-			this.lastModified = System.DateTime.Now;
+			this.lastModified = DateTime.Now;
 
 		}//end ManualOperationWithTimestamp()
 
@@ -42,7 +42,7 @@ namespace Model
 					manualOperation = value;
 					// Any new value, even the same one, moves the stamp, so LastModified records
 					// the last set, not the last real change.
-					lastModified = System.DateTime.Now;
+					lastModified = DateTime.Now;
 				}
 			}
 		}
