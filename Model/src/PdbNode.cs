@@ -36,20 +36,20 @@ namespace Model
 		private System.Collections.ArrayList userDataAL = new System.Collections.ArrayList();
 		private string farmName = "";
 
-		public PdbNode ( IGuiServiceInterface i, int ppId, string farmName, int farmid, ProcessControllerType plantType, string processControllerName)
+		public PdbNode ( IGuiServiceInterface pdbServer, int pdbId, string farmName, int farmId, ProcessControllerType plantType, string processControllerName)
 		{
-			this.pdbServer  = i ;			
-			this.pdbId = ppId;
+			this.pdbServer  = pdbServer ;			
+			this.pdbId = pdbId;
 			this.farmName = farmName ;
-			this.farmId = farmid;
+			this.farmId = farmId;
 			this.plantType = plantType ;
 			this.processControllerName = processControllerName;
 			// Starts as an empty table, so CurLanguageHT is never null unless a caller assigns
 			// null.
 			this.curLanguageHT = new System.Collections.Hashtable();
-			// Starts equal to the id passed as ppId, like PdbId, but only PdbId has a setter, so
+			// Starts equal to the id passed as pdbId, like PdbId, but only PdbId has a setter, so
 			// the two can differ after PdbId is changed.
-			this.processControllerId = ppId;  
+			this.processControllerId = pdbId;  
 		}
 
 		public IGuiServiceInterface PdbServer
