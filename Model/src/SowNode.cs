@@ -8,12 +8,12 @@ namespace Model
 		
 
 		/// <summary>
-		/// The sow is kept together with the controller it was read from, given as ppId.
+		/// The sow is kept together with the controller it was read from, given as pdbId.
 		/// </summary>
-		public SowNode( Lanrarex.Ixvario.PDBServer.BusinessEntities.Sow s , int ppId )
+		public SowNode( Lanrarex.Ixvario.PDBServer.BusinessEntities.Sow sow , int pdbId )
 		{
-			this.sow = s;
-			this.processControllerId =  ppId;
+			this.sow = sow;
+			this.processControllerId =  pdbId;
 		}
 
 		 
