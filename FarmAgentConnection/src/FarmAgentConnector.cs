@@ -94,7 +94,7 @@ namespace FarmAgentConnection
 		private int farmId = 0;
 		private bool restartFarmAgentIfNone;
 		private FarmAgentInterface.SERVER_TYPE serverType = SERVER_TYPE.NOT_SERVER;
-		private bool keeepTryingToConnect;
+		private bool keepTryingToConnect;
 		private bool firstConnectionTry = true;
 		private ArrayList farmIds;
 		private bool farmDatabaseOnline=false;
@@ -158,15 +158,15 @@ namespace FarmAgentConnection
 		/// <param name="ip_location"></param>
 		/// <param name="reconnectAutomatically"></param>
 		/// <param name="restartFarmAgentIfNone"></param>
-		/// <param name="keeepTryingToConnect"></param>
+		/// <param name="keepTryingToConnect"></param>
 		/// <param name="farmId"></param>
 		/// <returns></returns>
-		public bool connectToFarmAgent(string ip_location, bool reconnectAutomatically, bool restartFarmAgentIfNone, bool keeepTryingToConnect, int farmId)
+		public bool connectToFarmAgent(string ip_location, bool reconnectAutomatically, bool restartFarmAgentIfNone, bool keepTryingToConnect, int farmId)
 		{
 			this.ip_location = ip_location;
 			this.reconnectAutomatically = reconnectAutomatically;
 			this.restartFarmAgentIfNone = restartFarmAgentIfNone;
-			this.keeepTryingToConnect = keeepTryingToConnect;
+			this.keepTryingToConnect = keepTryingToConnect;
 			serverType = SERVER_TYPE.NOT_SERVER;
 			
 			this.farmId = farmId;
@@ -183,16 +183,16 @@ namespace FarmAgentConnection
 		/// <param name="ip_location"></param>
 		/// <param name="reconnectAutomatically"></param>
 		/// <param name="restartFarmAgentIfNone"></param>
-		/// <param name="keeepTryingToConnect"></param>
+		/// <param name="keepTryingToConnect"></param>
 		/// <param name="port"></param>
 		/// <param name="serverType"></param>
 		/// <param name="farmId"></param>
-		public bool connectServerToFarmAgent(string ip_location, bool reconnectAutomatically, bool restartFarmAgentIfNone, bool keeepTryingToConnect, int port, FarmAgentInterface.SERVER_TYPE serverType, int farmId)
+		public bool connectServerToFarmAgent(string ip_location, bool reconnectAutomatically, bool restartFarmAgentIfNone, bool keepTryingToConnect, int port, FarmAgentInterface.SERVER_TYPE serverType, int farmId)
 		{
 			this.ip_location = ip_location;
 			this.reconnectAutomatically = reconnectAutomatically;
 			this.restartFarmAgentIfNone = restartFarmAgentIfNone;
-			this.keeepTryingToConnect = keeepTryingToConnect;
+			this.keepTryingToConnect = keepTryingToConnect;
 
 			this.serverType = serverType;
 			this.ip = ip;
@@ -203,12 +203,12 @@ namespace FarmAgentConnection
 			return connectToFarmAgent();
 		}
 
-		public bool connectFarmDatabaseToFarmAgent(string ip_location, bool reconnectAutomatically, bool restartFarmAgentIfNone, bool keeepTryingToConnect, int port, FarmAgentInterface.SERVER_TYPE serverType,  ArrayList farmIds)
+		public bool connectFarmDatabaseToFarmAgent(string ip_location, bool reconnectAutomatically, bool restartFarmAgentIfNone, bool keepTryingToConnect, int port, FarmAgentInterface.SERVER_TYPE serverType,  ArrayList farmIds)
 		{
 			this.ip_location = ip_location;
 			this.reconnectAutomatically = reconnectAutomatically;
 			this.restartFarmAgentIfNone = restartFarmAgentIfNone;
-			this.keeepTryingToConnect = keeepTryingToConnect;
+			this.keepTryingToConnect = keepTryingToConnect;
 
 			this.serverType = serverType;
 			this.ip = ip;
@@ -282,9 +282,9 @@ namespace FarmAgentConnection
 				if (connectionToFarmAgentCreated) 
 				{
 					// The background restart is started only on the first failed try while
-					// keeepTryingToConnect is set; restartAndReconnect clears firstConnectionTry,
+					// keepTryingToConnect is set; restartAndReconnect clears firstConnectionTry,
 					// so its own failed retries never start a second restart thread.
-					if (ee is System.Net.Sockets.SocketException && firstConnectionTry && keeepTryingToConnect)
+					if (ee is System.Net.Sockets.SocketException && firstConnectionTry && keepTryingToConnect)
 					{
 						
 						//no agent was running 
