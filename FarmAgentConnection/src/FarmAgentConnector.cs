@@ -244,7 +244,7 @@ namespace FarmAgentConnection
 					// is already registered.
 					ChannelServices.RegisterChannel(gc);
 				}
-				catch(Exception eerererer)
+				catch(Exception)
 				{
 				}
 				// The agent is always reached on port 10000 under the name FarmAgentTCP; the
