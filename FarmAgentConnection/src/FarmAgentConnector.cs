@@ -93,7 +93,7 @@ namespace FarmAgentConnection
 
 		private int farmId = 0;
 		private bool restartFarmAgentIfNone;
-		private FarmAgentInterface.SERVER_TYPE serverType = SERVER_TYPE.NOT_SERVER;
+		private SERVER_TYPE serverType = SERVER_TYPE.NOT_SERVER;
 		private bool keepTryingToConnect;
 		private bool firstConnectionTry = true;
 		private ArrayList farmIds;
@@ -107,7 +107,7 @@ namespace FarmAgentConnection
 		#region Double events from farmAgent
 		public event ConnectedDelegate connected;
 		public event ReestablishingDelegate reestablishing;
-		public event FarmAgentConnector.ConnectionBrokenDelegate connectionBroken;
+		public event ConnectionBrokenDelegate connectionBroken;
 		public event PdbListChangedDelegate pdbListChanged;
 		public event FarmNameChangedDelegate farmNameChanged;
 		public event SetToGhostDelegate setToGhost;
@@ -116,12 +116,12 @@ namespace FarmAgentConnection
 		#endregion
 
 
-		private FarmAgentInterface.IFarmAgent farmAgent;
+		private IFarmAgent farmAgent;
 
 		private FarmAgentConnector()
 		{
 			// register dns - for optimization
-			System.Configuration.ConfigurationSettings.GetConfig("DNS");
+			ConfigurationSettings.GetConfig("DNS");
 			// Subscribed once for the lifetime of the singleton; this handler reconnects to the
 			// agent when its link drops.
 			GenuineGlobalEventProvider.GenuineChannelsGlobalEvent+=new GenuineChannelsGlobalEventHandler(GenuineGlobalEventProvider_GenuineChannelsGlobalEvent);
@@ -187,7 +187,7 @@ namespace FarmAgentConnection
 		/// <param name="port"></param>
 		/// <param name="serverType"></param>
 		/// <param name="farmId"></param>
-		public bool connectServerToFarmAgent(string ip_location, bool reconnectAutomatically, bool restartFarmAgentIfNone, bool keepTryingToConnect, int port, FarmAgentInterface.SERVER_TYPE serverType, int farmId)
+		public bool connectServerToFarmAgent(string ip_location, bool reconnectAutomatically, bool restartFarmAgentIfNone, bool keepTryingToConnect, int port, SERVER_TYPE serverType, int farmId)
 		{
 			this.ip_location = ip_location;
 			this.reconnectAutomatically = reconnectAutomatically;
@@ -203,7 +203,7 @@ namespace FarmAgentConnection
 			return connectToFarmAgent();
 		}
 
-		public bool connectFarmDatabaseToFarmAgent(string ip_location, bool reconnectAutomatically, bool restartFarmAgentIfNone, bool keepTryingToConnect, int port, FarmAgentInterface.SERVER_TYPE serverType,  ArrayList farmIds)
+		public bool connectFarmDatabaseToFarmAgent(string ip_location, bool reconnectAutomatically, bool restartFarmAgentIfNone, bool keepTryingToConnect, int port, SERVER_TYPE serverType,  ArrayList farmIds)
 		{
 			this.ip_location = ip_location;
 			this.reconnectAutomatically = reconnectAutomatically;
@@ -250,7 +250,7 @@ namespace FarmAgentConnection
 				// The agent is always reached on port 10000 under the name FarmAgentTCP; the
 				// closed-connection handler recognizes the agent link by that same ":10000" text,
 				// so changing the port here means changing it there too.
-				farmAgent = (FarmAgentInterface.IFarmAgent) Activator.GetObject(typeof(FarmAgentInterface.IFarmAgent), "gtcp://"+ip_location+":10000/"+"FarmAgentTCP");
+				farmAgent = (IFarmAgent) Activator.GetObject(typeof(IFarmAgent), "gtcp://"+ip_location+":10000/"+"FarmAgentTCP");
 				// just to test the connection, since remoting is so lazy
 				connectionToFarmAgentCreated = true;
 				// First real round trip to the agent; a SocketException thrown here is taken to
@@ -284,7 +284,7 @@ namespace FarmAgentConnection
 					// The background restart is started only on the first failed try while
 					// keepTryingToConnect is set; restartAndReconnect clears firstConnectionTry,
 					// so its own failed retries never start a second restart thread.
-					if (ee is System.Net.Sockets.SocketException && firstConnectionTry && keepTryingToConnect)
+					if (ee is SocketException && firstConnectionTry && keepTryingToConnect)
 					{
 						
 						//no agent was running 
@@ -410,7 +410,7 @@ namespace FarmAgentConnection
 		/// called from farmAgentConnectorCallback class
 		/// </summary>
 		/// <param name="nodeList"></param>
-		public void connectedPDBsChanged_fromFarmAgent(System.Collections.Hashtable nodeList)
+		public void connectedPDBsChanged_fromFarmAgent(Hashtable nodeList)
 		{
 			// Also called directly from connectToFarmAgent with the table just returned by the
 			// subscription.
@@ -461,7 +461,7 @@ namespace FarmAgentConnection
 			}
 			catch(Exception ee)
 			{
-				System.Console.WriteLine(ee.Message+"\r\n"+ee.StackTrace);
+				Console.WriteLine(ee.Message+"\r\n"+ee.StackTrace);
 			}
 		}
 		/// <summary>
@@ -489,7 +489,7 @@ namespace FarmAgentConnection
 		#region get inside usefull info in Hashtable containing all pdbs
 
 
-		public FarmAgentInterface.IFarmAgent FarmAgent
+		public IFarmAgent FarmAgent
 		{
 			get{return farmAgent;}
 		}
@@ -923,7 +923,7 @@ namespace FarmAgentConnection
 		#region GenuineChannels callbacks
 		private void GenuineGlobalEventProvider_GenuineChannelsGlobalEvent(object sender, GenuineEventArgs e)
 		{
-			if (e.EventType==Belikov.GenuineChannels.DotNetRemotingLayer.GenuineEventType.ConnectionClosed)
+			if (e.EventType==GenuineEventType.ConnectionClosed)
 			{
 				try
 				{
@@ -952,7 +952,7 @@ namespace FarmAgentConnection
 					Console.WriteLine(DateTime.Now.ToLongTimeString()+" GTcpConnectionClosed error writing to console : "+e.HostInformation+"\r\n"+ee.Message+" - "+ee.StackTrace);
 				}
 			}
-			else if (e.EventType==Belikov.GenuineChannels.DotNetRemotingLayer.GenuineEventType.ConnectionReestablishing)
+			else if (e.EventType==GenuineEventType.ConnectionReestablishing)
 			{
 				try
 				{
@@ -964,7 +964,7 @@ namespace FarmAgentConnection
 					Console.WriteLine(DateTime.Now.ToLongTimeString()+" GeneralConnectionReestablishing error writing to console : "+e.HostInformation);
 				}
 			}
-			else if ((e.EventType==Belikov.GenuineChannels.DotNetRemotingLayer.GenuineEventType.ConnectionAborting 	|| e.EventType==Belikov.GenuineChannels.DotNetRemotingLayer.GenuineEventType.ConnectingFailed) && (restartAndConnectThread == null || !restartAndConnectThread.IsAlive)) 
+			else if ((e.EventType==GenuineEventType.ConnectionAborting 	|| e.EventType==GenuineEventType.ConnectingFailed) && (restartAndConnectThread == null || !restartAndConnectThread.IsAlive)) 
 			{
 				// Aborting and failed connections reconnect, regardless of reconnectAutomatically
 				// and of which host the event came from, unless the restart loop is already retrying.
