@@ -710,7 +710,7 @@ namespace FarmAgentConnection
 				ArrayList result = new ArrayList();
 				lock (pdbHT.SyncRoot)
 				{
-					// Counts only PDB_SERVER entries, disconnected ones included, and lists each
+					// Counts only PDB entries, disconnected ones included, and lists each
 					// farm id once.
 					foreach(PDBServer pdb in pdbHT.Values)
 						if (pdb.ServerType ==  SERVER_TYPE.PDB && !result.Contains(pdb.FarmId))
