@@ -498,7 +498,7 @@ namespace FarmAgentConnection
 		/// <summary>
 		/// Get all pdbs containing remote objects
 		/// </summary>
-		public Hashtable getPDBsWithFarmId(int farmIdToRecieveFrom)
+		public Hashtable getPDBsWithFarmId(int farmIdToReceiveFrom)
 		{
 			Hashtable result = new Hashtable();
 
@@ -510,7 +510,7 @@ namespace FarmAgentConnection
 				{
 					// Returns only connected regular database servers of the given farm; farm
 					// databases and import/export servers are left out.
-					if (!((PDBServer)pdbEntry.Value).Disconnected && ! ((PDBServer)pdbEntry.Value).IsFarmDatabase  && ((PDBServer)pdbEntry.Value).ServerType != SERVER_TYPE.IMPORT_EXPORT_SERVER && ((PDBServer)pdbEntry.Value).FarmId == farmIdToRecieveFrom)
+					if (!((PDBServer)pdbEntry.Value).Disconnected && ! ((PDBServer)pdbEntry.Value).IsFarmDatabase  && ((PDBServer)pdbEntry.Value).ServerType != SERVER_TYPE.IMPORT_EXPORT_SERVER && ((PDBServer)pdbEntry.Value).FarmId == farmIdToReceiveFrom)
 						result[pdbEntry.Key]=pdbEntry.Value;
 				}
 			}
@@ -539,7 +539,7 @@ namespace FarmAgentConnection
 		public MarshalByRefObject getImportExportServerInstance(int farmIdToFindFrom)
 		{
 			// pick the right pdb server
-			PDBServer pdbToRecieveServerFrom = null;
+			PDBServer pdbToReceiveServerFrom = null;
 			
 			lock (pdbHT.SyncRoot)
 			{
@@ -547,18 +547,18 @@ namespace FarmAgentConnection
 				{
 					if (!((PDBServer)pdbEntry.Value).Disconnected && ((PDBServer)pdbEntry.Value).ServerType == SERVER_TYPE.IMPORT_EXPORT_SERVER && ((PDBServer)pdbEntry.Value).FarmId == farmIdToFindFrom)
 					{
-						pdbToRecieveServerFrom = (PDBServer)pdbEntry.Value;
+						pdbToReceiveServerFrom = (PDBServer)pdbEntry.Value;
 						break;
 					}
 				}
 			}
-			if (pdbToRecieveServerFrom !=null)
+			if (pdbToReceiveServerFrom !=null)
 			{
 				try
 				{
 
 
-					MarshalByRefObject tmp = (MarshalByRefObject) Activator.GetObject(typeof(MarshalByRefObject), "gtcp://"+pdbToRecieveServerFrom.Ip+":"+pdbToRecieveServerFrom.Port+"/"+"ImportExportServerTCP");
+					MarshalByRefObject tmp = (MarshalByRefObject) Activator.GetObject(typeof(MarshalByRefObject), "gtcp://"+pdbToReceiveServerFrom.Ip+":"+pdbToReceiveServerFrom.Port+"/"+"ImportExportServerTCP");
 					// Forces a real remote call so an unreachable server fails here and the method
 					// returns null, instead of handing out a proxy that only fails on first use.
 					tmp.ToString();
@@ -577,7 +577,7 @@ namespace FarmAgentConnection
 		public MarshalByRefObject getOverviewDatabaseInstance()
 		{
 			// pick the right pdb server
-			PDBServer pdbToRecieveServerFrom = null;
+			PDBServer pdbToReceiveServerFrom = null;
 			
 			lock (pdbHT.SyncRoot)
 			{
@@ -587,18 +587,18 @@ namespace FarmAgentConnection
 					// filter.
 					if (!((PDBServer)pdbEntry.Value).Disconnected && ((PDBServer)pdbEntry.Value).ServerType == SERVER_TYPE.OVERVIEW_DATABASE)
 					{
-						pdbToRecieveServerFrom = (PDBServer)pdbEntry.Value;
+						pdbToReceiveServerFrom = (PDBServer)pdbEntry.Value;
 						break;
 					}
 				}
 			}
-			if (pdbToRecieveServerFrom !=null)
+			if (pdbToReceiveServerFrom !=null)
 			{
 				try
 				{
 
 
-					MarshalByRefObject tmp = (MarshalByRefObject) Activator.GetObject(typeof(MarshalByRefObject), "gtcp://"+pdbToRecieveServerFrom.Ip+":"+pdbToRecieveServerFrom.Port+"/"+"FarmOverviewTCP");
+					MarshalByRefObject tmp = (MarshalByRefObject) Activator.GetObject(typeof(MarshalByRefObject), "gtcp://"+pdbToReceiveServerFrom.Ip+":"+pdbToReceiveServerFrom.Port+"/"+"FarmOverviewTCP");
 					// Forces a remote call so an unreachable overview server returns null here
 					// instead of failing later.
 					tmp.ToString();
@@ -617,7 +617,7 @@ namespace FarmAgentConnection
 		public string getImportExportServerAdress(int farmIdToFindFrom)
 		{
 			// pick the right pdb server
-			PDBServer pdbToRecieveServerFrom = null;
+			PDBServer pdbToReceiveServerFrom = null;
 			
 			lock (pdbHT.SyncRoot)
 			{
@@ -625,14 +625,14 @@ namespace FarmAgentConnection
 				{
 					if (!((PDBServer)pdbEntry.Value).Disconnected && ((PDBServer)pdbEntry.Value).ServerType == SERVER_TYPE.IMPORT_EXPORT_SERVER && ((PDBServer)pdbEntry.Value).FarmId == farmIdToFindFrom)
 					{
-						pdbToRecieveServerFrom = (PDBServer)pdbEntry.Value;
+						pdbToReceiveServerFrom = (PDBServer)pdbEntry.Value;
 						break;
 					}
 				}
 			}
-			if (pdbToRecieveServerFrom !=null)
+			if (pdbToReceiveServerFrom !=null)
 			{
-				return pdbToRecieveServerFrom.Ip+":"+pdbToRecieveServerFrom.Port;
+				return pdbToReceiveServerFrom.Ip+":"+pdbToReceiveServerFrom.Port;
 			}
 			else
 				return null;
@@ -646,7 +646,7 @@ namespace FarmAgentConnection
 		public PDBServer getImportExportServerForPdb(int pdbId)
 		{
 			// pick the right pdb server
-			PDBServer pdbToRecieveServerFrom = null;
+			PDBServer pdbToReceiveServerFrom = null;
 
 			lock (pdbHT.SyncRoot)
 			{
@@ -674,13 +674,13 @@ namespace FarmAgentConnection
 				{
 					if (!pdb.Disconnected && pdb.ServerType == SERVER_TYPE.IMPORT_EXPORT_SERVER && pdb.FarmId == farmIdToFindFrom)
 					{
-						pdbToRecieveServerFrom = pdb;
+						pdbToReceiveServerFrom = pdb;
 						break;
 					}
 				}
 			}
 			
-			return pdbToRecieveServerFrom;
+			return pdbToReceiveServerFrom;
 
 		}
 
@@ -791,7 +791,7 @@ namespace FarmAgentConnection
 		{
 
 			// pick the right pdb server
-			PDBServer pdbToRecieveServerFrom = null;
+			PDBServer pdbToReceiveServerFrom = null;
 			
 			lock (pdbHT.SyncRoot)
 			{
@@ -799,18 +799,18 @@ namespace FarmAgentConnection
 				{
 					if (!((PDBServer)pdbEntry.Value).Disconnected && ((PDBServer)pdbEntry.Value).IsFarmDatabase  && ((PDBServer)pdbEntry.Value).FarmIds != null && ((PDBServer)pdbEntry.Value).FarmIds.Contains(farmIdToFindFrom))
 					{
-						pdbToRecieveServerFrom = (PDBServer)pdbEntry.Value;
+						pdbToReceiveServerFrom = (PDBServer)pdbEntry.Value;
 						break;
 					}
 				}
 			}
-			if (pdbToRecieveServerFrom !=null)
+			if (pdbToReceiveServerFrom !=null)
 			{
 				try
 				{
 					// Port and the FarmDbTCP name come from the farm database entry; the ToString
 					// call checks that it can be reached before the proxy is returned.
-					MarshalByRefObject tmp = (MarshalByRefObject) Activator.GetObject(typeof(MarshalByRefObject), "gtcp://"+pdbToRecieveServerFrom.Ip+":"+pdbToRecieveServerFrom.Port+"/"+"FarmDbTCP");
+					MarshalByRefObject tmp = (MarshalByRefObject) Activator.GetObject(typeof(MarshalByRefObject), "gtcp://"+pdbToReceiveServerFrom.Ip+":"+pdbToReceiveServerFrom.Port+"/"+"FarmDbTCP");
 					tmp.ToString();
 					return tmp;
 				}
@@ -829,7 +829,7 @@ namespace FarmAgentConnection
 			get 
 			{
 				// pick the right pdb server
-				PDBServer pdbToRecieveServerFrom = null;
+				PDBServer pdbToReceiveServerFrom = null;
 			
 				lock (pdbHT.SyncRoot)
 				{
@@ -837,16 +837,16 @@ namespace FarmAgentConnection
 					{
 						if (!((PDBServer)pdbEntry.Value).Disconnected && ((PDBServer)pdbEntry.Value).IsFarmDatabase  && ((PDBServer)pdbEntry.Value).FarmIds != null && ((PDBServer)pdbEntry.Value).FarmIds.Contains(this.farmId))
 						{
-							pdbToRecieveServerFrom = (PDBServer)pdbEntry.Value;
+							pdbToReceiveServerFrom = (PDBServer)pdbEntry.Value;
 							break;
 						}
 					}
 				}
-				if (pdbToRecieveServerFrom !=null)
+				if (pdbToReceiveServerFrom !=null)
 				{
 					try
 					{
-						MarshalByRefObject tmp = (MarshalByRefObject) Activator.GetObject(typeof(MarshalByRefObject), "gtcp://"+pdbToRecieveServerFrom.Ip+":"+pdbToRecieveServerFrom.Port+"/"+"FarmDbTCP");
+						MarshalByRefObject tmp = (MarshalByRefObject) Activator.GetObject(typeof(MarshalByRefObject), "gtcp://"+pdbToReceiveServerFrom.Ip+":"+pdbToReceiveServerFrom.Port+"/"+"FarmDbTCP");
 						tmp.ToString();
 						return tmp;
 					}
@@ -869,7 +869,7 @@ namespace FarmAgentConnection
 			get 
 			{
 				// pick the right pdb server
-				PDBServer pdbToRecieveServerFrom = null;
+				PDBServer pdbToReceiveServerFrom = null;
 			
 				lock (pdbHT.SyncRoot)
 				{
@@ -877,14 +877,14 @@ namespace FarmAgentConnection
 					{
 						if (!((PDBServer)pdbEntry.Value).Disconnected && ((PDBServer)pdbEntry.Value).ServerType == SERVER_TYPE.IMPORT_EXPORT_SERVER && ((PDBServer)pdbEntry.Value).FarmId == farmId)
 						{
-							pdbToRecieveServerFrom = (PDBServer)pdbEntry.Value;
+							pdbToReceiveServerFrom = (PDBServer)pdbEntry.Value;
 							break;
 						}
 					}
 				}
-				if (pdbToRecieveServerFrom !=null)
+				if (pdbToReceiveServerFrom !=null)
 				{
-					return pdbToRecieveServerFrom.Ip+":"+pdbToRecieveServerFrom.Port;
+					return pdbToReceiveServerFrom.Ip+":"+pdbToReceiveServerFrom.Port;
 				}
 				else
 					return null;
