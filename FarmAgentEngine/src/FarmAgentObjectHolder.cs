@@ -30,7 +30,7 @@ namespace FarmAgentEngine
 
 		private static FarmAgentObjectHolder instance = null;
 		private const int TIME_DISCONNECTED_TO_LIVE = 44000;
-		private const int TIME_NOT_RECIEVED_TO_LIVE = 45000;
+		private const int TIME_NOT_RECEIVED_TO_LIVE = 45000;
 		private const int SEND_INTERVAL = 10000;
 
 		// FarmAgents on the network
@@ -361,7 +361,7 @@ namespace FarmAgentEngine
 							Console.WriteLine("to be deleted: " + remotePDB.Ip + ":" + remotePDB.Port);
 							changed = true;
 						}
-						if (! remotePDB.Disconnected && ! localPdbs.ContainsKey(remotePDB.Key) && (now - remotePDB.RecievedAtTime) > TIME_NOT_RECIEVED_TO_LIVE) { // 45 seconds
+						if (! remotePDB.Disconnected && ! localPdbs.ContainsKey(remotePDB.Key) && (now - remotePDB.RecievedAtTime) > TIME_NOT_RECEIVED_TO_LIVE) { // 45 seconds
 							remotePDB.Disconnected = true;
 							remotePDB.DisconnectedAtTime = now;
 							changed = true;
