@@ -179,7 +179,7 @@ namespace FarmAgentEngine
 		}
 
 		public void addGuiCallback(IFarmAgentPdbListCallback guiCallback) {
-			this.guiDispatcher.Add((MarshalByRefObject) (object) guiCallback);
+			this.guiDispatcher.Add((MarshalByRefObject) guiCallback);
 		}
 
 		public void callConnectedPDBsChanged() {
