@@ -48,7 +48,7 @@ namespace FarmAgentEngine
 		private Hashtable remoteNodesList = new Hashtable();
 
 		// Store callback information, the map.
-		private static Hashtable nodes = new Hashtable();
+		private static Hashtable clientSessions = new Hashtable();
 
 		// GUI callback on PDB changes.
 		private Hashtable localCallbacks = new Hashtable();
@@ -250,16 +250,16 @@ namespace FarmAgentEngine
 		}
 
 		public static IDictionary FetchClientSession(string clientUri = null) {
-			lock(nodes) {
+			lock(clientSessions) {
 				if (clientUri == null) {
 					clientUri = GenuineUtility.FetchCurrentRemoteUri();
 				}
-				if(! FarmAgentObjectHolder.nodes.ContainsKey(clientUri)) {
+				if(! FarmAgentObjectHolder.clientSessions.ContainsKey(clientUri)) {
 					IDictionary entry = Hashtable.Synchronized(new Hashtable());
 					entry["Connected"] = DateTime.Now;
-					nodes[clientUri] = entry;
+					clientSessions[clientUri] = entry;
 				}
-				return FarmAgentObjectHolder.nodes[clientUri] as IDictionary;
+				return FarmAgentObjectHolder.clientSessions[clientUri] as IDictionary;
 			}
 		}
 
@@ -573,7 +573,7 @@ namespace FarmAgentEngine
 					this.connectedPdb((PDBServer) session["PDBobject"]);
 				}
 			} else if (e.EventType == GenuineEventType.ConnectionDropped) {
-				lock (nodes) {
+				lock (clientSessions) {
 					IDictionary session = FetchClientSession(e.HostInformation.Uri);
 					if (session["PDBobject"] != null) {
 						this.disconnectedFromPdb((PDBServer) session["PDBobject"]);
@@ -594,15 +594,15 @@ namespace FarmAgentEngine
 					}
 				}
 			} else if (e.EventType == GenuineEventType.ReceiversSetChanged || e.EventType == GenuineEventType.HostUnreacheable) {
-				lock (nodes) {
+				lock (clientSessions) {
 					if (e.HostInformation != null && e.HostInformation.Uri != null) {
-						lock (nodes) {
+						lock (clientSessions) {
 							IDictionary session = FetchClientSession(e.HostInformation.Uri);
 							if (session["PDBobject"] != null && !((PDBServer) session["PDBobject"]).Disconnected) {
 								this.disconnectedFromPdb((PDBServer) session["PDBobject"]);
 							}
 						}
-						nodes.Remove(e.HostInformation.Uri);
+						clientSessions.Remove(e.HostInformation.Uri);
 					}
 					if (e.EventType == GenuineEventType.HostUnreacheable && e.HostInformation != null && e.HostInformation.Url != null) {
 						if (e.HostInformation.Url.IndexOf("tcp") >= 0) {
