@@ -189,9 +189,9 @@ namespace FarmAgentEngine
 			try {
 				Hashtable callbackMap = (Hashtable)this.nodeList.Clone();
 				ArrayList keysToBeDeleted = new ArrayList();
-				foreach (DictionaryEntry lhn in callbackMap) {
-					if ((((PDBServer)lhn.Value)).Ghost) {
-						keysToBeDeleted.Add(lhn.Key);
+				foreach (DictionaryEntry entry in callbackMap) {
+					if ((((PDBServer)entry.Value)).Ghost) {
+						keysToBeDeleted.Add(entry.Key);
 					}
 				}
 				foreach (String key in keysToBeDeleted) {
