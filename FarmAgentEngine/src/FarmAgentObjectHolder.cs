@@ -102,7 +102,7 @@ namespace FarmAgentEngine
 		int tickCountsRolloverCount = 0;
 		public long TotalTickCountWithRollover {
 			get {
-				int currentTickCounts = System.Environment.TickCount;
+				int currentTickCounts = Environment.TickCount;
 				if (currentTickCounts < this.lastTickCount) {
 					this.tickCountsRolloverCount++;
 				}
@@ -132,7 +132,7 @@ namespace FarmAgentEngine
 				props["UdpJoinTo"] = "227.37.37.37";
 				receiver = new GenuineUdpChannel(props, null, null);
 				ChannelServices.RegisterChannel(receiver);
-				System.Runtime.Remoting.RemotingServices.Marshal(multiCaster, "FarmAgent.rem");
+				RemotingServices.Marshal(multiCaster, "FarmAgent.rem");
 				CourtCollection.Attach("FarmAgentCourt250b-pcName", multiCaster, null);
 			} catch (Exception e) {
 				Console.WriteLine("Error registering the multicast receiver: " + e.Message + " - " + e.StackTrace);
@@ -151,8 +151,8 @@ namespace FarmAgentEngine
 			props["TimeoutToRememberClient"] = "35000";
 			
 			BinaryServerFormatterSinkProvider setProvider = 
-				(BinaryServerFormatterSinkProvider) Belikov.GenuineChannels.GenuineUtility.GetDefaultServerSinkChain();
-			Belikov.GenuineChannels.GenuineTcp.GenuineTcpChannel channelrcvr = new Belikov.GenuineChannels.GenuineTcp.GenuineTcpChannel(props, null, setProvider);
+				(BinaryServerFormatterSinkProvider) GenuineUtility.GetDefaultServerSinkChain();
+			GenuineTcpChannel channelrcvr = new GenuineTcpChannel(props, null, setProvider);
 			ChannelServices.RegisterChannel(channelrcvr);
 			WellKnownServiceTypeEntry objEntry = new WellKnownServiceTypeEntry(typeof(FarmAgent), "FarmAgentTCP", WellKnownObjectMode.Singleton);
 			RemotingConfiguration.RegisterWellKnownServiceType(objEntry);

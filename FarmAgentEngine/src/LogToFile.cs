@@ -92,7 +92,7 @@ namespace FarmAgentEngine
             catch (Exception e)
             {
                 // Ako se desio iznenadan izuzetak, ispisuje se trenutni status na konzolu.
-                System.Console.WriteLine(e.Message + "\r\n" + e.StackTrace);
+                Console.WriteLine(e.Message + "\r\n" + e.StackTrace);
             }
         }
     }

@@ -174,7 +174,7 @@ namespace FarmAgentEngine
 		{
 			try
 			{
-				string filename=System.Environment.CurrentDirectory+"\\remoteIps.ini";
+				string filename=Environment.CurrentDirectory+"\\remoteIps.ini";
 				StreamReader sr=new FileInfo(filename).OpenText();
 				string input=sr.ReadToEnd();
 				string[] arr=input.Split(fileSpacer);
@@ -193,7 +193,7 @@ namespace FarmAgentEngine
 		{
 			try
 			{
-				string filename=System.Environment.CurrentDirectory+"\\remoteIps.ini";
+				string filename=Environment.CurrentDirectory+"\\remoteIps.ini";
 
 				StreamWriter sw=new FileInfo(filename).CreateText();
 				foreach (RemoteFarmAgentInfo info in list)
@@ -247,7 +247,7 @@ namespace FarmAgentEngine
 			{
 				Hashtable listToSend=(Hashtable)FarmAgentObjectHolder.Instance.NodeList.Clone();
 				ArrayList toBeRemoved=new ArrayList();
-				foreach (System.Collections.DictionaryEntry de in listToSend)
+				foreach (DictionaryEntry de in listToSend)
 				{
 					if( ((PDBServer)de.Value).LocalPdb==false)
 						toBeRemoved.Add(de.Key);
@@ -259,7 +259,7 @@ namespace FarmAgentEngine
 			
 				Instance.sendUpdatedNodeList(listToSend);
 			}
-			catch (System.Exception ex)
+			catch (Exception ex)
 			{
 				string ss=ex.Message;
 			}	
