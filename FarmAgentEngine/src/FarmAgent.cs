@@ -90,12 +90,12 @@ namespace FarmAgentEngine
 						}
 					}
 
-					PDBServer server2=new PDBServer(ip, port , type, hostName, farmName, id, FarmAgentObjectHolder.Instance.TotalTickCountWithRollover, SERVER_TYPE.PDB);
-					server2.HasSmsGateway=hasSmsGateway;
-					server2.FarmId=farmId;
-					server2.PcName=pcName;
-					FarmAgentObjectHolder.FetchClientSession()["PDBobject"] = server2;
-					FarmAgentObjectHolder.Instance.connectedPdb(server2);
+					PDBServer pdbServer=new PDBServer(ip, port , type, hostName, farmName, id, FarmAgentObjectHolder.Instance.TotalTickCountWithRollover, SERVER_TYPE.PDB);
+					pdbServer.HasSmsGateway=hasSmsGateway;
+					pdbServer.FarmId=farmId;
+					pdbServer.PcName=pcName;
+					FarmAgentObjectHolder.FetchClientSession()["PDBobject"] = pdbServer;
+					FarmAgentObjectHolder.Instance.connectedPdb(pdbServer);
 					return true;
 				}
 			}
