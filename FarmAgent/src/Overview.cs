@@ -668,7 +668,7 @@ namespace FarmAgent
 		{
 			// After persisting, the copy is rebuilt from the handler, so the box shows what the
 			// handler now holds.
-			FarmAgentEngine.RemoteFarmAgentHandler.Instance.persistremoteFarmAgentList(localRemoteFarmAgentList);
+			FarmAgentEngine.RemoteFarmAgentHandler.Instance.persistRemoteFarmAgentList(localRemoteFarmAgentList);
 			useHandlerList();
 			resetListBoxItems();
 			btmUndoChanges.Enabled = false;
@@ -676,7 +676,7 @@ namespace FarmAgent
 
 		private void btnSaveUse_Click(object sender, System.EventArgs e)
 		{
-			FarmAgentEngine.RemoteFarmAgentHandler.Instance.persistremoteFarmAgentList(localRemoteFarmAgentList);
+			FarmAgentEngine.RemoteFarmAgentHandler.Instance.persistRemoteFarmAgentList(localRemoteFarmAgentList);
 			useHandlerList();
 			resetListBoxItems();
 			// Unlike Persist changes, this also has the handler switch to the changed list.

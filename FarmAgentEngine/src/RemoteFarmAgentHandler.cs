@@ -189,7 +189,7 @@ namespace FarmAgentEngine
 			{}
 		}
 
-		public void persistremoteFarmAgentList(ArrayList list)
+		public void persistRemoteFarmAgentList(ArrayList list)
 		{
 			try
 			{
