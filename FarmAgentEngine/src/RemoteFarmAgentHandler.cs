@@ -246,13 +246,13 @@ namespace FarmAgentEngine
 			try
 			{
 				Hashtable listToSend=(Hashtable)FarmAgentObjectHolder.Instance.NodeList.Clone();
-				ArrayList toBeRemoved=new ArrayList();
+				ArrayList keysToBeRemoved=new ArrayList();
 				foreach (DictionaryEntry de in listToSend)
 				{
 					if( ((PDBServer)de.Value).LocalPdb==false)
-						toBeRemoved.Add(de.Key);
+						keysToBeRemoved.Add(de.Key);
 				}
-				foreach (string key in toBeRemoved)
+				foreach (string key in keysToBeRemoved)
 				{
 					listToSend.Remove(key);
 				}
