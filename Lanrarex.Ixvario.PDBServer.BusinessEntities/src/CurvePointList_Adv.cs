@@ -158,7 +158,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         {
             if (m_listChangedHandler != null)
             {
-                m_listChangedHandler((object)this, e);
+                m_listChangedHandler(this, e);
             }
         }
 
@@ -179,7 +179,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         /// </summary>
         protected override void OnInsertComplete(int index, object value)
         {
-            ((CurvePoint)value).m_list = (IList)this;
+            ((CurvePoint)value).m_list = this;
 
             InvokeOnListChanged(new ListChangedEventArgs(ListChangedType.ItemAdded, index));
         }
@@ -219,7 +219,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
             }
 
             ((CurvePoint)oldValue).m_list = null;
-            ((CurvePoint)newValue).m_list = (IList)this;
+            ((CurvePoint)newValue).m_list = this;
 
             InvokeOnListChanged(new ListChangedEventArgs(ListChangedType.ItemChanged, index));
         }

@@ -154,7 +154,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         {
             if (m_listChangedHandler != null)
             {
-                m_listChangedHandler((object)this, e);
+                m_listChangedHandler(this, e);
             }
         }
 
@@ -175,7 +175,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         /// </summary>
         protected override void OnInsertComplete(int index, object value)
         {
-            ((Silo)value).m_list = (IList)this;
+            ((Silo)value).m_list = this;
 
             InvokeOnListChanged(new ListChangedEventArgs(ListChangedType.ItemAdded, index));
         }
@@ -215,7 +215,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
             }
 
             ((Silo)oldValue).m_list = null;
-            ((Silo)newValue).m_list = (IList)this;
+            ((Silo)newValue).m_list = this;
 
             InvokeOnListChanged(new ListChangedEventArgs(ListChangedType.ItemChanged, index));
         }

@@ -154,7 +154,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 		{
 			if (m_listChangedHandler != null)
 			{
-				m_listChangedHandler((object)this, e);
+				m_listChangedHandler(this, e);
 			}
 		}
 
@@ -171,7 +171,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 
 		protected override void OnInsertComplete(int index, object value)
 		{
-			((V_IO)value).m_list = (IList)this;
+			((V_IO)value).m_list = this;
 
 			InvokeOnListChanged(new ListChangedEventArgs(ListChangedType.ItemAdded, index));
 		}
@@ -211,7 +211,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 			}
 
 			((V_IO)oldValue).m_list = null;
-			((V_IO)newValue).m_list = (IList)this;
+			((V_IO)newValue).m_list = this;
 
 			InvokeOnListChanged(new ListChangedEventArgs(ListChangedType.ItemChanged, index));
 		}
