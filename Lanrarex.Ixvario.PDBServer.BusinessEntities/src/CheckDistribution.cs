@@ -201,8 +201,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 		{
 			// This goes through the constructor overload that takes an Id, so the copy keeps the
 			// same Id as the source.
-			CheckDistribution tmpObj = new CheckDistribution(Id, Type, StepNumber, ScaleId, FK_ProgramProcess_Number, IsActive, MinimumPercentOfDailyQuantity, FromPen, ToPen, ErrorReportType);
-			return tmpObj;
+			return new CheckDistribution(Id, Type, StepNumber, ScaleId, FK_ProgramProcess_Number, IsActive, MinimumPercentOfDailyQuantity, FromPen, ToPen, ErrorReportType);
 		}
 		#endregion
 		#region Serialization Code

@@ -60,15 +60,11 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities{
 		/// </summary>
 		/// <returns>A copy of the same type.</returns>
 		public override ProgramLine clone(){
-			CheckOrderQueue outCheckOrderQueue;
-
 			// The clone is built through the same constructor as a database row. It copies only
 			// the values that constructor takes, so the agitator speeds reset to stopped and 0.
-			outCheckOrderQueue = new CheckOrderQueue(Id ,(int)Type ,StepNumber, ScaleId, 
+			return new CheckOrderQueue(Id ,(int)Type ,StepNumber, ScaleId, 
 				(int)DigitalAgitatorSpeed, AnalogAgitatorSpeed, FK_ProgramProcess_Number, 
 				IsActive, GoToIntake, GoToPause, CheckFromId, CheckToId ,Pcid);
-
-			return outCheckOrderQueue;
 		}
 
 		/// <summary>

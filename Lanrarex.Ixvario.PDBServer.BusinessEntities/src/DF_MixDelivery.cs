@@ -284,8 +284,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 		{
 			// Every value is read through a validating getter, so cloning an object that holds an
 			// out-of-range value throws.
-			DF_MixDelivery tmpObj = new DF_MixDelivery(Id, Type, StepNumber, ScaleId, DigitalAgitatorSpeed, AnalogAgitatorSpeed, FK_ProgramProcess_Number, IsActive, DeliveryPlantId, ReceiverUnit, DeliveryFromType, EndCondition, DeliveryFromUnitId, DeliveryToUnitId, MaxDeliveryTime);
-			return tmpObj;
+			return new DF_MixDelivery(Id, Type, StepNumber, ScaleId, DigitalAgitatorSpeed, AnalogAgitatorSpeed, FK_ProgramProcess_Number, IsActive, DeliveryPlantId, ReceiverUnit, DeliveryFromType, EndCondition, DeliveryFromUnitId, DeliveryToUnitId, MaxDeliveryTime);
 		}
 		#endregion
 		#region Serialization Code

@@ -49,10 +49,8 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 		{
 			// ScaleId, AnalogAgitatorSpeed, Activity and TypeStr are not passed on. The copy gets
 			// their defaults and a stopped agitator.
-			MidnightCalculation newMidnightCalculation =
-				new MidnightCalculation(Id, Type, StepNumber, 			
+			return new MidnightCalculation(Id, Type, StepNumber, 			
 					FK_ProgramProcess_Number, IsActive);
-			return newMidnightCalculation;
 		}	
 		
 		#region ISerializable Members

@@ -112,8 +112,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 		{
 			// Each value is read through its property getter, so cloning throws
 			// DataValidatingException if any stored value is out of range.
-			Pause tmpObj = new Pause(Id, Type, StepNumber, ScaleId, FK_ProgramProcess_Number, IsActive, PauseTimeInMinutes);
-			return tmpObj;
+			return new Pause(Id, Type, StepNumber, ScaleId, FK_ProgramProcess_Number, IsActive, PauseTimeInMinutes);
 		}
 		#endregion
 		#region Serialization Code

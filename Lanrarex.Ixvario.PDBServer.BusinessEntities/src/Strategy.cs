@@ -473,7 +473,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
             // out-of-range value throws instead of copying it. Because the constructor forces the
             // agitator to STOP with speed 0, the clone never carries over the source's agitator
             // settings.
-            Strategy returnProgramLine = new Strategy(
+            return new Strategy(
                 this.Id,
                 this.Type,
                 this.StepNumber,
@@ -497,7 +497,6 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                 this.PausePeriod,
                 this.IntakeMix
                 );
-            return returnProgramLine;
         }
         #endregion
 
