@@ -421,8 +421,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities {
 		/// gets no m_list, so changes to it raise no list events.
 		/// </summary>
 		public CurvePoint clone() {
-			var newCurvePoint = new CurvePoint(this.Id, this.PointNo, this.Mix1, this.Mix2, this.Mix3, this.Mix4, this.DayNo, this.Weight, this.KgPerDay, this.PercentMix1, this.FK_Curve_ID, this.KgPerDayPiglet, this.MultiphaseMixId, this.DatoTid, PercentMix2, AverageIncreasePrDay);
-			return newCurvePoint;
+			return new CurvePoint(this.Id, this.PointNo, this.Mix1, this.Mix2, this.Mix3, this.Mix4, this.DayNo, this.Weight, this.KgPerDay, this.PercentMix1, this.FK_Curve_ID, this.KgPerDayPiglet, this.MultiphaseMixId, this.DatoTid, PercentMix2, AverageIncreasePrDay);
 		}
 
 		/// <summary>

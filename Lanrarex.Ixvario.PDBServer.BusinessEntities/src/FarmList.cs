@@ -193,9 +193,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 		{
 			// Goes through the getters and the constructor's setters, so an out-of-range Id or
 			// port throws instead of being copied. The strings are shared references.
-			FarmList newFarmList = 
-				new FarmList(Id, Name, Addr, Zip, City, Tlf, Fax, SENo, CHRNo, Giro, FarmDbPort, FarmDbIP);
-			return newFarmList;
+			return new FarmList(Id, Name, Addr, Zip, City, Tlf, Fax, SENo, CHRNo, Giro, FarmDbPort, FarmDbIP);
 		}
 		#region ISerializable Members
 

@@ -454,12 +454,11 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 
 
           
-			MP_Mixsilo newMixsilo = new MP_Mixsilo(this.MixsiloId, this.OutletId, this.PercentOfDailyQuantity, this.MixtureId, 
+			return new MP_Mixsilo(this.MixsiloId, this.OutletId, this.PercentOfDailyQuantity, this.MixtureId, 
 				this.MultiphaseMixtureId, this.NumberOfOrdersWaiting, this.MixsiloTopSensorPriority, this.MixsiloMiddleSensorPriority, this.MixsiloBottomSensorPriority,
 				this.MixsiloTopSensorContentKg, this.MixsiloMiddleSensorContentKg, this.MixsiloBottomSensorContentKg, this.OrderAmountKgTopSensor, 
 				this.OrderAmountKgMiddleSensor, this.OrderAmountKgBottomSensor, this.Name, this.AlarmLimit, this.MaxLimit, this.ActualContentKg, 
 				this.TotalConsumption, this.PcId, this.ScaleId, newBatchAL, newAllBatchAL, this.DailyUseOfComponent, this.UseSinceLastMidnightCalculation, this.SectionId, this.PenPcid);
-			return newMixsilo;
 		}
 
 		/// <summary>
@@ -483,12 +482,11 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 
 
           
-			MP_Mixsilo newMixsilo = new MP_Mixsilo(this.MixsiloId, this.OutletId, this.PercentOfDailyQuantity, this.MixtureId, 
+			return new MP_Mixsilo(this.MixsiloId, this.OutletId, this.PercentOfDailyQuantity, this.MixtureId, 
 				this.MultiphaseMixtureId, this.NumberOfOrdersWaiting, this.MixsiloTopSensorPriority, this.MixsiloMiddleSensorPriority, this.MixsiloBottomSensorPriority,
 				this.MixsiloTopSensorContentKg, this.MixsiloMiddleSensorContentKg, this.MixsiloBottomSensorContentKg, this.OrderAmountKgTopSensor, 
 				this.OrderAmountKgMiddleSensor, this.OrderAmountKgBottomSensor, this.Name, this.AlarmLimit, this.MaxLimit, this.ActualContentKg, 
 				this.TotalConsumption, this.PcId, this.ScaleId, newBatchAL, newAllBatchAL, this.DailyUseOfComponent, this.UseSinceLastMidnightCalculation, this.SectionId, this.PenPcid);
-			return newMixsilo;
 		}
 
 		#region ISerializable Members

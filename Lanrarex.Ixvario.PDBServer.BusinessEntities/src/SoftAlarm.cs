@@ -343,14 +343,12 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities{
 		/// </summary>
 		/// <returns>An softAlarm instance.</returns>
 		public SoftAlarm clone(){
-			SoftAlarm outSoftAlarm;
 			// The clone is built from the properties, so every getter validation runs. Cloning an
 			// alarm whose stored values are out of range throws.
-			outSoftAlarm = new SoftAlarm(Id, ScaleId, ProgramProcessNo, StepNo, ProgramLineType, AlarmCode, AlarmStatus, AlarmTime, AlarmProgramTime, 
+			return new SoftAlarm(Id, ScaleId, ProgramProcessNo, StepNo, ProgramLineType, AlarmCode, AlarmStatus, AlarmTime, AlarmProgramTime, 
 				Int1, Int2, Int3, 
 				Double1, Double2, Double3, 
 				String1, String2, String3 );
-			return ( outSoftAlarm );
 		}
         
 		/// <summary>
