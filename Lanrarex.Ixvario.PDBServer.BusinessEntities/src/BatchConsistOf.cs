@@ -240,8 +240,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities {
 		public BatchConsistOf clone() {
 			// clone() reads through the validating getters and passes ComponentType and ShowOnGUI
 			// on. The copy has no m_list.
-			var newBatchConsistOf = new BatchConsistOf(Id, ComponentAmount, FK_Component_ID, FK_Batch_ID, FK_ComponentBatch_ID, CalculatedAmount, RemotePcId, ShowOnGUI, ComponentType);
-			return newBatchConsistOf;
+			return new BatchConsistOf(Id, ComponentAmount, FK_Component_ID, FK_Batch_ID, FK_ComponentBatch_ID, CalculatedAmount, RemotePcId, ShowOnGUI, ComponentType);
 		}
 
 		#region Append
@@ -255,8 +254,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities {
 		public override string ToString() {
 			// Each value is read through its getter, so ToString throws DataValidatingException
 			// when a field is out of range.
-			string temp = "BatchConsistOfs values are: " + "Id = " + Id + ", " + "ComponentAmount = " + ComponentAmount + ", " + "FK_Component_ID = " + FK_Component_ID + ", " + "FK_Batch_ID = " + FK_Batch_ID + ", " + "FK_ComponentBatch_ID = " + FK_ComponentBatch_ID + ", " + "CalculatedAmount = " + CalculatedAmount + ", " + "RemotePcId = " + RemotePcId + ", " + "ShowOnGUI = " + ShowOnGUI;
-			return temp;
+			return "BatchConsistOfs values are: " + "Id = " + Id + ", " + "ComponentAmount = " + ComponentAmount + ", " + "FK_Component_ID = " + FK_Component_ID + ", " + "FK_Batch_ID = " + FK_Batch_ID + ", " + "FK_ComponentBatch_ID = " + FK_ComponentBatch_ID + ", " + "CalculatedAmount = " + CalculatedAmount + ", " + "RemotePcId = " + RemotePcId + ", " + "ShowOnGUI = " + ShowOnGUI;
 		}
 
 		#endregion

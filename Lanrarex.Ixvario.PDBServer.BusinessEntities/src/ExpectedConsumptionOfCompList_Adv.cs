@@ -273,11 +273,9 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities {
 		}
 
 		public override string ToString() {
-			string s;
-			s = "ThrottleValveTablePoint values are: Id = " + this.Id +
+			return "ThrottleValveTablePoint values are: Id = " + this.Id +
 			", FlowRate = " + this.FlowRate +
 			", ThrottleValve = " + this.ThrottleValve;
-			return s;
 		}
 
 		public int Id {
