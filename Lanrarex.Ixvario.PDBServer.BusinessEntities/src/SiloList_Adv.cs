@@ -195,9 +195,9 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         /// </summary>
         protected override void OnClear()
         {
-            foreach (Silo Silo in this)
+            foreach (Silo silo in this)
             {
-                Silo.m_list = null;
+                silo.m_list = null;
             }
 
             return;
