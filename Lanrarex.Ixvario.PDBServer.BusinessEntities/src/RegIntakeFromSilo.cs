@@ -76,18 +76,18 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         /// Constructor initializing the properties
         /// </summary>
         /// <param name="newComponent">NewComponent to reg on batchdetails.</param>
-        /// <param name="logOrderTid">LogOrderTid value</param>
+        /// <param name="logOrderId">LogOrderId value</param>
         /// <param name="theLogEvent">LogEvent value</param>
          /// <param name="persistentState">PersistentProgramLine value</param>
         /// <param name="transferId">SiloTransferId value, the unique transfer</param>
         /// <param name="mixSiloId">Id of the mix silo</param>
-        public RegIntakeFromSilo(BatchConsistOf newComponent, int logOrderTid, LogEvent theLogEvent, PersistentProgramLineState persistentState, long transferId, int mixSiloId)
+        public RegIntakeFromSilo(BatchConsistOf newComponent, int logOrderId, LogEvent theLogEvent, PersistentProgramLineState persistentState, long transferId, int mixSiloId)
         {
             // Type is set before the other values and is also set in the parameterless
             // constructor, so every instance built in code carries REG_INTAKE_FROM_SILO.
             Type = REMOTE_PARAM.REG_INTAKE_FROM_SILO;
             NewComponent = newComponent;
-            LogOrderId = logOrderTid;
+            LogOrderId = logOrderId;
             TheLogEvent = theLogEvent;
             PersistentState = persistentState;
             // TransferId is a long, unlike the other ids, and identifies one transfer.
