@@ -9,7 +9,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
     /// Summary of LogEventList.
     /// </summary>
     [Serializable]
-    public class LogEventList_Adv : System.Collections.CollectionBase, IBindingList, IList, ICollection, IEnumerable, ISupportInitialize
+    public class LogEventList_Adv : CollectionBase, IBindingList, IList, ICollection, IEnumerable, ISupportInitialize
     {
         /// <summary>
         /// Nesting depth of BeginInit calls; while above zero, change events are held back.
@@ -98,17 +98,17 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         /// <summary>
         /// Indexing, sorting and searching are not offered, as the Supports flags above report.
         /// </summary>
-        public void AddIndex(System.ComponentModel.PropertyDescriptor property)
+        public void AddIndex(PropertyDescriptor property)
         {
             throw new NotSupportedException();
         }
 
-        public void ApplySort(System.ComponentModel.PropertyDescriptor property, System.ComponentModel.ListSortDirection direction)
+        public void ApplySort(PropertyDescriptor property, ListSortDirection direction)
         {
             throw new NotSupportedException();
         }
 
-        public int Find(System.ComponentModel.PropertyDescriptor property, object key)
+        public int Find(PropertyDescriptor property, object key)
         {
             throw new NotSupportedException();
         }
@@ -118,7 +118,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
             throw new NotSupportedException();
         }
 
-        public void RemoveIndex(System.ComponentModel.PropertyDescriptor property)
+        public void RemoveIndex(PropertyDescriptor property)
         {
             throw new NotSupportedException();
         }
@@ -142,7 +142,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         /// Every handler added is kept, and removing one detaches only that handler; each
         /// bound view gets its own notifications.
         /// </summary>
-        public event System.ComponentModel.ListChangedEventHandler ListChanged
+        public event ListChangedEventHandler ListChanged
         {
             add
             {

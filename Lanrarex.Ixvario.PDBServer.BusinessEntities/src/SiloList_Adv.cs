@@ -10,7 +10,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
     /// membership so an item edit can raise ItemChanged through this list.
     /// </summary>
     [Serializable]
-    public class SiloList_Adv : System.Collections.CollectionBase, IBindingList, IList, ICollection, IEnumerable, ISupportInitialize
+    public class SiloList_Adv : CollectionBase, IBindingList, IList, ICollection, IEnumerable, ISupportInitialize
     {
         /// <summary>
         /// Nesting depth of BeginInit calls; while above zero, change events are held back.
@@ -94,17 +94,17 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         /// <summary>
         /// Indexing, sorting and searching are not offered, as the Supports flags above report.
         /// </summary>
-        public void AddIndex(System.ComponentModel.PropertyDescriptor property)
+        public void AddIndex(PropertyDescriptor property)
         {
             throw new NotSupportedException();
         }
 
-        public void ApplySort(System.ComponentModel.PropertyDescriptor property, System.ComponentModel.ListSortDirection direction)
+        public void ApplySort(PropertyDescriptor property, ListSortDirection direction)
         {
             throw new NotSupportedException();
         }
 
-        public int Find(System.ComponentModel.PropertyDescriptor property, object key)
+        public int Find(PropertyDescriptor property, object key)
         {
             throw new NotSupportedException();
         }
@@ -114,7 +114,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
             throw new NotSupportedException();
         }
 
-        public void RemoveIndex(System.ComponentModel.PropertyDescriptor property)
+        public void RemoveIndex(PropertyDescriptor property)
         {
             throw new NotSupportedException();
         }
@@ -138,7 +138,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         /// Every handler added is kept, and removing one detaches only that handler; each
         /// bound view gets its own notifications.
         /// </summary>
-        public event System.ComponentModel.ListChangedEventHandler ListChanged
+        public event ListChangedEventHandler ListChanged
         {
             add
             {
