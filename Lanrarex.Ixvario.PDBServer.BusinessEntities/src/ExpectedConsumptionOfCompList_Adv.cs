@@ -9,7 +9,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities {
 	/// outside the shared database session loop.
 	/// </summary>
 	[Serializable()]
-	public class RemotePDBServerOfflineException : System.Exception, System.Runtime.Serialization.ISerializable {
+	public class RemotePDBServerOfflineException : Exception, ISerializable {
 		private int pcid;	// Needed for methods not covered by the same database session loop (updateCurrentMixToMix and others)
 		public RemotePDBServerOfflineException( string message )
 			:base( message ) {
@@ -23,21 +23,21 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities {
 		}
 
 		// Used so we don't re-throw connection-exceptions, and for throwing the exeptions from the other side
-		public RemotePDBServerOfflineException( string message, System.Exception innerException )
+		public RemotePDBServerOfflineException( string message, Exception innerException )
 			: base( message, innerException ) {
 		}
 
 		// The below constructors are for compatability with serialization.
 		// http://msdn2.microsoft.com/en-us/library/ms229064.aspx
-		public RemotePDBServerOfflineException( System.Runtime.Serialization.SerializationInfo info,
-										System.Runtime.Serialization.StreamingContext context )
+		public RemotePDBServerOfflineException( SerializationInfo info,
+										StreamingContext context )
 			: base( info, context ) {
 			// The base Exception constructor restores the message and inner exception, and
 			// SerializationHelper restores Pcid.
 			SerializationHelper.deserializeObject( info, this ); 
 		}
 
-		public override void GetObjectData( System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context ) {
+		public override void GetObjectData( SerializationInfo info, StreamingContext context ) {
 			base.GetObjectData( info, context );
 			SerializationHelper.serializeObject( info, this ); 
 		}
@@ -98,15 +98,15 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities {
 		public bool SupportsSearching { get { return false; } }
 
 		// NOT IMPLEMENTED BELOW
-		public void AddIndex( System.ComponentModel.PropertyDescriptor property ) {
+		public void AddIndex( PropertyDescriptor property ) {
 			throw new NotSupportedException();
 		}
 
-		public void ApplySort( System.ComponentModel.PropertyDescriptor property, ListSortDirection direction ) {
+		public void ApplySort( PropertyDescriptor property, ListSortDirection direction ) {
 			throw new NotSupportedException();
 		}
 
-		public int Find( System.ComponentModel.PropertyDescriptor property, object key ) {
+		public int Find( PropertyDescriptor property, object key ) {
 			throw new NotSupportedException();
 		}
 
@@ -114,7 +114,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities {
 			throw new NotSupportedException();
 		}
 
-		public void RemoveIndex( System.ComponentModel.PropertyDescriptor property ) {
+		public void RemoveIndex( PropertyDescriptor property ) {
 			throw new NotSupportedException();
 		}
 
@@ -223,7 +223,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities {
 		/// Items call this entry point and not OnListChanged, so their changes are held back during
 		/// batch initialization.
 		/// </summary>
-		internal void InvokeOnListChanged( System.ComponentModel.ListChangedEventArgs e ) {
+		internal void InvokeOnListChanged( ListChangedEventArgs e ) {
 			if ( !InBatchInitialization ) OnListChanged( e );
 		}
 	}

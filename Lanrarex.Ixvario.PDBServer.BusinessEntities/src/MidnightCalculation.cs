@@ -45,7 +45,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 			this.IsActive = isActive;
 		}
 		
-		public override Lanrarex.Ixvario.PDBServer.BusinessEntities.ProgramLine clone()
+		public override ProgramLine clone()
 		{
 			// ScaleId, AnalogAgitatorSpeed, Activity and TypeStr are not passed on. The copy gets
 			// their defaults and a stopped agitator.

@@ -234,7 +234,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities {
 		}
 
 		// Since "MixesConsistOfList_Adv" is derived from "DBList" which IS bindable, we add the InvokeListChanged which is also defined in DBList..
-		protected virtual void InvokeListChanged( System.ComponentModel.ListChangedEventArgs e ) {
+		protected virtual void InvokeListChanged( ListChangedEventArgs e ) {
 			if ( this.m_list != null )
 				( (MixesConsistOfList_Adv)( this.m_list ) ).InvokeOnListChanged( e );
 		}

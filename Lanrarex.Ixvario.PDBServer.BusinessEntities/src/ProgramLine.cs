@@ -6,7 +6,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 	/// Abstract base class for program lines.
 	/// </summary>
 	[Serializable]
-	public abstract class ProgramLine : System.IComparable
+	public abstract class ProgramLine : IComparable
 	{
 		protected int    id = 0;                             
 		protected string activity = "";
@@ -245,7 +245,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 		/// The base version returns this same instance. A subclass that does not override it shares
 		/// all state with its "copy".
 		/// </summary>
-		public virtual Lanrarex.Ixvario.PDBServer.BusinessEntities.ProgramLine clone() 
+		public virtual ProgramLine clone() 
 		{
 			return this;
 		}				

@@ -31,7 +31,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 		/// m_list is set again.
 		/// </summary>
 		[NonSerialized()]    
-		public System.Collections.IList m_list;
+		public IList m_list;
 		#endregion
 
 		#region constructors
