@@ -48,8 +48,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 
         public override string ToString()
         {
-            // If TheResult was never set, this throws NullReferenceException, provided Result is a
-            // reference type.
+            // If TheResult was never set, this throws NullReferenceException.
             return ("CheckRemoteMixSiloComponentResult: " + this.TheResult.ToString());
         }
 
