@@ -300,7 +300,7 @@ static class Driver {
 				Assert.Equal("127.0.0.1:10071", shown());
 				Call(f.Form, "btnSave_Click");
 				Call(f.Form, "btnAdd_Click");
-				Call(f.Form, "btmUndoChanges_Click");
+				Call(f.Form, "btnUndoChanges_Click");
 				Assert.Equal("127.0.0.1:10071", shown());
 			});
 			Assert.Equal("127.0.0.1:10071#", File.ReadAllText(file));

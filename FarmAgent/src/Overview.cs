@@ -37,7 +37,7 @@ namespace FarmAgent
 		private System.Windows.Forms.Button btnRemove;
 		private System.Windows.Forms.ListBox lbIps;
 		private System.Windows.Forms.Button btnSave;
-		private System.Windows.Forms.Button btmUndoChanges;
+		private System.Windows.Forms.Button btnUndoChanges;
 		private System.Windows.Forms.ColumnHeader colId;
 		private System.Windows.Forms.Button btnSaveUse;
 		private ArrayList localRemoteFarmAgentList = new ArrayList();
@@ -114,7 +114,7 @@ namespace FarmAgent
 			this.lblCurrentIps = new System.Windows.Forms.Label();
 			this.groupBox1 = new System.Windows.Forms.GroupBox();
 			this.btnSaveUse = new System.Windows.Forms.Button();
-			this.btmUndoChanges = new System.Windows.Forms.Button();
+			this.btnUndoChanges = new System.Windows.Forms.Button();
 			this.btnSave = new System.Windows.Forms.Button();
 			this.btnRemove = new System.Windows.Forms.Button();
 			this.btnAdd = new System.Windows.Forms.Button();
@@ -277,7 +277,7 @@ namespace FarmAgent
 			// groupBox1
 			// 
 			this.groupBox1.Controls.Add(this.btnSaveUse);
-			this.groupBox1.Controls.Add(this.btmUndoChanges);
+			this.groupBox1.Controls.Add(this.btnUndoChanges);
 			this.groupBox1.Controls.Add(this.btnSave);
 			this.groupBox1.Controls.Add(this.btnRemove);
 			this.groupBox1.Controls.Add(this.btnAdd);
@@ -302,15 +302,15 @@ namespace FarmAgent
 			this.btnSaveUse.Text = "Persist and use";
 			this.btnSaveUse.Click += new System.EventHandler(this.btnSaveUse_Click);
 			// 
-			// btmUndoChanges
+			// btnUndoChanges
 			// 
-			this.btmUndoChanges.Enabled = false;
-			this.btmUndoChanges.Location = new System.Drawing.Point(584, 24);
-			this.btmUndoChanges.Name = "btmUndoChanges";
-			this.btmUndoChanges.Size = new System.Drawing.Size(96, 24);
-			this.btmUndoChanges.TabIndex = 15;
-			this.btmUndoChanges.Text = "Undo changes";
-			this.btmUndoChanges.Click += new System.EventHandler(this.btmUndoChanges_Click);
+			this.btnUndoChanges.Enabled = false;
+			this.btnUndoChanges.Location = new System.Drawing.Point(584, 24);
+			this.btnUndoChanges.Name = "btnUndoChanges";
+			this.btnUndoChanges.Size = new System.Drawing.Size(96, 24);
+			this.btnUndoChanges.TabIndex = 15;
+			this.btnUndoChanges.Text = "Undo changes";
+			this.btnUndoChanges.Click += new System.EventHandler(this.btnUndoChanges_Click);
 			// 
 			// btnSave
 			// 
@@ -613,7 +613,7 @@ namespace FarmAgent
 			FarmAgentEngine.RemoteFarmAgentInfo info = new RemoteFarmAgentInfo("0.0.0.0");
 			lbIps.Items.Add(info);
 			localRemoteFarmAgentList.Add(info);
-			btmUndoChanges.Enabled = true;
+			btnUndoChanges.Enabled = true;
 			chkConnectToOtherFarm.Enabled = false;
 		}
 
@@ -637,7 +637,7 @@ namespace FarmAgent
 				// Both lists hold the same object, so removal by reference takes it out of each.
 				localRemoteFarmAgentList.Remove(lbIps.SelectedItem);
 				lbIps.Items.Remove(lbIps.SelectedItem);
-				btmUndoChanges.Enabled = true;
+				btnUndoChanges.Enabled = true;
 				txtIpAddress.Text = "";
 				txtIpAddress.Enabled = false;
 				if(lbIps.Items.Count == 0)
@@ -654,11 +654,11 @@ namespace FarmAgent
 			{
 				((RemoteFarmAgentInfo)txtIpAddress.Tag).Ip = txtIpAddress.Text;
 				resetListBoxItems();
-				btmUndoChanges.Enabled = true;
+				btnUndoChanges.Enabled = true;
 			}
 		}
 
-		private void btmUndoChanges_Click(object sender, System.EventArgs e)
+		private void btnUndoChanges_Click(object sender, System.EventArgs e)
 		{
 			useHandlerList();
 			resetListBoxItems();
@@ -671,7 +671,7 @@ namespace FarmAgent
 			FarmAgentEngine.RemoteFarmAgentHandler.Instance.persistRemoteFarmAgentList(localRemoteFarmAgentList);
 			useHandlerList();
 			resetListBoxItems();
-			btmUndoChanges.Enabled = false;
+			btnUndoChanges.Enabled = false;
 		}
 
 		private void btnSaveUse_Click(object sender, System.EventArgs e)
@@ -681,7 +681,7 @@ namespace FarmAgent
 			resetListBoxItems();
 			// Unlike Persist changes, this also has the handler switch to the changed list.
 			FarmAgentEngine.RemoteFarmAgentHandler.Instance.useChangedList();
-			this.btmUndoChanges.Enabled = false;
+			this.btnUndoChanges.Enabled = false;
 		}
 
 		private void Overview_Resize(object sender, System.EventArgs e)
