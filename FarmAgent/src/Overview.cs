@@ -28,7 +28,7 @@ namespace FarmAgent
 		private System.Windows.Forms.ColumnHeader colLocal;
 		private FarmAgentObjectHolder agent = FarmAgentObjectHolder.Instance;
 		private System.Windows.Forms.CheckBox chkConnectToOtherFarm;
-		private System.Windows.Forms.Label lblIpAddess;
+		private System.Windows.Forms.Label lblIpAddress;
 		private System.Windows.Forms.TextBox txtIpAddress;
 		private System.Windows.Forms.Button btnOk;
 		private System.Windows.Forms.Label lblCurrentIps;
@@ -107,7 +107,7 @@ namespace FarmAgent
 			this.exitMenuItem = new System.Windows.Forms.MenuItem();
 			this.btnFarmName = new System.Windows.Forms.Button();
 			this.chkConnectToOtherFarm = new System.Windows.Forms.CheckBox();
-			this.lblIpAddess = new System.Windows.Forms.Label();
+			this.lblIpAddress = new System.Windows.Forms.Label();
 			this.txtIpAddress = new System.Windows.Forms.TextBox();
 			this.btnOk = new System.Windows.Forms.Button();
 			this.lbIps = new System.Windows.Forms.ListBox();
@@ -232,13 +232,13 @@ namespace FarmAgent
 			this.chkConnectToOtherFarm.Text = "Show connections to other farm";
 			this.chkConnectToOtherFarm.CheckedChanged += new System.EventHandler(this.chkConnectToOtherFarm_CheckedChanged);
 			// 
-			// lblIpAddess
+			// lblIpAddress
 			// 
-			this.lblIpAddess.Location = new System.Drawing.Point(16, 32);
-			this.lblIpAddess.Name = "lblIpAddess";
-			this.lblIpAddess.Size = new System.Drawing.Size(104, 23);
-			this.lblIpAddess.TabIndex = 6;
-			this.lblIpAddess.Text = "Ip address:";
+			this.lblIpAddress.Location = new System.Drawing.Point(16, 32);
+			this.lblIpAddress.Name = "lblIpAddress";
+			this.lblIpAddress.Size = new System.Drawing.Size(104, 23);
+			this.lblIpAddress.TabIndex = 6;
+			this.lblIpAddress.Text = "Ip address:";
 			// 
 			// txtIpAddress
 			// 
@@ -284,7 +284,7 @@ namespace FarmAgent
 			this.groupBox1.Controls.Add(this.lbIps);
 			this.groupBox1.Controls.Add(this.btnOk);
 			this.groupBox1.Controls.Add(this.txtIpAddress);
-			this.groupBox1.Controls.Add(this.lblIpAddess);
+			this.groupBox1.Controls.Add(this.lblIpAddress);
 			this.groupBox1.Controls.Add(this.lblCurrentIps);
 			this.groupBox1.Location = new System.Drawing.Point(8, 312);
 			this.groupBox1.Name = "groupBox1";
