@@ -153,7 +153,7 @@ static class Driver {
       IFarmAgent agent = (IFarmAgent) Activator.GetObject(typeof(IFarmAgent), ""gtcp://localhost:10000/FarmAgentTCP"");
       Console.WriteLine(""connected="" + agent.connect(""PDB"", 9001, 1, ""Farm"", false, 1, ""pc""));
       CourtCollection.Attach(""FarmAgentCourt250b-pcName"", new Lan(), null);
-      form.BeginInvoke((MethodInvoker) delegate { form.GetType().GetMethod(""menuItem1_Click"", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty }); });
+      form.BeginInvoke((MethodInvoker) delegate { form.GetType().GetMethod(""exitMenuItem_Click"", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty }); });
     }) { IsBackground = true }.Start();
     Assembly.LoadFrom(args[0]).EntryPoint.Invoke(null, null);
     for (int i = 0; i < 30 && !(Lan.Last != null && Lan.Last.Values.Cast<PDBServer>().All(p => p.Disconnected)); i++) Thread.Sleep(100);

@@ -211,7 +211,7 @@ namespace FarmAgent
 			// 
 			this.exitMenuItem.Index = 0;
 			this.exitMenuItem.Text = "Exit";
-			this.exitMenuItem.Click += new System.EventHandler(this.menuItem1_Click);
+			this.exitMenuItem.Click += new System.EventHandler(this.exitMenuItem_Click);
 			// 
 			// btnFarmName
 			// 
@@ -529,7 +529,7 @@ namespace FarmAgent
 			}
 		}
 
-		private void menuItem1_Click(object sender, System.EventArgs e)
+		private void exitMenuItem_Click(object sender, System.EventArgs e)
 		{
 			// The tray icon is hidden first so it does not stay in the tray after exit.
 			notifyIcon1.Visible = false;
