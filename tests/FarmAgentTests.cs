@@ -293,7 +293,7 @@ static class Driver {
 				Call(f.Form, "btnAdd_Click");
 				select(ips.Items.Count - 1);
 				((TextBox) F(f.Form, "txtIpAddress")).Text = "127.0.0.1:10071";
-				Call(f.Form, "btnOk_Click");
+				Call(f.Form, "btnSet_Click");
 				Call(f.Form, "btnAdd_Click");
 				select(ips.Items.Count - 1);
 				Call(f.Form, "btnRemove_Click");

@@ -30,7 +30,7 @@ namespace FarmAgent
 		private System.Windows.Forms.CheckBox chkConnectToOtherFarm;
 		private System.Windows.Forms.Label lblIpAddress;
 		private System.Windows.Forms.TextBox txtIpAddress;
-		private System.Windows.Forms.Button btnOk;
+		private System.Windows.Forms.Button btnSet;
 		private System.Windows.Forms.Label lblCurrentIps;
 		private System.Windows.Forms.GroupBox groupBox1;
 		private System.Windows.Forms.Button btnAdd;
@@ -109,7 +109,7 @@ namespace FarmAgent
 			this.chkConnectToOtherFarm = new System.Windows.Forms.CheckBox();
 			this.lblIpAddress = new System.Windows.Forms.Label();
 			this.txtIpAddress = new System.Windows.Forms.TextBox();
-			this.btnOk = new System.Windows.Forms.Button();
+			this.btnSet = new System.Windows.Forms.Button();
 			this.lbIps = new System.Windows.Forms.ListBox();
 			this.lblCurrentIps = new System.Windows.Forms.Label();
 			this.groupBox1 = new System.Windows.Forms.GroupBox();
@@ -249,14 +249,14 @@ namespace FarmAgent
 			this.txtIpAddress.TabIndex = 7;
 			this.txtIpAddress.Text = "";
 			// 
-			// btnOk
+			// btnSet
 			// 
-			this.btnOk.Location = new System.Drawing.Point(120, 80);
-			this.btnOk.Name = "btnOk";
-			this.btnOk.Size = new System.Drawing.Size(48, 23);
-			this.btnOk.TabIndex = 8;
-			this.btnOk.Text = "Set";
-			this.btnOk.Click += new System.EventHandler(this.btnOk_Click);
+			this.btnSet.Location = new System.Drawing.Point(120, 80);
+			this.btnSet.Name = "btnSet";
+			this.btnSet.Size = new System.Drawing.Size(48, 23);
+			this.btnSet.TabIndex = 8;
+			this.btnSet.Text = "Set";
+			this.btnSet.Click += new System.EventHandler(this.btnSet_Click);
 			// 
 			// lbIps
 			// 
@@ -282,7 +282,7 @@ namespace FarmAgent
 			this.groupBox1.Controls.Add(this.btnRemove);
 			this.groupBox1.Controls.Add(this.btnAdd);
 			this.groupBox1.Controls.Add(this.lbIps);
-			this.groupBox1.Controls.Add(this.btnOk);
+			this.groupBox1.Controls.Add(this.btnSet);
 			this.groupBox1.Controls.Add(this.txtIpAddress);
 			this.groupBox1.Controls.Add(this.lblIpAddress);
 			this.groupBox1.Controls.Add(this.lblCurrentIps);
@@ -647,7 +647,7 @@ namespace FarmAgent
 			}
 		}
 
-		private void btnOk_Click(object sender, System.EventArgs e)
+		private void btnSet_Click(object sender, System.EventArgs e)
 		{
 			// Tag is null until an entry has been selected, and until then Set does nothing.
 			if(txtIpAddress.Tag != null)
