@@ -53,8 +53,8 @@ namespace FarmAgent
 			// Each entry is copied by Ip, so list box edits stay off the handler's list until
 			// persisted. The list box and localRemoteFarmAgentList share the same copy objects, so
 			// Set changes both.
-			System.Collections.ArrayList myRemotePdbList = RemoteFarmAgentHandler.Instance.RemoteFarmAgents;
-			foreach(RemoteFarmAgentInfo theirInfo in myRemotePdbList)
+			ArrayList remoteFarmAgents = RemoteFarmAgentHandler.Instance.RemoteFarmAgents;
+			foreach(RemoteFarmAgentInfo theirInfo in remoteFarmAgents)
 			{
 				RemoteFarmAgentInfo myInfo = new RemoteFarmAgentInfo(theirInfo.Ip);
 				this.lbIps.Items.Add(myInfo);
@@ -63,7 +63,7 @@ namespace FarmAgent
 			}
 			// Checking the box raises CheckedChanged, which grows the form by 128. The group box
 			// sits at y 312, the initial client height, so it stays out of view until then.
-			if(myRemotePdbList.Count > 0)
+			if(remoteFarmAgents.Count > 0)
 			{
 				this.chkConnectToOtherFarm.Checked = true;
 			}
