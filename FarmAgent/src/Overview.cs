@@ -566,9 +566,8 @@ namespace FarmAgent
 					localRemoteFarmAgentList.Add(new RemoteFarmAgentInfo(info.Ip));
 				}
 			}
-			catch(Exception ex)
+			catch(Exception)
 			{
-				string s = ex.Message;
 			}
 		}
 
