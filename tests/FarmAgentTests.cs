@@ -141,13 +141,13 @@ static class Driver {
     new Thread(() => {
       Form form = null;
       for (int i = 0; i < 300 && form == null; i++) { Thread.Sleep(100); try { form = Application.OpenForms.Cast<Form>().FirstOrDefault(); } catch (InvalidOperationException) {} }
-      NotifyIcon icon = (NotifyIcon) form.GetType().GetField(""notifyIcon1"", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+      NotifyIcon icon = (NotifyIcon) form.GetType().GetField(""trayIcon"", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
       Console.WriteLine(""tray="" + (icon.Icon != null && icon.Visible));
-      Call(form, ""notifyIcon1_DoubleClick"");
+      Call(form, ""trayIcon_DoubleClick"");
       Console.WriteLine(""shown="" + (form.Visible && form.WindowState == FormWindowState.Normal));
-      Call(form, ""notifyIcon1_DoubleClick"");
+      Call(form, ""trayIcon_DoubleClick"");
       Console.WriteLine(""hidden="" + !form.Visible);
-      Call(form, ""notifyIcon1_DoubleClick"");
+      Call(form, ""trayIcon_DoubleClick"");
       Console.WriteLine(""shownAgain="" + (form.Visible && form.WindowState == FormWindowState.Normal));
       ChannelServices.RegisterChannel(new GenuineTcpChannel(new Hashtable { { ""name"", ""pdb"" } }, null, null));
       IFarmAgent agent = (IFarmAgent) Activator.GetObject(typeof(IFarmAgent), ""gtcp://localhost:10000/FarmAgentTCP"");

@@ -20,7 +20,7 @@ namespace FarmAgent
 		private System.Windows.Forms.ListView lvNodes;
 		private System.Windows.Forms.Label lbKnownNodes;
 		private System.Windows.Forms.ColumnHeader colHostname;
-		private System.Windows.Forms.NotifyIcon notifyIcon1;
+		private System.Windows.Forms.NotifyIcon trayIcon;
 		private System.Windows.Forms.ContextMenu contextMenu1;
 		private System.Windows.Forms.MenuItem exitMenuItem;
 		private System.Windows.Forms.Button btnFarmName;
@@ -102,7 +102,7 @@ namespace FarmAgent
 			this.colFarmId = new System.Windows.Forms.ColumnHeader();
 			this.colId = new System.Windows.Forms.ColumnHeader();
 			this.lbKnownNodes = new System.Windows.Forms.Label();
-			this.notifyIcon1 = new System.Windows.Forms.NotifyIcon(this.components);
+			this.trayIcon = new System.Windows.Forms.NotifyIcon(this.components);
 			this.contextMenu1 = new System.Windows.Forms.ContextMenu();
 			this.exitMenuItem = new System.Windows.Forms.MenuItem();
 			this.btnFarmName = new System.Windows.Forms.Button();
@@ -194,13 +194,13 @@ namespace FarmAgent
 			this.lbKnownNodes.TabIndex = 3;
 			this.lbKnownNodes.Text = "Known nodes:";
 			// 
-			// notifyIcon1
+			// trayIcon
 			// 
-			this.notifyIcon1.ContextMenu = this.contextMenu1;
-			this.notifyIcon1.Icon = ((System.Drawing.Icon)(resources.GetObject("notifyIcon1.Icon")));
-			this.notifyIcon1.Text = "FarmAgent";
-			this.notifyIcon1.Visible = true;
-			this.notifyIcon1.DoubleClick += new System.EventHandler(this.notifyIcon1_DoubleClick);
+			this.trayIcon.ContextMenu = this.contextMenu1;
+			this.trayIcon.Icon = ((System.Drawing.Icon)(resources.GetObject("notifyIcon1.Icon")));
+			this.trayIcon.Text = "FarmAgent";
+			this.trayIcon.Visible = true;
+			this.trayIcon.DoubleClick += new System.EventHandler(this.trayIcon_DoubleClick);
 			// 
 			// contextMenu1
 			// 
@@ -517,7 +517,7 @@ namespace FarmAgent
 		{
 		}
 
-		private void notifyIcon1_DoubleClick(object sender, System.EventArgs e)
+		private void trayIcon_DoubleClick(object sender, System.EventArgs e)
 		{
 			if(!this.Visible || this.WindowState == System.Windows.Forms.FormWindowState.Minimized)
 			{
@@ -532,7 +532,7 @@ namespace FarmAgent
 		private void exitMenuItem_Click(object sender, System.EventArgs e)
 		{
 			// The tray icon is hidden first so it does not stay in the tray after exit.
-			notifyIcon1.Visible = false;
+			trayIcon.Visible = false;
 			FarmAgentEngine.FarmAgentObjectHolder.Instance.disconnectAllLocalPDBs();
 			System.Threading.Thread.Sleep(500);
 			Application.Exit();
@@ -543,7 +543,7 @@ namespace FarmAgent
 		/// </summary>
 		private void SystemEvents_SessionEnding(object sender, SessionEndingEventArgs e)
 		{
-			notifyIcon1.Visible = false;
+			trayIcon.Visible = false;
 			FarmAgentEngine.FarmAgentObjectHolder.Instance.disconnectAllLocalPDBs();
 			System.Threading.Thread.Sleep(500);
 			Application.Exit();
