@@ -21,7 +21,7 @@ namespace FarmAgent
 		private System.Windows.Forms.Label lbKnownNodes;
 		private System.Windows.Forms.ColumnHeader colHostname;
 		private System.Windows.Forms.NotifyIcon trayIcon;
-		private System.Windows.Forms.ContextMenu contextMenu1;
+		private System.Windows.Forms.ContextMenu trayMenu;
 		private System.Windows.Forms.MenuItem exitMenuItem;
 		private System.Windows.Forms.Button btnFarmName;
 		private System.Windows.Forms.ColumnHeader colAlarmStatus;
@@ -103,7 +103,7 @@ namespace FarmAgent
 			this.colId = new System.Windows.Forms.ColumnHeader();
 			this.lbKnownNodes = new System.Windows.Forms.Label();
 			this.trayIcon = new System.Windows.Forms.NotifyIcon(this.components);
-			this.contextMenu1 = new System.Windows.Forms.ContextMenu();
+			this.trayMenu = new System.Windows.Forms.ContextMenu();
 			this.exitMenuItem = new System.Windows.Forms.MenuItem();
 			this.btnFarmName = new System.Windows.Forms.Button();
 			this.chkConnectToOtherFarm = new System.Windows.Forms.CheckBox();
@@ -196,15 +196,15 @@ namespace FarmAgent
 			// 
 			// trayIcon
 			// 
-			this.trayIcon.ContextMenu = this.contextMenu1;
+			this.trayIcon.ContextMenu = this.trayMenu;
 			this.trayIcon.Icon = ((System.Drawing.Icon)(resources.GetObject("notifyIcon1.Icon")));
 			this.trayIcon.Text = "FarmAgent";
 			this.trayIcon.Visible = true;
 			this.trayIcon.DoubleClick += new System.EventHandler(this.trayIcon_DoubleClick);
 			// 
-			// contextMenu1
+			// trayMenu
 			// 
-			this.contextMenu1.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
+			this.trayMenu.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
 																						 this.exitMenuItem});
 			// 
 			// exitMenuItem
