@@ -12,7 +12,7 @@ namespace FarmAgent
 {
 	public class Overview : System.Windows.Forms.Form
 	{
-		private System.Windows.Forms.ImageList imageList1;
+		private System.Windows.Forms.ImageList nodeStateImages;
 		private System.ComponentModel.IContainer components;
 		private System.Windows.Forms.ColumnHeader colAddress;
 		private System.Windows.Forms.ColumnHeader colPort;
@@ -91,7 +91,7 @@ namespace FarmAgent
 		{
 			this.components = new System.ComponentModel.Container();
 			System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(Overview));
-			this.imageList1 = new System.Windows.Forms.ImageList(this.components);
+			this.nodeStateImages = new System.Windows.Forms.ImageList(this.components);
 			this.lvNodes = new System.Windows.Forms.ListView();
 			this.colAddress = new System.Windows.Forms.ColumnHeader();
 			this.colPort = new System.Windows.Forms.ColumnHeader();
@@ -121,11 +121,11 @@ namespace FarmAgent
 			this.groupBox1.SuspendLayout();
 			this.SuspendLayout();
 			// 
-			// imageList1
+			// nodeStateImages
 			// 
-			this.imageList1.ImageSize = new System.Drawing.Size(16, 16);
-			this.imageList1.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imageList1.ImageStream")));
-			this.imageList1.TransparentColor = System.Drawing.Color.Transparent;
+			this.nodeStateImages.ImageSize = new System.Drawing.Size(16, 16);
+			this.nodeStateImages.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imageList1.ImageStream")));
+			this.nodeStateImages.TransparentColor = System.Drawing.Color.Transparent;
 			// 
 			// lvNodes
 			// 
@@ -143,7 +143,7 @@ namespace FarmAgent
 			this.lvNodes.Location = new System.Drawing.Point(8, 40);
 			this.lvNodes.Name = "lvNodes";
 			this.lvNodes.Size = new System.Drawing.Size(688, 248);
-			this.lvNodes.SmallImageList = this.imageList1;
+			this.lvNodes.SmallImageList = this.nodeStateImages;
 			this.lvNodes.TabIndex = 1;
 			this.lvNodes.View = System.Windows.Forms.View.Details;
 			// 
