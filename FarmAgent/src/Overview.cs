@@ -32,7 +32,7 @@ namespace FarmAgent
 		private System.Windows.Forms.TextBox txtIpAddress;
 		private System.Windows.Forms.Button btnSet;
 		private System.Windows.Forms.Label lblCurrentIps;
-		private System.Windows.Forms.GroupBox groupBox1;
+		private System.Windows.Forms.GroupBox grpRemoteFarmAgents;
 		private System.Windows.Forms.Button btnAdd;
 		private System.Windows.Forms.Button btnRemove;
 		private System.Windows.Forms.ListBox lbIps;
@@ -112,13 +112,13 @@ namespace FarmAgent
 			this.btnSet = new System.Windows.Forms.Button();
 			this.lbIps = new System.Windows.Forms.ListBox();
 			this.lblCurrentIps = new System.Windows.Forms.Label();
-			this.groupBox1 = new System.Windows.Forms.GroupBox();
+			this.grpRemoteFarmAgents = new System.Windows.Forms.GroupBox();
 			this.btnSaveUse = new System.Windows.Forms.Button();
 			this.btnUndoChanges = new System.Windows.Forms.Button();
 			this.btnSave = new System.Windows.Forms.Button();
 			this.btnRemove = new System.Windows.Forms.Button();
 			this.btnAdd = new System.Windows.Forms.Button();
-			this.groupBox1.SuspendLayout();
+			this.grpRemoteFarmAgents.SuspendLayout();
 			this.SuspendLayout();
 			// 
 			// nodeStateImages
@@ -274,24 +274,24 @@ namespace FarmAgent
 			this.lblCurrentIps.TabIndex = 11;
 			this.lblCurrentIps.Text = "Ip adresses:";
 			// 
-			// groupBox1
+			// grpRemoteFarmAgents
 			// 
-			this.groupBox1.Controls.Add(this.btnSaveUse);
-			this.groupBox1.Controls.Add(this.btnUndoChanges);
-			this.groupBox1.Controls.Add(this.btnSave);
-			this.groupBox1.Controls.Add(this.btnRemove);
-			this.groupBox1.Controls.Add(this.btnAdd);
-			this.groupBox1.Controls.Add(this.lbIps);
-			this.groupBox1.Controls.Add(this.btnSet);
-			this.groupBox1.Controls.Add(this.txtIpAddress);
-			this.groupBox1.Controls.Add(this.lblIpAddress);
-			this.groupBox1.Controls.Add(this.lblCurrentIps);
-			this.groupBox1.Location = new System.Drawing.Point(8, 312);
-			this.groupBox1.Name = "groupBox1";
-			this.groupBox1.Size = new System.Drawing.Size(688, 120);
-			this.groupBox1.TabIndex = 12;
-			this.groupBox1.TabStop = false;
-			this.groupBox1.Text = "Remote Farmagents on remote farms";
+			this.grpRemoteFarmAgents.Controls.Add(this.btnSaveUse);
+			this.grpRemoteFarmAgents.Controls.Add(this.btnUndoChanges);
+			this.grpRemoteFarmAgents.Controls.Add(this.btnSave);
+			this.grpRemoteFarmAgents.Controls.Add(this.btnRemove);
+			this.grpRemoteFarmAgents.Controls.Add(this.btnAdd);
+			this.grpRemoteFarmAgents.Controls.Add(this.lbIps);
+			this.grpRemoteFarmAgents.Controls.Add(this.btnSet);
+			this.grpRemoteFarmAgents.Controls.Add(this.txtIpAddress);
+			this.grpRemoteFarmAgents.Controls.Add(this.lblIpAddress);
+			this.grpRemoteFarmAgents.Controls.Add(this.lblCurrentIps);
+			this.grpRemoteFarmAgents.Location = new System.Drawing.Point(8, 312);
+			this.grpRemoteFarmAgents.Name = "grpRemoteFarmAgents";
+			this.grpRemoteFarmAgents.Size = new System.Drawing.Size(688, 120);
+			this.grpRemoteFarmAgents.TabIndex = 12;
+			this.grpRemoteFarmAgents.TabStop = false;
+			this.grpRemoteFarmAgents.Text = "Remote Farmagents on remote farms";
 			// 
 			// btnSaveUse
 			// 
@@ -341,7 +341,7 @@ namespace FarmAgent
 			// 
 			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
 			this.ClientSize = new System.Drawing.Size(706, 312);
-			this.Controls.Add(this.groupBox1);
+			this.Controls.Add(this.grpRemoteFarmAgents);
 			this.Controls.Add(this.chkConnectToOtherFarm);
 			this.Controls.Add(this.btnFarmName);
 			this.Controls.Add(this.lbKnownNodes);
@@ -354,7 +354,7 @@ namespace FarmAgent
 			this.WindowState = System.Windows.Forms.FormWindowState.Minimized;
 			this.Resize += new System.EventHandler(this.Overview_Resize);
 			this.Closing += new System.ComponentModel.CancelEventHandler(this.Overview_Closing);
-			this.groupBox1.ResumeLayout(false);
+			this.grpRemoteFarmAgents.ResumeLayout(false);
 			this.ResumeLayout(false);
 
 		}
