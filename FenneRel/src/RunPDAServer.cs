@@ -77,8 +77,7 @@ namespace FenneRel {
                 }
 				// The handler is attached only after the licence check, so failures during that
 				// check reach only the catch below.
-				AppDomain currentDomain = AppDomain.CurrentDomain;
-				currentDomain.UnhandledException += new UnhandledExceptionEventHandler(CurrentDomain_UnhandledException);  
+				AppDomain.CurrentDomain.UnhandledException += new UnhandledExceptionEventHandler(CurrentDomain_UnhandledException);  
 
                 // The lookup includes this process itself, so only a count above one means another
                 // copy is already running.
