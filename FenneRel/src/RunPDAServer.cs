@@ -81,8 +81,8 @@ namespace FenneRel {
 
                 // The lookup includes this process itself, so only a count above one means another
                 // copy is already running.
-                System.Diagnostics.Process[] thisProcess = System.Diagnostics.Process.GetProcessesByName("FenneRel");
-                if (thisProcess.Length > 1)
+                System.Diagnostics.Process[] runningCopies = System.Diagnostics.Process.GetProcessesByName("FenneRel");
+                if (runningCopies.Length > 1)
                 {
                     ErrorMessageForm errorMessageForm = new ErrorMessageForm("PDAServer error", "There is already a PDAServer running.\n\nThis PDAServer will now close.");
                     errorMessageForm.ShowDialog();
