@@ -69,7 +69,7 @@ namespace FarmAgent
 			}
 			// This may be raised off the UI thread; the handler marshals to it before touching
 			// lvNodes.
-			agent.connectedPDBsChanged += new FarmAgentEngine.FarmAgentObjectHolder.ConnectedPDBsChanged(agent_connectedPDBsChanged);
+			agent.connectedPDBsChanged += new FarmAgentObjectHolder.ConnectedPDBsChanged(agent_connectedPDBsChanged);
 			SystemEvents.SessionEnding += new SessionEndingEventHandler(this.SystemEvents_SessionEnding);	
 		} 
 
@@ -437,7 +437,7 @@ namespace FarmAgent
 				{
 					if(!server.Disconnected && !server.Ghost)
 					{
-						System.Windows.Forms.ListViewItem item = new System.Windows.Forms.ListViewItem(
+						ListViewItem item = new ListViewItem(
 							new string [] {server.Ip,
 											 server.Port.ToString(),
 											 server.Type.ToString(),
@@ -451,7 +451,7 @@ namespace FarmAgent
 					}
 					else if(!server.Disconnected && server.Ghost)
 					{
-						System.Windows.Forms.ListViewItem item = new System.Windows.Forms.ListViewItem(
+						ListViewItem item = new ListViewItem(
 							new string [] {server.Ip,
 											 server.Port.ToString(),
 											 server.Type.ToString(),
@@ -465,7 +465,7 @@ namespace FarmAgent
 					}
 					else
 					{
-						System.Windows.Forms.ListViewItem item = new System.Windows.Forms.ListViewItem(
+						ListViewItem item = new ListViewItem(
 							new string [] {server.Ip,
 											 server.Port.ToString(),
 											 server.Type.ToString(),
@@ -519,7 +519,7 @@ namespace FarmAgent
 
 		private void trayIcon_DoubleClick(object sender, System.EventArgs e)
 		{
-			if(!this.Visible || this.WindowState == System.Windows.Forms.FormWindowState.Minimized)
+			if(!this.Visible || this.WindowState == FormWindowState.Minimized)
 			{
 				ShowApp();
 			}
@@ -533,7 +533,7 @@ namespace FarmAgent
 		{
 			// The tray icon is hidden first so it does not stay in the tray after exit.
 			trayIcon.Visible = false;
-			FarmAgentEngine.FarmAgentObjectHolder.Instance.disconnectAllLocalPDBs();
+			FarmAgentObjectHolder.Instance.disconnectAllLocalPDBs();
 			System.Threading.Thread.Sleep(500);
 			Application.Exit();
 		}
@@ -544,7 +544,7 @@ namespace FarmAgent
 		private void SystemEvents_SessionEnding(object sender, SessionEndingEventArgs e)
 		{
 			trayIcon.Visible = false;
-			FarmAgentEngine.FarmAgentObjectHolder.Instance.disconnectAllLocalPDBs();
+			FarmAgentObjectHolder.Instance.disconnectAllLocalPDBs();
 			System.Threading.Thread.Sleep(500);
 			Application.Exit();
 		}
@@ -590,7 +590,7 @@ namespace FarmAgent
 			FarmNameDialog dlg = new FarmNameDialog();
 			if(dlg.ShowDialog() == DialogResult.OK)
 			{
-				FarmAgentEngine.FarmAgentObjectHolder.Instance.sendFarmNameToLanFarmAgents(dlg.FarmName, dlg.FarmId);
+				FarmAgentObjectHolder.Instance.sendFarmNameToLanFarmAgents(dlg.FarmName, dlg.FarmId);
 			}
 		}
 
@@ -609,7 +609,7 @@ namespace FarmAgent
 
 		private void btnAdd_Click(object sender, System.EventArgs e)
 		{
-			FarmAgentEngine.RemoteFarmAgentInfo info = new RemoteFarmAgentInfo("0.0.0.0");
+			RemoteFarmAgentInfo info = new RemoteFarmAgentInfo("0.0.0.0");
 			lbIps.Items.Add(info);
 			localRemoteFarmAgentList.Add(info);
 			btnUndoChanges.Enabled = true;
@@ -667,7 +667,7 @@ namespace FarmAgent
 		{
 			// After persisting, the copy is rebuilt from the handler, so the box shows what the
 			// handler now holds.
-			FarmAgentEngine.RemoteFarmAgentHandler.Instance.persistRemoteFarmAgentList(localRemoteFarmAgentList);
+			RemoteFarmAgentHandler.Instance.persistRemoteFarmAgentList(localRemoteFarmAgentList);
 			useHandlerList();
 			resetListBoxItems();
 			btnUndoChanges.Enabled = false;
@@ -675,11 +675,11 @@ namespace FarmAgent
 
 		private void btnSaveUse_Click(object sender, System.EventArgs e)
 		{
-			FarmAgentEngine.RemoteFarmAgentHandler.Instance.persistRemoteFarmAgentList(localRemoteFarmAgentList);
+			RemoteFarmAgentHandler.Instance.persistRemoteFarmAgentList(localRemoteFarmAgentList);
 			useHandlerList();
 			resetListBoxItems();
 			// Unlike Persist changes, this also has the handler switch to the changed list.
-			FarmAgentEngine.RemoteFarmAgentHandler.Instance.useChangedList();
+			RemoteFarmAgentHandler.Instance.useChangedList();
 			this.btnUndoChanges.Enabled = false;
 		}
 
