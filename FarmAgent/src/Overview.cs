@@ -124,7 +124,7 @@ namespace FarmAgent
 			// nodeStateImages
 			// 
 			this.nodeStateImages.ImageSize = new System.Drawing.Size(16, 16);
-			this.nodeStateImages.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imageList1.ImageStream")));
+			this.nodeStateImages.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("nodeStateImages.ImageStream")));
 			this.nodeStateImages.TransparentColor = System.Drawing.Color.Transparent;
 			// 
 			// lvNodes
@@ -197,7 +197,7 @@ namespace FarmAgent
 			// trayIcon
 			// 
 			this.trayIcon.ContextMenu = this.trayMenu;
-			this.trayIcon.Icon = ((System.Drawing.Icon)(resources.GetObject("notifyIcon1.Icon")));
+			this.trayIcon.Icon = ((System.Drawing.Icon)(resources.GetObject("trayIcon.Icon")));
 			this.trayIcon.Text = "FarmAgent";
 			this.trayIcon.Visible = true;
 			this.trayIcon.DoubleClick += new System.EventHandler(this.trayIcon_DoubleClick);
