@@ -2,11 +2,9 @@ using System;
 using System.Collections;
 using Lanrarex.Ixvario.ObdeNixOnlinePda.SharedComponents.Misc;
 using Lanrarex.Ixvario.ObdeNixOnlinePda.SharedComponents.BusinessEntities;
-using Lanrarex.Ixvario.PDBServer.Bizlogic.Controller.CONTROLLER;
 using Lanrarex.Ixvario.PDBServer.BusinessEntities;
 using Model;
 using System.Collections.Generic;
-using Server_Communicator.Msg;
 
 namespace PDA_Server
 {

@@ -5,8 +5,6 @@ namespace PDA_Server
 	using System.Net.Sockets;
 	using System.IO;
 	
-	using TrackNet;
-	using Enums;
 	using Lanrarex.Ixvario.PDBServer.BusinessEntities;
 
 	public class ClientHandler

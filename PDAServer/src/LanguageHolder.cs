@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Lanrarex.Ixvario.PDBServer.Communicator;
 using Lanrarex.Ixvario.PDBServer.BusinessEntities;
 using System.Text.RegularExpressions;
 using System.Reflection;

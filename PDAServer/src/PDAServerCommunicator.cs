@@ -179,5 +179,3 @@ namespace Server_Communicator
 		}
 	}
 }
-
-namespace Server_Communicator.Msg { }

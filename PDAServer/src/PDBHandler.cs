@@ -10,11 +10,9 @@ using Model;
 
 using ComInterfaces;
 using GenuineChannels.Logging;
-using ComInfo;
 using Lanrarex.Ixvario.PDBServer;
 using Lanrarex.Ixvario.PDBServer.BusinessEntities;
 using Lanrarex.Ixvario.ObdeNixOnlinePda.SharedComponents.BusinessEntities;
-using Lanrarex.Ixvario.ObdeNixOnlinePda.SharedComponents.XmlStructures;
 using Lanrarex.Ixvario.ObdeNixOnlinePda.SharedComponents.Misc;
 using Result = Lanrarex.Ixvario.PDBServer.BusinessEntities.Result;
 using OperationMode = Lanrarex.Ixvario.PDBServer.BusinessEntities.OperationMode;

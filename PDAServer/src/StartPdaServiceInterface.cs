@@ -4,7 +4,6 @@ namespace PDA_Server
     using System.Collections;
     using System.Configuration;
     using Model;
-    using BusinessEntities;
     using Belikov.GenuineChannels;
     using System.Runtime.Remoting.Channels;
     using System.Runtime.Remoting;
