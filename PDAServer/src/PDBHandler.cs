@@ -9,7 +9,6 @@ using Server_Communicator;
 using Model;
 
 using ComInterfaces;
-using GenuineChannels.Logging;
 using Lanrarex.Ixvario.PDBServer;
 using Lanrarex.Ixvario.PDBServer.BusinessEntities;
 using Lanrarex.Ixvario.ObdeNixOnlinePda.SharedComponents.BusinessEntities;
