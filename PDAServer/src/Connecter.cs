@@ -89,7 +89,7 @@ namespace PDA_Server
 						// found there on later starts. Cancelling the dialog ends the process.
 						if (!found)
 						{
-							Forms.Forms.SelectIpAddrForm selectIpForm = new Forms.Forms.SelectIpAddrForm(System.Net.Dns.Resolve(System.Net.Dns.GetHostName()).AddressList);
+							SelectIpAddrForm selectIpForm = new SelectIpAddrForm(System.Net.Dns.Resolve(System.Net.Dns.GetHostName()).AddressList);
 							DialogResult dr = selectIpForm.ShowDialog();
 							if (dr == DialogResult.OK)
 							{

@@ -2,7 +2,7 @@ using System;
 using System.Windows.Forms;
 using System.Net;
 
-namespace Forms.Forms
+namespace PDA_Server
 {
 	/// <summary>
 	/// Summary description for SelectIpAddrForm.
