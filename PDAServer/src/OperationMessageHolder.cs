@@ -54,7 +54,7 @@ namespace PDA_Server
 			}
 		}
 
-		public void updateOperationMeassge(OperationMessage message, int processControllerId)
+		public void updateOperationMessage(OperationMessage message, int processControllerId)
 		{
 			lock (messageHT.SyncRoot)
 			{

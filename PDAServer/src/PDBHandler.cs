@@ -1768,7 +1768,7 @@ namespace PDA_Server
 
 		private void Callback_programlineStatusReceived(OperationMessage message, int processControllerId)
 		{
-			OperationMessageHolder.Instance.updateOperationMeassge(message, processControllerId);
+			OperationMessageHolder.Instance.updateOperationMessage(message, processControllerId);
 		}
 
 		private void callback_addNewHardAlarm(HardAlarm hardAlarm, int processControllerId)
