@@ -552,7 +552,7 @@ namespace PDA_Server
 				{
 					while(dataStr != "EndOfPenLogs")
 					{
-						if(PDBHandler.Instance.SyncronizePenLogDataFromPDA(dataStr))	// PenLog syncronized with ObdeNixServer
+						if(PDBHandler.Instance.SynchronizePenLogDataFromPDA(dataStr))	// PenLog synchronized with ObdeNixServer
 						{
 							writer.Write("ReceivedOK");
 						}
@@ -592,7 +592,7 @@ namespace PDA_Server
 				{
 					while(dataStr != "EndOfSows")
 					{
-						if(PDBHandler.Instance.SyncronizeSowDataFromPDA(dataStr))	// Sow syncronized with ObdeNixServer
+						if(PDBHandler.Instance.SynchronizeSowDataFromPDA(dataStr))	// Sow synchronized with ObdeNixServer
 						{
 							writer.Write("ReceivedOK");
 						}
@@ -919,7 +919,7 @@ namespace PDA_Server
 
 				foreach(PenLog p in penLogs)								// Makes pen logs sync with pens
 				{
-					if(!PDBHandler.Instance.SyncronizePenLogDataFromWebService(p))
+					if(!PDBHandler.Instance.SynchronizePenLogDataFromWebService(p))
 					{
 						returnBool = false;
 						errorPenLogs.Add(p);
@@ -969,7 +969,7 @@ namespace PDA_Server
 
 				foreach(Pen p in pens)										// Makes pens sync with PDA
 				{
-					if(!PDBHandler.Instance.SyncronizePenDataFromWebService(p))
+					if(!PDBHandler.Instance.SynchronizePenDataFromWebService(p))
 					{
 						returnBool = false;
 						errorPens.Add(p.Id);

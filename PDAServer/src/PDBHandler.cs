@@ -422,7 +422,7 @@ namespace PDA_Server
 		/// </summary>
 		/// <param name="pen"></param>
 		/// <returns></returns>
-		public bool SyncronizePenDataFromWebService(Pen pen)
+		public bool SynchronizePenDataFromWebService(Pen pen)
 		{
 			int currentPdbId = 0;
 
@@ -460,9 +460,9 @@ namespace PDA_Server
 		/// </summary>
 		/// <param name="pdaPen"></param>
 		/// <returns></returns>
-		public bool SyncronizePenDataFromOnlinePda(PdaPen pdaPen)
+		public bool SynchronizePenDataFromOnlinePda(PdaPen pdaPen)
 		{
-			return this.SyncronizePenDataFromWebService(PenHolder.Instance.convertPdaPenToBuisnessEntitiesPen(pdaPen));
+			return this.SynchronizePenDataFromWebService(PenHolder.Instance.convertPdaPenToBuisnessEntitiesPen(pdaPen));
 		}
 
 		/// <summary>
@@ -470,7 +470,7 @@ namespace PDA_Server
 		/// </summary>
 		/// <param name="penLogString"></param>
 		/// <returns></returns>
-		public bool SyncronizePenLogDataFromPDA(string penLogString)
+		public bool SynchronizePenLogDataFromPDA(string penLogString)
 		{
 			int currentPdbId = 0;
 			try
@@ -519,7 +519,7 @@ namespace PDA_Server
 		/// </summary>
 		/// <param name="penLog"></param>
 		/// <returns></returns>
-		public bool SyncronizePenLogDataFromWebService(PenLog penLog)
+		public bool SynchronizePenLogDataFromWebService(PenLog penLog)
 		{
 			int currentPdbId = 0;
 			int movedToPdbId = 0;
@@ -908,7 +908,7 @@ namespace PDA_Server
 		/// </summary>
 		/// <param name="sowString"></param>
 		/// <returns></returns>
-		public bool SyncronizeSowDataFromPDA(string sowString)
+		public bool SynchronizeSowDataFromPDA(string sowString)
 		{
 			int currentPdbId = 0;
 			Result result = new Result();

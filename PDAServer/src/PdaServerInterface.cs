@@ -462,7 +462,7 @@ namespace PDA_Server
       {
         Trace.WriteLineIf(PdaTraceSwitch.TraceSwitch.TraceVerbose, "updatePen: was called with pen id(" + pdaPen.Id + ")");
 
-        if (PDBHandler.Instance.SyncronizePenDataFromOnlinePda(pdaPen))
+        if (PDBHandler.Instance.SynchronizePenDataFromOnlinePda(pdaPen))
         {
           return Result.Succeeded;
         }
@@ -485,7 +485,7 @@ namespace PDA_Server
         {
           try
           {
-            if (PDBHandler.Instance.SyncronizePenDataFromOnlinePda(tempPdaPen) == false)
+            if (PDBHandler.Instance.SynchronizePenDataFromOnlinePda(tempPdaPen) == false)
             {
               listOfFailedPens.Add(tempPdaPen.Id);
               Trace.WriteLineIf(PdaTraceSwitch.TraceSwitch.TraceError, "updatePens: failed with pen " + tempPdaPen.Id + ".");  
@@ -521,7 +521,7 @@ namespace PDA_Server
       {
         Trace.WriteLineIf(PdaTraceSwitch.TraceSwitch.TraceVerbose, "updateWithPenlog: was called with pen id(" + pdaPenlog.PenId + ")");
         DateTime tempDateTime = System.DateTime.Now;
-        if (PDBHandler.Instance.SyncronizePenLogDataFromWebService(new PenLog(0, pdaPenlog.PenId, pdaPenlog.SowId,
+        if (PDBHandler.Instance.SynchronizePenLogDataFromWebService(new PenLog(0, pdaPenlog.PenId, pdaPenlog.SowId,
           pdaPenlog.NoOfDead, pdaPenlog.AvgWeightOfDead, pdaPenlog.NoOfMoved, pdaPenlog.AvgWeightOfMoved,
           pdaPenlog.MovedToId, pdaPenlog.MovedToNodeId, pdaPenlog.MovedFromNodeId, GeneralFunctions.CreateTimeStamp(tempDateTime),
           tempDateTime)))
