@@ -462,7 +462,7 @@ namespace PDA_Server
 		/// <returns></returns>
 		public bool SynchronizePenDataFromOnlinePda(PdaPen pdaPen)
 		{
-			return this.SynchronizePenDataFromWebService(PenHolder.Instance.convertPdaPenToBuisnessEntitiesPen(pdaPen));
+			return this.SynchronizePenDataFromWebService(PenHolder.Instance.convertPdaPenToBusinessEntitiesPen(pdaPen));
 		}
 
 		/// <summary>

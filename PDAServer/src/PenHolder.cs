@@ -327,7 +327,7 @@ namespace PDA_Server {
             PdaPen pdaPen;
 
             lock(this) {
-                pdaPen = createPdaPenFromBuisnessEntitiesPen(pen);
+                pdaPen = createPdaPenFromBusinessEntitiesPen(pen);
 
                 Hashtable tHash = new Hashtable();
                 // Input from a controller that fails CheckId is ignored. This method returns 0 in
@@ -407,7 +407,7 @@ System.Diagnostics.Trace.WriteLineIf(PdaTraceSwitch.TraceSwitch.TraceVerbose, "I
             lock(this) {
                 if(IDHandler.Instance.CheckId(pdbId) == true){
 
-                    pdaSow = createPdaSowFromBuisnessEntitiesSow(sow);
+                    pdaSow = createPdaSowFromBusinessEntitiesSow(sow);
                     //Insert/Update into SowList
                     if(sowNodeList.ContainsKey(sow.SowId)){
                         // A sow belongs to the controller that reported it first. A report from
@@ -586,7 +586,7 @@ System.Diagnostics.Trace.WriteLineIf(PdaTraceSwitch.TraceSwitch.TraceVerbose, "I
 
                     PdaPen pdaPen;
 
-                    pdaPen = createPdaPenFromBuisnessEntitiesPen(newPen);
+                    pdaPen = createPdaPenFromBusinessEntitiesPen(newPen);
 
 System.Diagnostics.Trace.WriteLineIf(PdaTraceSwitch.TraceSwitch.TraceVerbose, "ReplacePen: with pcid(" + pdaPen.PcId + ") and pdbId(" + pdaPen.Id + ").");
 
@@ -611,7 +611,7 @@ System.Diagnostics.Trace.WriteLineIf(PdaTraceSwitch.TraceSwitch.TraceVerbose, "R
         }
 
 
-        public PdaPen createPdaPenFromBuisnessEntitiesPen(Pen pen) {
+        public PdaPen createPdaPenFromBusinessEntitiesPen(Pen pen) {
             return  (new PdaPen(
                 pen.Id,
                 pen.PcId,
@@ -636,7 +636,7 @@ System.Diagnostics.Trace.WriteLineIf(PdaTraceSwitch.TraceSwitch.TraceVerbose, "R
                 pen.MultiphaseMixture));
         }
 
-        public Pen convertPdaPenToBuisnessEntitiesPen(PdaPen pdaPen) {
+        public Pen convertPdaPenToBusinessEntitiesPen(PdaPen pdaPen) {
             // Arguments are positional. The zeros fill slots that PdaPen has no value for, and
             // PcId goes last.
             return (new Pen(
@@ -674,7 +674,7 @@ System.Diagnostics.Trace.WriteLineIf(PdaTraceSwitch.TraceSwitch.TraceVerbose, "R
                 pdaPen.PcId));
         }
 
-        public PdaSow createPdaSowFromBuisnessEntitiesSow(Sow sow){
+        public PdaSow createPdaSowFromBusinessEntitiesSow(Sow sow){
             // Pcid comes from sow.PcId. AddSow and DeleteASow compare it with the reporting pdbId.
             return (new PdaSow(sow.SowId, sow.PenId, sow.PcId));
         }
