@@ -37,7 +37,7 @@ namespace PDA_Server
 		/// <summary>
 		/// Stores modes already converted to the PDA type, so readers need no conversion.
 		/// </summary>
-		private Hashtable operationModekHT = new Hashtable();
+		private Hashtable operationModeHT = new Hashtable();
 
 		/// <summary>
 		/// Called by the ClientHandler class to get the OperationMode of a specific PC.
@@ -45,12 +45,12 @@ namespace PDA_Server
 		/// <param name="processControllerId">Parameter processControllerId is used to identify the PC</param>
 		public OperationMode getOperationMode(int processControllerId)
 		{
-			lock (operationModekHT.SyncRoot)
+			lock (operationModeHT.SyncRoot)
 			{
-				if (operationModekHT.ContainsKey(processControllerId) == true)
+				if (operationModeHT.ContainsKey(processControllerId) == true)
 				{
 					// Lookup, like every read and write of this table, happens under SyncRoot.
-					return (OperationMode) operationModekHT[processControllerId];
+					return (OperationMode) operationModeHT[processControllerId];
 				}
 			}
 			// A controller that has never reported a mode is treated as Online.
@@ -67,16 +67,16 @@ namespace PDA_Server
 		/// <param name="processControllerId">processControllerId is used to identify the PC</param>
 		public void setNewOperationMode(PdbOperationMode operationMode, int processControllerId)
 		{
-			lock (operationModekHT.SyncRoot)
+			lock (operationModeHT.SyncRoot)
 			{
-				if (operationModekHT.ContainsKey(processControllerId) == true)
+				if (operationModeHT.ContainsKey(processControllerId) == true)
 				{
 					// Insert-or-replace: one entry per controller id, and the latest mode wins.
-					operationModekHT[processControllerId] = convertPdbOperationModeToPdaOperationMode(operationMode);
+					operationModeHT[processControllerId] = convertPdbOperationModeToPdaOperationMode(operationMode);
 				}
 				else
 				{
-					operationModekHT.Add(processControllerId, convertPdbOperationModeToPdaOperationMode(operationMode));
+					operationModeHT.Add(processControllerId, convertPdbOperationModeToPdaOperationMode(operationMode));
 				}
 			}
 		}
