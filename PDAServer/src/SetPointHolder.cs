@@ -170,7 +170,7 @@ namespace PDA_Server
 			{
 				this.processControllerId = processControllerId;
 				this.setPoint = previousSetPoint;
-				this.collectorThread = new Thread(new ThreadStart(collecSetpoint));
+				this.collectorThread = new Thread(new ThreadStart(collectSetpoint));
 				collectorThread.Start();
 			}
 
@@ -190,7 +190,7 @@ namespace PDA_Server
 			/// The thread method fetches the PdbNode with the specific processControllerId, 
 			/// and calls its PdbServer.getSetpoint().
 			/// </summary>
-			private void collecSetpoint()
+			private void collectSetpoint()
 			{
 				try
 				{
