@@ -68,7 +68,7 @@ static class Driver {
     xml.GetType().GetProperty(""SelectedIpAddr"").SetValue(xml, ""203.0.113.7"", null);
     object form = FormatterServices.GetUninitializedObject(pda.GetType(""PDA_Server.MainForm""));
     GC.SuppressFinalize(form);
-    Activator.CreateInstance(pda.GetType(""PDA_Server.Connecter""), form);
+    Activator.CreateInstance(pda.GetType(""PDA_Server.Connector""), form);
     for (int i = 0; i < 300; i++, Thread.Sleep(100))
       try { if (Application.OpenForms.Cast<Form>().Any(f => f.GetType().Name == ""SelectIpAddrForm"")) { Console.WriteLine(""asked""); Environment.Exit(0); } } catch (InvalidOperationException) {}
   }

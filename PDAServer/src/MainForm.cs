@@ -32,7 +32,7 @@ namespace PDA_Server
         private System.ComponentModel.Container components = null;
 
         private int timeBetweenSourceCheck = 10000;
-        private Connecter connecter;
+        private Connector connector;
         private bool closerServerHasBeenCalled = false;
         private object closingLock = new object();
         private System.Windows.Forms.MenuItem menuItem1;
@@ -72,9 +72,9 @@ namespace PDA_Server
 
                 this.IncrementProgressBar();
 
-                this.connecter = new Connecter(this);
+                this.connector = new Connector(this);
                 // The PDA listener takes port 8888 before the remoting channel below picks the first free port from 8888.
-                while (!this.connecter.Running) Thread.Sleep(10);
+                while (!this.connector.Running) Thread.Sleep(10);
 
                 this.IncrementProgressBar();
 
@@ -539,9 +539,9 @@ namespace PDA_Server
             {
                 this.closerServerHasBeenCalled = true;
 
-                if (this.connecter != null && connecter.Running)
+                if (this.connector != null && connector.Running)
                 {
-                    this.connecter.Running = false;
+                    this.connector.Running = false;
                 }
 
                 if (SetPointHolder.Instance.IsRunning)

@@ -12,7 +12,7 @@ namespace PDA_Server
 	/// A class for Connecting. It has a thread that listens for incoming commands from
 	/// clients.
 	/// </summary>
-	public class Connecter
+	public class Connector
 	{
 		const int LISTENPORT = 8888;
 		
@@ -46,7 +46,7 @@ namespace PDA_Server
 		/// <summary>
 		/// start the listenerthread, and creates a new Listener.
 		/// </summary>
-		public Connecter(MainForm mainForm)
+		public Connector(MainForm mainForm)
 		{
 			this.main = mainForm;
 			this.threadListener = new System.Threading.Thread(new ThreadStart(ListenForIncomingRequests));
