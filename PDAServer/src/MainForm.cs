@@ -87,8 +87,8 @@ namespace PDA_Server
                 StartPdaServiceInterface.Instance.setupNetworkConnections();
 
                 // Starts a threadt that search for pdb servers.
-                Thread tid4 = new Thread(new ThreadStart(this.SourceSearch));
-                tid4.Start();
+                Thread sourceSearchThread = new Thread(new ThreadStart(this.SourceSearch));
+                sourceSearchThread.Start();
 
                 this.IncrementProgressBar();
 
