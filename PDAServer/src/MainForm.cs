@@ -514,7 +514,7 @@ namespace PDA_Server
         /// </summary>
         private void EndInitialization()
         {
-            this.progressBar.Value = 200;
+            this.progressBar.Value = this.progressBar.Maximum;
         }
 
         /// <summary>
