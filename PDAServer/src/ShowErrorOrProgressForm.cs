@@ -29,7 +29,7 @@ namespace PDA_Server
 			//Show ErrorLog or ProgressLog depending on the value of choice.
 			switch (choice)
 			{
-				case 1:
+				case (int) DataType.dataTypeError:
 					this.Text = "Error Log";
 					labelHeadLine.Text = "Error Log is currently :";
 					// The log is copied once here. The list is not refreshed while the form stays
@@ -39,7 +39,7 @@ namespace PDA_Server
 						listBox.Items.Add(error);
 					}
 					break;
-				case 2:
+				case (int) DataType.dataTypeProgress:
 					this.Text = "Progress Log";
 					labelHeadLine.Text = "Progress Log is currently :";
 					foreach (string progress in Logger.Instance.GetProgressLog())
