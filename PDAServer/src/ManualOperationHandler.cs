@@ -627,76 +627,76 @@ namespace PDA_Server
                                 {
                                     // Any non-zero status becomes true, and 0 becomes false.
                                     bool status = Convert.ToBoolean(manualEquipmentStatus.Status);
-                                    manualOperation.GetType().InvokeMember(name, BindingFlags.SetProperty, null, manualOperation, new object[] { (bool)status });
+                                    manualOperation.GetType().InvokeMember(name, BindingFlags.SetProperty, null, manualOperation, new object[] { status });
                                 }
                                 else if (info.PropertyType == doubleType)
                                 {
                                     // The status arrives as an int, so a double property can only
                                     // be set to whole numbers from here.
                                     double status = Convert.ToDouble(manualEquipmentStatus.Status);
-                                    manualOperation.GetType().InvokeMember(name, BindingFlags.SetProperty, null, manualOperation, new object[] { (double)status });
+                                    manualOperation.GetType().InvokeMember(name, BindingFlags.SetProperty, null, manualOperation, new object[] { status });
                                 }
                                 else if (info.PropertyType == intType)
                                 {
                                     int status = manualEquipmentStatus.Status;
-                                    manualOperation.GetType().InvokeMember(name, BindingFlags.SetProperty, null, manualOperation, new object[] { (int)status });
+                                    manualOperation.GetType().InvokeMember(name, BindingFlags.SetProperty, null, manualOperation, new object[] { status });
                                 }
                                 else if (info.PropertyType == shutOffValveType)
                                 {
                                     // Casting an int to an enum does not check that the value is
                                     // defined, so any status is stored as given.
                                     SHUTOFF_VALVE status = (SHUTOFF_VALVE)manualEquipmentStatus.Status;
-                                    manualOperation.GetType().InvokeMember(name, BindingFlags.SetProperty, null, manualOperation, new object[] { (SHUTOFF_VALVE)status });
+                                    manualOperation.GetType().InvokeMember(name, BindingFlags.SetProperty, null, manualOperation, new object[] { status });
                                 }
                                 else if (info.PropertyType == throttleValveType)
                                 {
                                     THROTTLE_VALVE status = (THROTTLE_VALVE)manualEquipmentStatus.Status;
-                                    manualOperation.GetType().InvokeMember(name, BindingFlags.SetProperty, null, manualOperation, new object[] { (THROTTLE_VALVE)status });
+                                    manualOperation.GetType().InvokeMember(name, BindingFlags.SetProperty, null, manualOperation, new object[] { status });
                                 }
                                 else if (info.PropertyType == digitalFeedPumpSpeedType)
                                 {
                                     FEED_PUMP_SPEED status = (FEED_PUMP_SPEED)manualEquipmentStatus.Status;
-                                    manualOperation.GetType().InvokeMember(name, BindingFlags.SetProperty, null, manualOperation, new object[] { (FEED_PUMP_SPEED)status });
+                                    manualOperation.GetType().InvokeMember(name, BindingFlags.SetProperty, null, manualOperation, new object[] { status });
                                 }
                                 else if (info.PropertyType == valveTroughSensorActType)
                                 {
                                     VALVE_TROUGH_SENSOR_ACT status = (VALVE_TROUGH_SENSOR_ACT)manualEquipmentStatus.Status;
-                                    manualOperation.GetType().InvokeMember(name, BindingFlags.SetProperty, null, manualOperation, new object[] { (VALVE_TROUGH_SENSOR_ACT)status });
+                                    manualOperation.GetType().InvokeMember(name, BindingFlags.SetProperty, null, manualOperation, new object[] { status });
                                 }
                                 else if (info.PropertyType == digitalMillSpeedType)
                                 {
                                     MILL_SPEED status = (MILL_SPEED)manualEquipmentStatus.Status;
-                                    manualOperation.GetType().InvokeMember(name, BindingFlags.SetProperty, null, manualOperation, new object[] { (MILL_SPEED)status });
+                                    manualOperation.GetType().InvokeMember(name, BindingFlags.SetProperty, null, manualOperation, new object[] { status });
                                 }
                                 else if (info.PropertyType == millDirectionType)
                                 {
                                     MILL_DIRECTION status = (MILL_DIRECTION)manualEquipmentStatus.Status;
-                                    manualOperation.GetType().InvokeMember(name, BindingFlags.SetProperty, null, manualOperation, new object[] { (MILL_DIRECTION)status });
+                                    manualOperation.GetType().InvokeMember(name, BindingFlags.SetProperty, null, manualOperation, new object[] { status });
                                 }
                                 else if (info.PropertyType == feedhopperRunningAsType)
                                 {
                                     FEEDHOPPER_RUNNING_AS status = (FEEDHOPPER_RUNNING_AS)manualEquipmentStatus.Status;
-                                    manualOperation.GetType().InvokeMember(name, BindingFlags.SetProperty, null, manualOperation, new object[] { (FEEDHOPPER_RUNNING_AS)status });
+                                    manualOperation.GetType().InvokeMember(name, BindingFlags.SetProperty, null, manualOperation, new object[] { status });
                                 }
                                 else if (info.PropertyType == feedhopperTaringRunAsType)
                                 {
                                     FEEDHOPPER_RUNNING_AS status = (FEEDHOPPER_RUNNING_AS)manualEquipmentStatus.Status;
-                                    manualOperation.GetType().InvokeMember(name, BindingFlags.SetProperty, null, manualOperation, new object[] { (FEEDHOPPER_RUNNING_AS)status });
+                                    manualOperation.GetType().InvokeMember(name, BindingFlags.SetProperty, null, manualOperation, new object[] { status });
                                 }
                                 else if (info.PropertyType == sectionDirectionType)
                                 {
                                     SECTION_DELIVERYPLANT_DIRECTION status = (SECTION_DELIVERYPLANT_DIRECTION)manualEquipmentStatus.Status;
-                                    manualOperation.GetType().InvokeMember(name, BindingFlags.SetProperty, null, manualOperation, new object[] { (SECTION_DELIVERYPLANT_DIRECTION)status });
+                                    manualOperation.GetType().InvokeMember(name, BindingFlags.SetProperty, null, manualOperation, new object[] { status });
                                 }
                                 else if (info.PropertyType == twoWayDistributorPositionType)
                                 {
                                     TWO_WAY_DISTRIBUTOR_POSITION status = (TWO_WAY_DISTRIBUTOR_POSITION)manualEquipmentStatus.Status;
-                                    manualOperation.GetType().InvokeMember(name, BindingFlags.SetProperty, null, manualOperation, new object[] { (TWO_WAY_DISTRIBUTOR_POSITION)status });
+                                    manualOperation.GetType().InvokeMember(name, BindingFlags.SetProperty, null, manualOperation, new object[] { status });
                                 }
                                 else if (info.PropertyType == digitalAgitatorSpeedType)
                                 {
                                     AgitatorSpeed status = (AgitatorSpeed)manualEquipmentStatus.Status;
-                                    manualOperation.GetType().InvokeMember(name, BindingFlags.SetProperty, null, manualOperation, new object[] { (AgitatorSpeed)status });
+                                    manualOperation.GetType().InvokeMember(name, BindingFlags.SetProperty, null, manualOperation, new object[] { status });
                                 }
                                 // Only the first property with a matching name is changed.
                                 break;
