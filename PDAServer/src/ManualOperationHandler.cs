@@ -27,7 +27,7 @@ namespace PDA_Server
         private Hashtable enumNamesHT = new Hashtable();
         /// <summary>
         /// Names in this table stay hidden from the status list unless their int value is above 1
-        /// (see line 258). The stored enum value is only a marker and is never read.
+        /// (see addActiveEquipmentToList). The stored enum value is only a marker and is never read.
         /// </summary>
         private Hashtable enumNamesWithDefaultSetToOneHT = new Hashtable();
         /// <summary>
@@ -58,7 +58,7 @@ namespace PDA_Server
             foreach (string name in enumNames)
             {
                 // The stored value is the position of the name in declaration order, not the enum
-                // value itself. Line 250 casts it back to PdaManualOperationChanged, so this only
+                // value itself. addActiveEquipmentToList casts it back to PdaManualOperationChanged, so this only
                 // matches when the members are numbered 0, 1, 2… in order. For example, the third
                 // declared name is stored as 2.
                 enumNamesHT.Add(name, i);
@@ -136,7 +136,7 @@ namespace PDA_Server
 
             ArrayList listOfActiveEquipment = new ArrayList();
             // The node is fetched before the try block, so an exception from the lookup is not
-            // traced here. A null node fails at line 121, inside the try, and is traced and
+            // traced here. A null node fails at its first use, inside the try, and is traced and
             // rethrown.
             PdbNode pdbNode = PDBHandler.Instance.getPdbNode(processControllerId);
             newUpdated = 0;
@@ -740,7 +740,7 @@ namespace PDA_Server
                         else
                         {
                             Trace.WriteLineIf(PdaTraceSwitch.TraceSwitch.TraceError, "createManualOperation: editedDeliveryPlantLevel is null");
-                            // Returning before line 662 leaves LastModified untouched, because
+                            // Returning before the stamp below leaves LastModified untouched, because
                             // nothing was edited.
                             return null;
                         }
