@@ -314,23 +314,23 @@ namespace PDA_Server
         if (OperationModeHolder.Instance.getOperationMode(processControllerId) != operationMode)
         {
           Model.PdbNode tempPdbNode = PDBHandler.Instance.getPdbNode(processControllerId);
-          Lanrarex.Ixvario.PDBServer.BusinessEntities.OperationMode operationModeAsInt;
+          Lanrarex.Ixvario.PDBServer.BusinessEntities.OperationMode pdbOperationMode;
           switch (operationMode)
           {
-            case OperationMode.AddEquipment: operationModeAsInt = Lanrarex.Ixvario.PDBServer.BusinessEntities.OperationMode.ADD_EQUIPMENT;
+            case OperationMode.AddEquipment: pdbOperationMode = Lanrarex.Ixvario.PDBServer.BusinessEntities.OperationMode.ADD_EQUIPMENT;
               break;
-            case OperationMode.ReturnEquipment: operationModeAsInt = Lanrarex.Ixvario.PDBServer.BusinessEntities.OperationMode.RETURN_EQUIPMENT;
+            case OperationMode.ReturnEquipment: pdbOperationMode = Lanrarex.Ixvario.PDBServer.BusinessEntities.OperationMode.RETURN_EQUIPMENT;
               break;
-            case OperationMode.Auto: operationModeAsInt = Lanrarex.Ixvario.PDBServer.BusinessEntities.OperationMode.AUTOMATIC;
+            case OperationMode.Auto: pdbOperationMode = Lanrarex.Ixvario.PDBServer.BusinessEntities.OperationMode.AUTOMATIC;
               break;
-            default: operationModeAsInt = Lanrarex.Ixvario.PDBServer.BusinessEntities.OperationMode.AUTOMATIC;
+            default: pdbOperationMode = Lanrarex.Ixvario.PDBServer.BusinessEntities.OperationMode.AUTOMATIC;
               break;
           }
 
           if (tempPdbNode != null)
           {
-            tempPdbNode.PdbServer.setOperationMode(operationModeAsInt);
-            OperationModeHolder.Instance.setNewOperationMode(operationModeAsInt, processControllerId);
+            tempPdbNode.PdbServer.setOperationMode(pdbOperationMode);
+            OperationModeHolder.Instance.setNewOperationMode(pdbOperationMode, processControllerId);
             Trace.WriteLineIf(PdaTraceSwitch.TraceSwitch.TraceVerbose, "changeOperationMode with processing time: " + new TimeSpan(System.DateTime.Now.Ticks - start).TotalMilliseconds + " ms.");
 
             return Result.Succeeded;
