@@ -33,7 +33,7 @@ namespace PDA_Server
       {
         clientLogin = new ClientLogin(userName, EncrypterFacade.Instance.decryptString(password));
         // set login_type
-        clientLogin.Login_type = Lanrarex.Ixvario.PDBServer.BusinessEntities.LOGIN_TYPE.ONLINE_PDA;
+        clientLogin.Login_type = LOGIN_TYPE.ONLINE_PDA;
 
         result = tempPdbNode.PdbServer.login(clientLogin, GeneralFunctions.getBusinessEntitiesDLLVersion());
 
@@ -97,9 +97,9 @@ namespace PDA_Server
       {
         try
         {
-          if (alarm is Lanrarex.Ixvario.PDBServer.BusinessEntities.HardAlarm)
+          if (alarm is HardAlarm)
           {
-            Lanrarex.Ixvario.PDBServer.BusinessEntities.HardAlarm hardAlarm = (Lanrarex.Ixvario.PDBServer.BusinessEntities.HardAlarm)alarm;
+            HardAlarm hardAlarm = (HardAlarm)alarm;
             if (alarmId >= hardAlarm.Id)
             {
               result = tempPdbNode.PdbServer.resetHardAlarm(hardAlarm);
@@ -120,9 +120,9 @@ namespace PDA_Server
               return Result.Succeeded;
             }
           }
-          else if (alarm is Lanrarex.Ixvario.PDBServer.BusinessEntities.SoftAlarm)
+          else if (alarm is SoftAlarm)
           {
-            Lanrarex.Ixvario.PDBServer.BusinessEntities.SoftAlarm softAlarm = (Lanrarex.Ixvario.PDBServer.BusinessEntities.SoftAlarm)alarm;
+            SoftAlarm softAlarm = (SoftAlarm)alarm;
             if (alarmId >= softAlarm.Id)
             {
               softAlarm = AlarmHolder.Instance.setSoftAlarmPdbId(softAlarm, processControllerId);
@@ -175,7 +175,7 @@ namespace PDA_Server
       bool newEventsExists = false;
       newUpdatedTime = 0;
 
-      Lanrarex.Ixvario.ObdeNixOnlinePda.SharedComponents.BusinessEntities.Alarm tempAlarm;
+      Alarm tempAlarm;
 
       int setpoint = SetPointHolder.Instance.getSetpoint(processConttrollerId);
 
