@@ -79,7 +79,6 @@ namespace PDA_Server
       catch (Exception ex)
       {
         Trace.WriteLineIf(PdaTraceSwitch.TraceSwitch.TraceError, "ReturnAllProcessControllers failed: " + ex.Message + ", " + ex.StackTrace);
-        string message = ex.Message;
       }
       Trace.WriteLineIf(PdaTraceSwitch.TraceSwitch.TraceVerbose, "ReturnAllProcessControllers with processing time: " + new TimeSpan(System.DateTime.Now.Ticks - start).TotalMilliseconds + " ms.");
       return returnValue;
