@@ -470,7 +470,7 @@ namespace PDA_Server
                                     // a word starting with a lower case character is a parameter, add it to the queue
                                     if ((s2.Length > 0) && (char.IsLower(s2[0])))
                                     {
-                                        queue.Enqueue(((string)s2.Trim()).ToString().ToUpper());
+                                        queue.Enqueue(s2.Trim().ToUpper());
                                     }
                                 }
                             }
