@@ -33,7 +33,7 @@ namespace PDA_Server
 
         private int timeBetweenSourceCheck = 10000;
         private Connector connector;
-        private bool closerServerHasBeenCalled = false;
+        private bool closeServerHasBeenCalled = false;
         private object closingLock = new object();
         private System.Windows.Forms.MenuItem menuItem1;
         private System.Windows.Forms.GroupBox grbFarmId;
@@ -435,13 +435,13 @@ namespace PDA_Server
             {
                 bool seeIfSourceConnectionExists = false;
 
-                while (!this.closerServerHasBeenCalled)
+                while (!this.closeServerHasBeenCalled)
                 {
                     lock(this.closingLock)
                     {
                         while ((string)this.Invoke((Func<string>)(() => this.comboBoxServerIds.Text)) == "Select")
                         {
-                            if (this.closerServerHasBeenCalled)
+                            if (this.closeServerHasBeenCalled)
                                 break;
                             
                             foreach (int i in PDBHandler.Instance.PdbIds)
@@ -454,7 +454,7 @@ namespace PDA_Server
 
 
                             if ((string)this.Invoke((Func<string>)(() => this.comboBoxServerIds.Text)) == "Select" &&
-                                !this.closerServerHasBeenCalled)
+                                !this.closeServerHasBeenCalled)
                             {
                                 this.Invoke((MethodInvoker)(() => this.labelComboHeader.ForeColor = Color.Red));
 
@@ -471,7 +471,7 @@ namespace PDA_Server
                             }
                         }
 
-                        if (!this.closerServerHasBeenCalled)
+                        if (!this.closeServerHasBeenCalled)
                         {
                         this.Invoke((MethodInvoker)(() => this.labelComboHeader.ForeColor = Color.Black));
                         this.Invoke((MethodInvoker)(() => this.labelComboHeader.Text = "PDA Source :"));
@@ -535,9 +535,9 @@ namespace PDA_Server
         /// <param name="e"></param>
         private void MainForm_Closing(object sender, CancelEventArgs e)
         {
-            if (!this.closerServerHasBeenCalled)
+            if (!this.closeServerHasBeenCalled)
             {
-                this.closerServerHasBeenCalled = true;
+                this.closeServerHasBeenCalled = true;
 
                 if (this.connector != null && connector.Running)
                 {
