@@ -460,8 +460,8 @@ namespace PDA_Server
 						try
 						{
 							string searchForString = stringToTranslate.Trim();
-                            Regex ptnVarWordSeperator = new Regex("_");
-                            splitSettings = ptnVarWordSeperator.Split(searchForString);
+                            Regex ptnVarWordSeparator = new Regex("_");
+                            splitSettings = ptnVarWordSeparator.Split(searchForString);
 
                             lock (splitSettings.SyncRoot)
                             {
