@@ -324,7 +324,7 @@ namespace PDA_Server
 
             // Pens are written in the enumeration order of PenHolder.Instance.PenNodeList.
             Pen penObj;
-            XmlNode attribute, theAttributeNode;
+            XmlNode element, theAttributeNode;
             string ns;
 
             // Creating new XmlDocument.
@@ -345,13 +345,13 @@ namespace PDA_Server
                 doc.FirstChild.NextSibling.AppendChild(doc.CreateElement("Pen"));
 
                 // Creating a node with the Id-attribute.
-                attribute = doc.FirstChild.NextSibling.LastChild;
+                element = doc.FirstChild.NextSibling.LastChild;
                 // No "Pen" prefix is declared on this element, so the lookup gives an empty string
                 // and the id attribute is in no namespace.
-                ns = attribute.GetNamespaceOfPrefix("Pen");
+                ns = element.GetNamespaceOfPrefix("Pen");
                 theAttributeNode = doc.CreateNode(XmlNodeType.Attribute, "id", ns);
                 theAttributeNode.Value = penObj.Id.ToString();
-                attribute.Attributes.SetNamedItem(theAttributeNode);
+                element.Attributes.SetNamedItem(theAttributeNode);
 
                 //NAME
                 doc.FirstChild.NextSibling.LastChild.AppendChild(doc.CreateElement("Name"));
@@ -469,7 +469,7 @@ namespace PDA_Server
             Pen penObj;
             Sow sowObj;
 
-            XmlNode attribute, theAttributeNode;
+            XmlNode element, theAttributeNode;
             string ns;
 
             // Creating new XmlDocument.
@@ -489,12 +489,12 @@ namespace PDA_Server
                     doc.FirstChild.NextSibling.AppendChild(doc.CreateElement("PenId"));
 
                     // Creating a node with the Id-attribute.
-                    attribute = doc.FirstChild.NextSibling.LastChild;
+                    element = doc.FirstChild.NextSibling.LastChild;
                     // As for pens, no such prefix is declared, so the attribute is unqualified.
-                    ns = attribute.GetNamespaceOfPrefix("PenId");
+                    ns = element.GetNamespaceOfPrefix("PenId");
                     theAttributeNode = doc.CreateNode(XmlNodeType.Attribute, "id", ns);
                     theAttributeNode.Value = penObj.Id.ToString();
-                    attribute.Attributes.SetNamedItem(theAttributeNode);
+                    element.Attributes.SetNamedItem(theAttributeNode);
 
                     enumeratorSow = penObj.SowHT.GetEnumerator();
 
@@ -503,8 +503,8 @@ namespace PDA_Server
                         sowObj = (Sow)enumeratorSow.Value;
                         
                         // Adding sow
-                        attribute.AppendChild(doc.CreateElement("SowRegNum"));
-                        attribute.LastChild.InnerText = sowObj.SowId;
+                        element.AppendChild(doc.CreateElement("SowRegNum"));
+                        element.LastChild.InnerText = sowObj.SowId;
                     }
                 }
             }
@@ -589,12 +589,12 @@ namespace PDA_Server
                 doc.FirstChild.NextSibling.AppendChild(doc.CreateElement("Section"));
 
                 // Creating a node with the Id-attribute.
-                XmlNode attribute = doc.FirstChild.NextSibling.FirstChild;
+                XmlNode element = doc.FirstChild.NextSibling.FirstChild;
                 // FirstChild is the right element only because Data holds just this one Section.
-                string ns = attribute.GetNamespaceOfPrefix("Section");
+                string ns = element.GetNamespaceOfPrefix("Section");
                 XmlNode theAttributeNode = doc.CreateNode(XmlNodeType.Attribute, "id", ns);
                 theAttributeNode.Value = sec.Id.ToString();
-                attribute.Attributes.SetNamedItem(theAttributeNode);
+                element.Attributes.SetNamedItem(theAttributeNode);
 
                 //NAME
                 doc.FirstChild.NextSibling.LastChild.AppendChild(doc.CreateElement("Name"));
