@@ -12,7 +12,6 @@ using Belikov.GenuineChannels;
 using Belikov.GenuineChannels.TransportContext;
 using Belikov.GenuineChannels.GenuineTcp;
 using Belikov.GenuineChannels.GenuineUdp;
-using Belikov.GenuineChannels.GenuineHttp;
 using Belikov.GenuineChannels.DotNetRemotingLayer;
 using Belikov.GenuineChannels.BroadcastEngine;
 using FarmAgentInterface;

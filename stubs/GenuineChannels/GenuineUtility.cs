@@ -116,15 +116,3 @@ namespace Belikov.GenuineChannels.Connection
 		}
 	}
 }
-
-namespace Belikov.GenuineChannels.GenuineHttp
-{
-	// callers only name this namespace in a using
-	internal class Unused { }
-}
-
-namespace GenuineChannels.Logging
-{
-	// callers only name this namespace in a using
-	internal class Unused { }
-}
